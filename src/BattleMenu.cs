@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BattleMenu : MonoBehaviour {
+	private void Awake() {
+		transform.parent = GameObject.Find("Panel").transform;
+	}
+}

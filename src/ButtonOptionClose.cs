@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ButtonOptionClose : ButtonBase
+{
+	[SerializeField]
+	public GameObject closePrefab = default(GameObject);
+	
+	protected override void exec ()
+	{
+		_execFlg = true;
+
+		// [SE] 戻るボタン
+		UtilSound.playVolumeSE (SEConst.SE_BUTTON_CANCEL);
+		
+		Destroy (closePrefab);
+	}
+}

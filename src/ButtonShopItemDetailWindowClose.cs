@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class ButtonShopItemDetailWindowClose : ButtonBase
+{
+	public GameObject closePrefab;
+
+	protected override void exec()
+	{
+		_execFlg = true;
+		UtilSound.playVolumeSE(SEConst.SE_BUTTON_CANCEL);
+		Destroy(closePrefab);
+	}
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+public class DeckEditSortButton : DeckEditButton {
+    public ReserveZone.SORT_KEY sort;
+}

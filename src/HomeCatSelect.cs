@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class HomeCatSelect : MonoBehaviour {
+
+	void Awake () {
+		transform.parent = GameObject.Find("Panel").transform;
+	}
+
+
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// ホーム画面のお知らせ件数
+/// </summary>
+public class HomeNoticeNum : HomeString {
+	
+	//背景
+	SpriteRenderer bg;
+	
+	/*-------------------------------------------------------------------------------
+		Awake
+	-------------------------------------------------------------------------------*/
+	protected override void Awake () {
+		
+		//Awakeの親処理
+		base.Awake ();
+		
+		//背景の取得
+		bg = (SpriteRenderer)transform.FindChild("noticeNumBg").GetComponent<SpriteRenderer>();
+	}
+
+	/// <summary>
+	/// Start
+	/// </summary>
+	protected override void Start () {
+		
+		//Startの親処理
+		base.Start ();
+		
+		//テキストの表示
+		setText (homeMain.playerSts.noticeNum.ToString ());
+	}
+	
+	/// <summary>
+	/// Update
+	/// </summary>
+	void Update () {
+
+		//テキストの表示
+		setText (homeMain.playerSts.noticeNum.ToString ());
+
+		//0だったら
+		if (homeMain.playerSts.noticeNum == 0 && bg.renderer.enabled) {
+
+			//背景非表示
+			bg.renderer.enabled = false;
+			
+			//非表示
+			setActive (false);
+		}
+		else if(homeMain.playerSts.noticeNum != 0 && !bg.renderer.enabled) {
+			
+			//背景表示
+			bg.renderer.enabled = true;
+			
+			//表示
+			setActive (true);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class NekojarasiUseNormal : ButtonBase {
+
+    public NekojarasiMain m_NekojarasiMain;
+
+	override protected void exec () {
+        UtilSound.playVolumeSE(SEConst.SE_BUTTON_LONG);
+        m_NekojarasiMain.popupUseNormal();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopButtonItemTab : ShopButton
+{
+	public int paymentType = 0;
+}

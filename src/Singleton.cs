@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Singleton<T> where T:class, new()
+{
+    public static readonly T Instance = new T();
+
+    public Singleton()
+    {
+    }
+}

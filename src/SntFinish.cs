@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class SntFinish : MonoBehaviour {
+
+	// バトルメイン
+	private BattleMain battleMain;
+
+	void Awake(){
+		battleMain = GameObject.Find( "battleMain" ).GetComponent<BattleMain> ();
+	}
+
+	// Use this for initialization
+	void Start () {
+
+		//PanelをTransformする
+		transform.parent = GameObject.Find( "Panel" ).transform;
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void animeFinish(){
+		battleMain.finishSnt();
+		Destroy( gameObject );
+	}
+
+
+}

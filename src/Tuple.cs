@@ -1,0 +1,26 @@
+/*
+ * An immutable pair of two values, read back through First and Second.
+ */
+using System;
+
+/// <summary>
+/// 2つ組のデータの受渡しのためのクラス
+/// </summary>
+public class Tuple<T0, T1> {
+    private T0 t0;
+    private T1 t1;
+
+    public Tuple(T0 t0, T1 t1) {
+        this.t0 = t0;
+        this.t1 = t1;
+    }
+
+    public T0 First() {
+        return t0;
+    }
+
+    public T1 Second() {
+        return t1;
+    }
+
+}

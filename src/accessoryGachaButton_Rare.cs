@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class accessoryGachaButton_Rare : ButtonBase {
+
+	public GameObject listPrefab;
+
+	protected override void exec()
+	{
+		UtilSound.playVolumeSE(SEConst.SE_BUTTON_SHORT);
+		accessoryGachaListController.Instantinate(listPrefab, 1);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class rankingMain : SceneBase {
+	
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
