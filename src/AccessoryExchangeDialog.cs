@@ -81,7 +81,7 @@ public class AccessoryExchangeDialog : MonoBehaviour {
 					DialogPopup popup = wnd.transform.gameObject.GetComponent<DialogPopup>();
 					if( popup != null ) {
 						// yesボタンが押された時のコールバック
-						popup.yesCallback = new DialogPopup.VoidCallback( comp.cbAccessoryExchangeOkButton );
+						popup.yesCallback = new VoidCallback( comp.cbAccessoryExchangeOkButton );
 					}
 				}
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class AccessoryItemUseWindow:MonoBehaviour{
   public UILabel labelNeedBell;

@@ -897,7 +897,7 @@ public class BattleMain : SceneBase
 		}
 	}
 	
-	public void setCharaActive(bool catActive, bool dogActive) {
+	public void setCharaActive(bool catActive, bool dogActive = true) {
 		this.setCatActive(catActive);
 		this.setDogActive(dogActive);
 	}

@@ -58,7 +58,7 @@ public class ButtonBase : MonoBehaviour {
 
 	protected virtual void Update() {
 		if (_scaleFlg) {
-			var result = Util.tapTest(Camera.main, this.gameObject.collider);
+			var result = (Util.TapState)Util.tapTest(Camera.main, this.gameObject.collider);
 			var touch = result == Util.TapState.DOWN;
 			if (touch) {
 				// Grows only on the frame the press begins.
@@ -117,7 +117,7 @@ public class ButtonBase : MonoBehaviour {
 	public bool checkHold(){
 		bool  returnFlg = false;
 		if(enabledHold){
-			Util.TapState result = Util.tapTest(_camera, this.gameObject.collider);
+			Util.TapState result = (Util.TapState)Util.tapTest(_camera, this.gameObject.collider);
 			if(result == Util.TapState.DOWN)
 			{
 				

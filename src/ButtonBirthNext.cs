@@ -2,7 +2,6 @@
  * Runs a registered finish callback at most once per button, ignoring presses while the object is
  * inactive, while a tutorial is showing, or when the shot test fails.
  */
-using nekoCommon;
 using UnityEngine;
 
 /// <summary>

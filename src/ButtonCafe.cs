@@ -2,7 +2,6 @@
  * On press, plays the short button sound and opens the café menu for the assigned cat, passing
  * along the user and master cat data.
  */
-using nyanko;
 using System;
 using UnityEngine;
 

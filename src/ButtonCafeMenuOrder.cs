@@ -2,7 +2,6 @@
  * On press, plays the short button sound and asks the scene's single cafeMenuController to open
  * the order popup for this button's order type.
  */
-using nyanko;
 
 public class ButtonCafeMenuOrder : ButtonBase
 {

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 
-using EventId = AdditionalStatusEffectGain.EventId;
 
 /// <summary>
 /// カメラガチャのRareアイテム一覧リストを表示するボタンクラス

@@ -2,8 +2,6 @@
  * Starts a camera gacha draw by playing a long click sound and initialising the camera data.
  */
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 public class ButtonCameraGachaSelf : ButtonBase
 {

@@ -5,8 +5,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using P31RestKit;
 using System;
 
 

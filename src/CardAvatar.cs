@@ -1,6 +1,4 @@
 using UnityEngine;
-using Galvitia;
-using extensionsForEncodeJson;
 
 public class CardAvatar : MonoBehaviour
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RTLTimeZone;
 using System;
-using CommonDefine;
 using DeckEditDB;
 
 

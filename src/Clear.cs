@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using storyMain;
 using UnityEngine;
 
 public class Clear :MonoBehaviour

@@ -249,7 +249,7 @@ public class DBResult : System.Collections.IEnumerable
     /// <typeparam name="TYPE">Enumの使用型。</typeparam>
     /// <param name="key">キー。</param>
     /// <param name="defaultValue">取得できないときのデフォルト値。</param>
-    public TYPE getEnumValue<TYPE>(string key, TYPE defaultValue)
+    public TYPE getEnumValue<TYPE>(string key, TYPE defaultValue = default(TYPE))
     {
         int setValue = getValue(key, int.MinValue);
         if (setValue == int.MinValue)

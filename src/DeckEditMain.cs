@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Neko;
-using Neko.DB;
 
 public class DeckEditMain : SceneBase
 {
@@ -209,7 +207,7 @@ public class DeckEditMain : SceneBase
             {
                 SetLowerLayerTouchEnable();
                 DeckEditSortButton compoSortBtn = objSortBtn.GetComponent<DeckEditSortButton>();
-                if (compoSortBtn.sort != ReserveZone.SORT_KEY.NONE)
+                if (compoSortBtn.sort != ReserveZone.SORT_KEY.IGNORE)
                 {
                     compoReserveZone.DispReserveUpdate(ref dbUserCat, compoSortBtn.sort);
 					compoReserveZone.SetWindowTouch (true);

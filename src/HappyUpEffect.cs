@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sound;
 
 public class HappyUpEffect : MonoBehaviour {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using SmartLocalization;
 
 /// <summary>
 /// 覚醒確認ウィンドウ

@@ -61,6 +61,8 @@ public class LoadAssetBundle : MonoBehaviour {
 		/// アクセサリーアイコン
 		/// </summary>
 		ASSETBUNDLE_ACCESSORY_ICON,
+		// cat icons, photos and faces: VER1_CAT, plus the bundle version - 1
+		ASSETBUNDLE_THREE_D_CAT_DB = ASSETBUNDLE_VER1_CAT,
 	};
 
 	/// <summary>

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Cute;
-using Cute.UI;
 using DeckEditDB;
 
 public class NekonabeEditMain : SceneBase {
@@ -137,7 +135,7 @@ public class NekonabeEditMain : SceneBase {
 				DeckEditSortButton compoSortBtn = objSortBtn_.GetComponent<DeckEditSortButton>();
 				
 				// ソートをキャンセルした以外は、
-				if (compoSortBtn.sort != ReserveZone.SORT_KEY.NONE) {
+				if (compoSortBtn.sort != ReserveZone.SORT_KEY.IGNORE) {
 					// 並べ変え
 					compoReserveZone.DispReserveUpdate(ref dbUserCat, compoSortBtn.sort);
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SmartLocalization;
 
 public class NekonabeZone : MonoBehaviour
 {

@@ -9,7 +9,6 @@
 using System.Collections;
 using UnityEngine;
 using NoahUnity;
-using Miyamasu;
 using System;
 
 /// <summary>

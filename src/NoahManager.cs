@@ -8,7 +8,6 @@
 using System.Collections;
 using UnityEngine;
 using NoahUnity;
-using Miyamasu;
 
 public class NoahManager {
 	// 唯一のインスタンス

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
-using P31RestKit;
 
 /// <summary>
 /// Ranking データの取得、構築を行うためのクラス

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class DB_RANKING_PERSONAL_DATA : DeckEditDB.DATABASE
+public class DB_RANKING_PERSONAL_DATA : DATABASE
 {
 	public int user_id;
 	public int rank;
@@ -21,7 +21,7 @@ public class DB_RANKING_PERSONAL_DATA : DeckEditDB.DATABASE
 	}
 }
 
-public class DB_RANKING_REWARD_DATA : DeckEditDB.DATABASE
+public class DB_RANKING_REWARD_DATA : DATABASE
 {
 	public int ranking_id;
 	public int lower_rank;
@@ -49,7 +49,7 @@ public class DB_RANKING_REWARD_DATA : DeckEditDB.DATABASE
 	}
 }
 
-public class DB_RANKING_TIME_DATA : DeckEditDB.DATABASE
+public class DB_RANKING_TIME_DATA : DATABASE
 {
 	public int ranking_id;
 	public int area_id;

@@ -69,7 +69,7 @@ public class Result : MonoBehaviour {
 		List<DropStatus> dropStatus = new List<DropStatus>();
 
 		for ( int i = 0 ; i < LoadDataBase<BattleData>.Instance.resultDropData.Count; i++ ){
-			DBResult dbDropSts = new DBResult(LoadDataBase<BattleData>.Instance.resultDropData[i]);
+			DBResult dbDropSts = new DBResult((Dictionary<string, object>)LoadDataBase<BattleData>.Instance.resultDropData[i]);
 			
 			DropStatus drop = new DropStatus(
 				dbDropSts.getValue<int>("drop_cat_id", 0 ),
@@ -89,7 +89,7 @@ public class Result : MonoBehaviour {
 		List<DropItemStatus> dropItemStatus = new List<DropItemStatus>();
 
 		for ( int i = 0 ; i < LoadDataBase<BattleData>.Instance.resultDropItemData.Count; i++ ){
-			DBResult dbDropSts = new DBResult(LoadDataBase<BattleData>.Instance.resultDropItemData[i]);
+			DBResult dbDropSts = new DBResult((Dictionary<string, object>)LoadDataBase<BattleData>.Instance.resultDropItemData[i]);
 
 			DropItemStatus dropItem = new DropItemStatus(dbDropSts.getValue<int>("drop_id", 0 ),
 			                                             dbDropSts.getValue<int>("drop_type", 0 ),

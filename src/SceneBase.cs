@@ -1,4 +1,3 @@
-using p31.rest;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Promise;
 
 public class SceneFriendList : MonoBehaviour
 {
@@ -198,7 +197,7 @@ public class SceneFriendList : MonoBehaviour
                 if (success)
                 {
                     labelNowFriend.text = (int.Parse(labelNowFriend.text) - 1).ToString();
-                    DialogPopup.popup(dialogPopup, "フレンドを解除したにゃ！", onComplete: remoteUpdateView);
+                    DialogPopup.popup(dialogPopup, "フレンドを解除したにゃ！", yesCallback: remoteUpdateView);
                 }
                 else
                 {
@@ -228,7 +227,7 @@ public class SceneFriendList : MonoBehaviour
                 if (success)
                 {
                     labelNowFriend.text = (int.Parse(labelNowFriend.text) + 1).ToString();
-                    DialogPopup.popup(dialogPopup, "フレンドになったにゃ！", onComplete: remoteUpdateView);
+                    DialogPopup.popup(dialogPopup, "フレンドになったにゃ！", yesCallback: remoteUpdateView);
                 }
                 else
                 {
@@ -257,7 +256,7 @@ public class SceneFriendList : MonoBehaviour
                 string msg = res.getNestResult("result").getValue<string>("msg");
                 if (success)
                 {
-                    DialogPopup.popup(dialogPopup, "拒否したのにゃ！", onComplete: remoteUpdateView);
+                    DialogPopup.popup(dialogPopup, "拒否したのにゃ！", yesCallback: remoteUpdateView);
                 }
                 else
                 {

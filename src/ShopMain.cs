@@ -221,7 +221,7 @@ public class ShopMain : SceneBase
 		switch((PaymentType)targetDataShop.payment_type)
 		{
 			case PaymentType.Money:
-				StartCoroutine(ItemPurchase(targetDataShop, PaymentOk, PaymentNg));
+				StartCoroutine(ItemPurchase(targetDataShop, PaymentOk, () => PaymentNg()));
 				break;
 			case PaymentType.Bell:
 			case PaymentType.BellGold:

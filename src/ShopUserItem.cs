@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// 所持アイテムのネコの鈴の表示等を行うウィンドウ

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Promise;
 
 /// <summary>
 /// EventDelegateから表示、非表示を行う用のコンポーネントです。

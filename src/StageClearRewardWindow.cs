@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.adlantis.unity;
-using P31RestKit;
 
 // ゲーム終了報酬ウィンドウスクリプト
 public class StageClearRewardWindow : MonoBehaviour

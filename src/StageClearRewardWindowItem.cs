@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.adlantis.unity;
-using P31RestKit;
 
 // ゲーム終了報酬ウィンドウアイテムスクリプト
 public class StageClearRewardWindowItem : scrollButton

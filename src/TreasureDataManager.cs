@@ -6,7 +6,6 @@
  * only queues events, UploadEvents sends them, and SendLogData does both in sequence.
  */
 using UnityEngine;
-using UnityEngine.UI;
 using System.Collections.Generic;
 
 /// <summary>

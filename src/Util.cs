@@ -6,6 +6,9 @@ using System.Runtime.InteropServices;
 
 public class Util {
 
+    // tapTest's results: nothing, a touch held on the collider, a release (as TouchConst)
+    public enum TapState { NONE, DOWN, UP }
+
     //呼ばれた時の水平方向移動方向
     private static SwipeDirection preSts;
 
@@ -614,7 +617,7 @@ public class Util {
 
     static int moveCancelCnt = 0;
     static Vector3 shotMousePos = Vector3.zero;
-    public static bool shotTest(Camera camera, Collider collider, int layerMask = 0)
+    public static bool shotTest(Camera camera = null, Collider collider = null, int layerMask = 0)
     {
 
         if (!hitEnable)
@@ -817,7 +820,7 @@ public class Util {
 
         return SwipeDirection.SWIPE_NONE;
     }
-    public static bool swipeTest(Camera camera, Collider collider, int layerMask = 0)
+    public static bool swipeTest(Camera camera = null, Collider collider = null, int layerMask = 0)
     {
         if (!hitEnable)
         {

@@ -184,7 +184,7 @@ public class UtilSound
 	/// <summary>
 	/// IDを指定して音量調整されたVoiceを流す
 	/// </summary>
-	public static void playVolumeVoice(VoiceConst id, int catCharaID, int evolutionStep, bool duplicateFlg = false, int featureID_1 = 0)
+	public static void playVolumeVoice(VoiceConst id, int catCharaID, int evolutionStep = 0, bool duplicateFlg = false, int featureID_1 = 0)
 	{
         string folderID = Util.fillZero(catCharaID, 3);
         string fileID = string.Empty;	//ボイスのファイルID

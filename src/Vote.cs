@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
-using P31RestKit;
 
 public class DB_VOTE_CAT_DATA : DeckEditDB.DATABASE
 {

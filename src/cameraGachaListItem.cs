@@ -7,7 +7,6 @@
  */
 using System;
 using UnityEngine;
-using UnityEngine.UI;/*※追加*/
 
 
     public class cameraGachaListItem : scrollButton {

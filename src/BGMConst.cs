@@ -1,0 +1,16 @@
+/*
+ * BGM ids, in the order of UtilSound.BGMDataTable.
+ */
+public enum BGMConst
+{
+	BGM_TITLE,
+	BGM_HOME,
+	BGM_BATTLE,
+	BGM_BOSS_POP,
+	BGM_BOSS_COOL,
+	BGM_SUPER_NADE_TIME,
+	BGM_BATTLE_WIN_LOOP,
+	BGM_STORY,
+	BGM_STORY_BOSS,
+	BGM_WIN_START,
+}

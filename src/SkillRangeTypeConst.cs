@@ -1,0 +1,17 @@
+/*
+ * Targets of a skill; the server's ints, 0 (NORMAL) for leader skills.
+ */
+public enum SkillRangeTypeConst
+{
+	NORMAL = 0,
+	RANGE_TYPE_ENEMY_ONE,
+	RANGE_TYPE_ENEMY_ELEMENT,
+	RANGE_TYPE_ENEMY_ID,
+	RANGE_TYPE_ENEMY_SP,
+	RANGE_TYPE_ENEMY_ALL,
+	RANGE_TYPE_PARTY_ONE,
+	RANGE_TYPE_PARTY_ELEMENT,
+	RANGE_TYPE_PARTY_ID,
+	RANGE_TYPE_PARTY_SP,
+	RANGE_TYPE_PARTY_ALL,
+}

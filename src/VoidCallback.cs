@@ -1,0 +1,4 @@
+/*
+ * A callback without arguments or result.
+ */
+public delegate void VoidCallback();

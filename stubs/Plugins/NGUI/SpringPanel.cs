@@ -1,0 +1,6 @@
+// Stand-in for NGUI's SpringPanel: the scroll spring; nothing is animated here.
+using UnityEngine;
+
+public class SpringPanel : MonoBehaviour
+{
+}

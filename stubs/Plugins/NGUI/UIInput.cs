@@ -1,0 +1,39 @@
+// Stand-in for NGUI's UIInput: keeps the typed value and shows it (or the default text) on its label.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
+
+    [SerializeField] string mValue = "";
+    [SerializeField] string mDefaultText = "";
+
+    public string value
+    {
+        get { return mValue; }
+        set { mValue = value ?? ""; UpdateLabel(); }
+    }
+
+    public string defaultText
+    {
+        get { return mDefaultText; }
+        set { mDefaultText = value ?? ""; UpdateLabel(); }
+    }
+
+    void Awake()
+    {
+        UpdateLabel();
+    }
+
+    void UpdateLabel()
+    {
+        if (label == null) label = GetComponentInChildren<UILabel>();
+        if (label == null)
+        {
+            GameObject go = new GameObject("Label");
+            go.transform.parent = transform;
+            label = go.AddComponent<UILabel>();
+        }
+        label.text = mValue.Length > 0 ? mValue : mDefaultText;
+    }
+}

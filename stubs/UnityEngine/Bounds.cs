@@ -1,0 +1,14 @@
+// Stand-in for Unity's Bounds (axis-aligned box: center and size).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center, size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 extents { get { return size * 0.5f; } }
+
+        public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+    }
+}
