@@ -47,19 +47,24 @@ public static class Environment {
 	public static int RESOURCE_VERSION	= 0;
 	public static int APRILFOOL_FLG		= 0;
 
-	public static readonly string DESCRYPT_KEY			= "YOUR_DECRYPT_KEY";
-	public static readonly string DESCRYPT_IV			= "YOUR_DECRYPT_IV";
+	public static readonly string DESCRYPT_KEY			= setting("DESCRYPT_KEY", "YOUR_DECRYPT_KEY");
+	public static readonly string DESCRYPT_IV			= setting("DESCRYPT_IV", "YOUR_DECRYPT_IV");
 
-	public static readonly string POST_DESCRYPT_KEY		= "YOUR_POST_DECRYPT_KEY";
-	public static readonly string POST_DESCRYPT_IV		= "YOUR_POST_DECRYPT_IV";
+	public static readonly string POST_DESCRYPT_KEY		= setting("POST_DESCRYPT_KEY", "YOUR_POST_DECRYPT_KEY");
+	public static readonly string POST_DESCRYPT_IV		= setting("POST_DESCRYPT_IV", "YOUR_POST_DECRYPT_IV");
 
 	public const string OFFICIAL_SITE_URL		= "http://game.example";
 
-	public const string ASSETBUNDLE_URL			= "http://bundle.game.example/";
+	public static readonly string ASSETBUNDLE_URL	= "http://" + setting("GAME_HOST", "bundle.game.example") + "/";
 
-	private static string htmlURL	= "res.game.example";	// HTML参照先
-	private static string utageURL	= "utg.game.example";	// UTAGE参照先
-	private static string serverURL	= "app.game.example";	// WebAPIサーバ
+	private static string htmlURL	= setting("GAME_HOST", "res.game.example");	// HTML参照先
+	private static string utageURL	= setting("GAME_HOST", "utg.game.example");	// UTAGE参照先
+	private static string serverURL	= setting("GAME_HOST", "app.game.example");	// WebAPIサーバ
+
+	// A setting of this machine (an environment variable), else the given value.
+	private static string setting(string name, string value) {
+		return System.Environment.GetEnvironmentVariable(name) ?? value;
+	}
 
 	/// <summary>
 	/// The plain and SSL API addresses share serverURL and the same path, and differ only in

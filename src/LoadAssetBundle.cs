@@ -133,7 +133,7 @@ public class LoadAssetBundle : MonoBehaviour {
 
 	public static string getAssetBundleURL(AssetBundleType assetType, string fileName = "") {
 		string url = String.Empty;
-		string path = "http://cdn.example/" + assetDataList[assetType].assetName;
+		string path = Environment.ASSETBUNDLE_URL + assetDataList[assetType].assetName;
 		if(fileName != string.Empty) {
 			path += "/" + fileName;
 		}

@@ -14,6 +14,7 @@
 //   LoadFirstScene(name)    loads a scene now.
 //   Frame()                 one frame: scene loads, Start, Update, coroutines, Invoke, LateUpdate,
 //                           end-of-frame coroutines, destroys, then game time advances 1/60 s.
+//   Busy                    an HTTP request (WWW) is in flight.
 //   QuitRequested / Quit()  Application.Quit was called / run OnApplicationQuit.
 //   Pause(paused)           OnApplicationPause(paused) and OnApplicationFocus(!paused).
 //   TouchBegin(go), TouchEnd(), PressKey(key)  the finger over an object (see Input, Physics).
@@ -32,7 +33,7 @@ namespace UnityEngine
         class Invocation { public MonoBehaviour owner; public string method; public float at; }
         class Load { public string name; public bool additive; public AsyncOperation op; }
 
-        const int MaxFillDepth = 3, BlankObjects = 6, BlankAssets = 32;
+        const int MaxFillDepth = 6, BlankObjects = 6, BlankAssets = 32;
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -55,6 +56,7 @@ namespace UnityEngine
 
         public static Action<string> SceneBuilder;
         public static bool QuitRequested { get; internal set; }
+        public static bool Busy { get { return WWW.inFlight > 0; } }
 
         // ---- host API ----
 

@@ -1,10 +1,17 @@
 // Stand-in for UnityEngine.WWW and WWWForm: real HTTP (System.Net.Http) on a background task;
 // the frame loop observes isDone. As in Unity 4, a non-2xx answer sets error ("404 Not Found").
+// HTTPS trusts the certificate in the file GAME_SERVER_CERT (server-cert.pem) too, as a device
+// with that certificate installed would.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Security;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
 
@@ -36,7 +43,19 @@ namespace UnityEngine
 
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(120) };
+        static readonly HttpClient client = new HttpClient(Handler()) { Timeout = TimeSpan.FromSeconds(120) };
+        internal static int inFlight;   // requests not finished yet
+
+        static HttpClientHandler Handler()
+        {
+            HttpClientHandler h = new HttpClientHandler();
+            string path = Environment.GetEnvironmentVariable("GAME_SERVER_CERT") ?? "server-cert.pem";
+            if (!File.Exists(path)) return h;
+            byte[] trusted = X509Certificate2.CreateFromPem(File.ReadAllText(path)).RawData;
+            h.ServerCertificateCustomValidationCallback = (m, cert, chain, errors) => errors == SslPolicyErrors.None
+                || errors == SslPolicyErrors.RemoteCertificateChainErrors && cert != null && cert.RawData.SequenceEqual(trusted);
+            return h;
+        }
 
         byte[] body;
         string failure;
@@ -51,6 +70,7 @@ namespace UnityEngine
         WWW(string url, HttpContent content)
         {
             this.url = url;
+            Interlocked.Increment(ref inFlight);
             Task.Run(() => Fetch(content));
         }
 
@@ -65,7 +85,7 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { failure = e.Message; }
-            finally { finished = true; }
+            finally { finished = true; Interlocked.Decrement(ref inFlight); }
         }
 
         public bool isDone { get { return finished; } }

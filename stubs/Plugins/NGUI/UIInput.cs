@@ -5,13 +5,16 @@ public class UIInput : MonoBehaviour
 {
     public UILabel label;
 
+    // The input with the focus: the one the screen last filled in.
+    public static UIInput selection;
+
     [SerializeField] string mValue = "";
     [SerializeField] string mDefaultText = "";
 
     public string value
     {
         get { return mValue; }
-        set { mValue = value ?? ""; UpdateLabel(); }
+        set { mValue = value ?? ""; UpdateLabel(); selection = this; }
     }
 
     public string defaultText

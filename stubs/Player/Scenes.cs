@@ -1,0 +1,68 @@
+// Stands in for the game's scenes (not in the repository): each scene the code loads, as the root
+// objects its code finds (by name or by type) and the scripts they hold. The rest of a scene is
+// blank placeholders made by the engine.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+static class Scenes
+{
+    static readonly Dictionary<string, Action> table = new Dictionary<string, Action>
+    {
+        ["mediaPlayer"] = () => Root("mediaPlayerMain", typeof(MediaPlayerMain)),
+        ["title"] = () => Root("titleMain", typeof(TitleMain)),
+        ["load"] = () => { Root("UI", typeof(NowLoading)); Root("specView"); },
+        ["home"] = () => Root("homeMain", typeof(HomeMain)),
+        ["story"] = () => { Root("storyMain", typeof(storyMain)); Root("storyBase"); },
+        ["battle"] = () => Root("battleMain", typeof(BattleMain)),
+        ["scenario1"] = () => Root("scenarioMain", typeof(ScenarioMain), typeof(Utage.AdvEngineStarter)),
+        ["birth"] = () => Root("birthMain", typeof(BirthMain)),
+        ["birthConnect"] = () => Root("birthConnectMain", typeof(BirthConnectMain)),
+        ["shop"] = () =>
+        {
+            Root("shopMain", typeof(ShopMain));
+            Root("ButtonDoor", typeof(ShopButtonDoor));
+            Root("Title", typeof(ShopTitle));
+            Root("BG", typeof(ShopBg));
+            Root("Navi", typeof(ShopNavi));
+            Root("ButtonTokuteiSyouhou", typeof(ShopButtonOpenURL));
+            Root("ButtonShikinKessai", typeof(ShopButtonOpenURL));
+        },
+        ["deck"] = () => { Root("deckEditMain", typeof(DeckEditMain)); Root("titleDeck"); },
+        ["catList"] = () => { Root("catListMain", typeof(CatListMain)); Root("titleCatList"); },
+        ["detail"] = () => Root("catDetailMain", typeof(CatDetailMain)),
+        ["nekonabe"] = () => Root("nekonabeEditMain", typeof(NekonabeEditMain)),
+        // friend, mission and camera have no SceneBase of their own: the empty rankingMain holds
+        // the scene's server access; "UI1" is what their main script destroys.
+        ["friend"] = () => { Root("friendMain", typeof(FriendMain), typeof(rankingMain)); Root("UI1"); },
+        ["friendHome"] = () => Root("friendHomeMain", typeof(FriendHomeMain)),
+        ["mission"] = () => { Root("missionMain", typeof(MissionMain), typeof(rankingMain)); Root("UI1"); },
+        ["camera"] = () => { Root("cameraMain", typeof(CameraMain), typeof(rankingMain)); Root("UI1"); },
+        ["cameraGacha"] = () => { Root("CameraGachaMain", typeof(CameraGachaMain)); Root("cameraGachaController", typeof(CameraGachaController)); },
+        ["accessoryGacha"] = () => Root("accessoryGachaMain", typeof(AccessoryGachaMain)),
+        ["AccessoryGachaResult"] = () => Root("accessoryGachaResultMain", typeof(AccessoryGachaResultMain)),
+        ["accessoryBox"] = () => Root("accessoryBoxMain", typeof(AccessoryBoxMain)),
+        // The album's main class comes with a later issue; until then rankingMain holds its server access.
+        ["album"] = () => Root("albumMain", typeof(rankingMain)),
+    };
+
+    static void Root(string name, params Type[] scripts) { Engine.CreateRoot(name, scripts); }
+
+    // Engine.SceneBuilder: every scene has the NGUI panel prefabs go under and a main camera
+    // (the additive "load" scene joins the scene that has them).
+    public static void Build(string name)
+    {
+        Action build;
+        if (!table.TryGetValue(name, out build))
+        {
+            Console.WriteLine("error: no scene named " + name);
+            return;
+        }
+        if (name != "load")
+        {
+            Root("Panel");
+            Root("Main Camera", typeof(Camera));
+        }
+        build();
+    }
+}
