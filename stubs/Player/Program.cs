@@ -21,6 +21,7 @@ static class Program
     {
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         Engine.SceneBuilder = Scenes.Build;
+        Engine.PrefabBuilder = Scenes.BuildPrefab;
         Engine.LoadFirstScene("mediaPlayer");
         string line;
         while (!Engine.QuitRequested && (line = input.ReadLine()) != null)

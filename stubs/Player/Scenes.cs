@@ -46,7 +46,27 @@ static class Scenes
         ["album"] = () => Root("albumMain", typeof(rankingMain)),
     };
 
+    // The parts of the prefabs that the code instantiates from an inspector field ("Script.field"),
+    // each named after its script.
+    static readonly Dictionary<string, Type[]> prefabs = new Dictionary<string, Type[]>
+    {
+        ["HomeMain.UIPrefab"] = new[]
+        {
+            typeof(HomePlayerName), typeof(HomePlayerLv), typeof(HomePlayerExp), typeof(HomePlayerBell),
+            typeof(HomePlayerFish), typeof(HomePlayerCan), typeof(MilkNum), typeof(HomePresentNum),
+            typeof(HomeMissionItemNum), typeof(HomeNoticeNum), typeof(HomeFriendRequestNum),
+        },
+    };
+
     static void Root(string name, params Type[] scripts) { Engine.CreateRoot(name, scripts); }
+
+    // Engine.PrefabBuilder.
+    public static void BuildPrefab(string field, GameObject prefab)
+    {
+        Type[] parts;
+        if (prefabs.TryGetValue(field, out parts))
+            foreach (Type t in parts) Engine.CreateChild(prefab, t.Name, t);
+    }
 
     // Engine.SceneBuilder: every scene has the NGUI panel prefabs go under and a main camera
     // (the additive "load" scene joins the scene that has them).

@@ -5,6 +5,7 @@
 //   SceneBuilder            set by the host; called with a scene name when that scene loads (after
 //                           the old scene's objects are destroyed). It creates the roots with
 //                           CreateRoot; their Awake/OnEnable run when the builder returns.
+//   PrefabBuilder, CreateChild(parent, name, types)  the host fills a blank prefab with its parts.
 //   CreateRoot(name, types) a blank root object with those scripts (the scene table's scripts).
 //                           Their inspector fields still null get blank placeholders first: a
 //                           field typed as a scene table script gets that script, a "...Prefab"
@@ -59,6 +60,19 @@ namespace UnityEngine
         public static bool Busy { get { return WWW.inFlight > 0; } }
 
         // ---- host API ----
+
+        // Set by the host: called with "Script.field" and the blank prefab made for that inspector
+        // field, which the host may fill with the prefab's parts (CreateChild).
+        public static Action<string, GameObject> PrefabBuilder;
+
+        public static GameObject CreateChild(GameObject parent, string name, params Type[] components)
+        {
+            GameObject go = new GameObject(name);
+            go.blank = true;
+            go.transform.Link(parent.transform);
+            foreach (Type t in components) AddComponent(go, t, true);
+            return go;
+        }
 
         public static GameObject CreateRoot(string name, params Type[] components)
         {
@@ -450,7 +464,11 @@ namespace UnityEngine
             {
                 GameObject go = new GameObject(name);
                 go.blank = true;
-                if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0) MakeAsset(go);
+                if (name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    MakeAsset(go);
+                    if (PrefabBuilder != null) PrefabBuilder(owner.GetType().Name + "." + name, go);
+                }
                 else go.transform.Link(owner.transform);
                 return type == typeof(GameObject) || type == typeof(Object) ? go : (Object)go.GetComponent(type);
             }

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+
+// One game on this machine, as the README's start runs it: the game server stand-in on a free
+// port with fresh keys and data, and the player (one run per Run call) with its own PlayerPrefs.
+public sealed class Play : IDisposable
+{
+    static readonly string Root = FindRoot();
+    readonly Dictionary<string, string> env = new();
+    readonly Process server;
+    readonly StringBuilder serverLog = new();
+    readonly string dir = Directory.CreateTempSubdirectory("play").FullName;
+
+    public Play()
+    {
+        foreach (string k in new[] { "DESCRYPT_KEY", "DESCRYPT_IV", "POST_DESCRYPT_KEY", "POST_DESCRYPT_IV" })
+            env[k] = Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(16));
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        env["GAME_SERVER_PORT"] = port.ToString();
+        env["GAME_HOST"] = "127.0.0.1:" + port;
+        env["GAME_SERVER_CERT"] = Path.Combine(dir, "server-cert.pem");
+        env["PLAYERPREFS_FILE"] = PrefsFile;
+        var ready = new ManualResetEventSlim();
+        server = Start("stubs/Server", null);
+        server.OutputDataReceived += (_, e) =>
+        {
+            lock (serverLog) serverLog.AppendLine(e.Data);
+            if (e.Data != null && e.Data.StartsWith("listening")) ready.Set();
+        };
+        server.BeginOutputReadLine();
+        server.BeginErrorReadLine();
+        if (!ready.Wait(TimeSpan.FromSeconds(60))) throw new Exception("the server did not start");
+    }
+
+    public string PrefsFile => Path.Combine(dir, "playerprefs.json");
+
+    // The API calls the server answered so far, as "Class/api code" lines.
+    public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+
+    // Runs the player with these commands; returns what it printed.
+    public string Run(params string[] commands)
+    {
+        string file = Path.Combine(dir, "commands.txt");
+        File.WriteAllLines(file, commands);
+        Process p = Start("stubs/Player", file);
+        var output = new StringBuilder();
+        p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+        p.ErrorDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+        p.BeginOutputReadLine();
+        p.BeginErrorReadLine();
+        if (!p.WaitForExit(TimeSpan.FromMinutes(3))) { p.Kill(true); throw new Exception("the player hung:\n" + output); }
+        p.WaitForExit();
+        lock (output) return output.ToString();
+    }
+
+    // The text after the last `screen` command.
+    public static string LastScreen(string output) => output.Substring(output.LastIndexOf("> screen", StringComparison.Ordinal));
+
+    public void SetPref(string key, object value)
+    {
+        var prefs = File.Exists(PrefsFile) ? JsonSerializer.Deserialize<Dictionary<string, object>>(File.ReadAllText(PrefsFile)) : new();
+        prefs[key] = value;
+        File.WriteAllText(PrefsFile, JsonSerializer.Serialize(prefs));
+    }
+
+    Process Start(string project, string argument)
+    {
+        var info = new ProcessStartInfo("dotnet") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
+        foreach (string a in new[] { "run", "--no-build", "--project", Path.Combine(Root, project) }) info.ArgumentList.Add(a);
+        if (argument != null) { info.ArgumentList.Add("--"); info.ArgumentList.Add(argument); }
+        foreach (var kv in env) info.Environment[kv.Key] = kv.Value;
+        return Process.Start(info);
+    }
+
+    static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string self = "") =>
+        Path.GetDirectoryName(Path.GetDirectoryName(self));
+
+    public void Dispose()
+    {
+        try { server.Kill(true); server.WaitForExit(); } catch (InvalidOperationException) { }
+        try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+}
