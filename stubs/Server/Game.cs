@@ -1,5 +1,5 @@
 // Stands in for the game server's database: one player's data in memory, loaded at start from
-// data/master.json (master data) and data/player.json (the initial player), and the records that
+// data/*.json (master data) and data/player.json (the initial player), and the records that
 // several APIs build from them (shared/server-api.md 2.2).
 using System;
 using System.IO;
@@ -14,7 +14,11 @@ public static class Game
 
     public static void Load(string dir)
     {
-        Master = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "master.json"))).AsObject();
+        // master.json and every other data file but player.json: one file a part of the game.
+        Master = new JsonObject();
+        foreach (string file in Directory.GetFiles(dir, "*.json").Where(f => Path.GetFileName(f) != "player.json").Order())
+            foreach (var pair in JsonNode.Parse(File.ReadAllText(file)).AsObject().ToList())
+                Master[pair.Key] = pair.Value.DeepClone();
         Player = JsonNode.Parse(File.ReadAllText(Path.Combine(dir, "player.json"))).AsObject();
     }
 
