@@ -1,6 +1,7 @@
 // Stands in for the Unity player's host: boots the first scene, runs frames and plays the user's
 // finger and eyes from commands (a file named on the command line, else standard input):
 //   tap NAME            touch down over the active object NAME, hold, lift (and NGUI's OnClick)
+//   hold N NAME         the same, held N frames (a long press)
 //   press Type.method   a button wired in the inspector: that public method of the active Type
 //   type TEXT           into the active UIInput
 //   wait N              N frames (frames while an HTTP request is in flight don't count)
@@ -44,7 +45,12 @@ static class Program
         int n;
         switch (verb)
         {
-            case "tap": Tap(arg); break;
+            case "tap": Tap(arg, 2); break;
+            case "hold":
+                space = arg.IndexOf(' ');
+                if (space > 0 && int.TryParse(arg.Substring(0, space), out n)) Tap(arg.Substring(space + 1).Trim(), n);
+                else Console.WriteLine("error: hold needs a number of frames and a name");
+                break;
             case "press": Press(arg); break;
             case "type": TypeText(arg); break;
             case "wait":
@@ -78,13 +84,12 @@ static class Program
         }
     }
 
-    static void Tap(string name)
+    static void Tap(string name, int frames)
     {
         GameObject go = Engine.FindActive(name);
         if (go == null) { Console.WriteLine("error: no active object " + name); return; }
         Engine.TouchBegin(go);
-        Engine.Frame();
-        Engine.Frame();
+        for (int i = 0; i < frames; i++) Engine.Frame();
         Engine.TouchEnd();
         // NGUI sends OnClick to every script of the clicked object.
         if (go.GetComponents<UIButton>().Length > 0)

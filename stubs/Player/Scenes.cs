@@ -13,8 +13,8 @@ static class Scenes
         ["title"] = () => Root("titleMain", typeof(TitleMain)),
         ["load"] = () => { Root("UI", typeof(NowLoading)); Root("specView"); },
         ["home"] = () => Root("homeMain", typeof(HomeMain)),
-        ["story"] = () => { Root("storyMain", typeof(storyMain)); Root("storyBase"); },
-        ["battle"] = () => Root("battleMain", typeof(BattleMain)),
+        ["story"] = StoryScene.Build,
+        ["battle"] = BattleScene.Build,
         ["scenario1"] = () => Root("scenarioMain", typeof(ScenarioMain), typeof(Utage.AdvEngineStarter)),
         ["birth"] = () => Root("birthMain", typeof(BirthMain)),
         ["birthConnect"] = () => Root("birthConnectMain", typeof(BirthConnectMain)),
@@ -28,9 +28,9 @@ static class Scenes
             Root("ButtonTokuteiSyouhou", typeof(ShopButtonOpenURL));
             Root("ButtonShikinKessai", typeof(ShopButtonOpenURL));
         },
-        ["deck"] = () => { Root("deckEditMain", typeof(DeckEditMain)); Root("titleDeck"); },
-        ["catList"] = () => { Root("catListMain", typeof(CatListMain)); Root("titleCatList"); },
-        ["detail"] = () => Root("catDetailMain", typeof(CatDetailMain)),
+        ["deck"] = CatScenes.BuildDeck,
+        ["catList"] = CatScenes.BuildCatList,
+        ["detail"] = GrowthScenes.Detail,
         ["nekonabe"] = () => Root("nekonabeEditMain", typeof(NekonabeEditMain)),
         // friend, mission and camera have no SceneBase of their own: the empty rankingMain holds
         // the scene's server access; "UI1" is what their main script destroys.
@@ -55,7 +55,28 @@ static class Scenes
             typeof(HomePlayerName), typeof(HomePlayerLv), typeof(HomePlayerExp), typeof(HomePlayerBell),
             typeof(HomePlayerFish), typeof(HomePlayerCan), typeof(MilkNum), typeof(HomePresentNum),
             typeof(HomeMissionItemNum), typeof(HomeNoticeNum), typeof(HomeFriendRequestNum),
+            typeof(ButtonBattle),
+            typeof(ButtonMoveNext), typeof(ButtonMoveBack), typeof(ButtonHomeAdvertisement),
+            typeof(ButtonCat), typeof(ButtonShop),
         },
+        ["HomeMain.partyPrefab"] = new[] { typeof(ButtonUseCan) },
+        ["ButtonCat.catSelectPrefab"] = new[] { typeof(ButtonCatSelectDeck), typeof(ButtonCatSelectList) },
+        ["ButtonMoveNext.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
+        ["ButtonMoveBack.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
+        ["HomeMain.nekojarasiPrefab"] = new[] { typeof(NekojarasiStartButton), typeof(NekojarasiUseNormal), typeof(NekojarasiUseMofuMofu) },
+    };
+
+    // Scripts on a prefab's root object; the parts' fields of their type point at them.
+    static readonly Dictionary<string, Type[]> prefabRoots = new Dictionary<string, Type[]>
+    {
+        ["HomeMain.nekojarasiPrefab"] = new[] { typeof(NekojarasiMain) },
+        ["ButtonCat.catSelectPrefab"] = new[] { typeof(HomeCatSelect) },
+    };
+
+    // Parts that src finds by a name of their own (FindChild), not their script's.
+    static readonly Dictionary<Type, string> partNames = new Dictionary<Type, string>
+    {
+        [typeof(ButtonUseCan)] = "buttonCan",
     };
 
     static void Root(string name, params Type[] scripts) { Engine.CreateRoot(name, scripts); }
@@ -63,9 +84,21 @@ static class Scenes
     // Engine.PrefabBuilder.
     public static void BuildPrefab(string field, GameObject prefab)
     {
-        Type[] parts;
+        Type[] parts, roots;
+        string name;
+        if (!prefabRoots.TryGetValue(field, out roots)) roots = Type.EmptyTypes;
+        foreach (Type t in roots) prefab.AddComponent(t);
         if (prefabs.TryGetValue(field, out parts))
-            foreach (Type t in parts) Engine.CreateChild(prefab, t.Name, t);
+            foreach (Type t in parts)
+            {
+                Component part = Engine.CreateChild(prefab, partNames.TryGetValue(t, out name) ? name : t.Name, t).GetComponent(t);
+                foreach (System.Reflection.FieldInfo f in t.GetFields())
+                    if (Array.IndexOf(roots, f.FieldType) >= 0)
+                    {
+                        UnityEngine.Object.DestroyImmediate(((Component)f.GetValue(part)).gameObject);
+                        f.SetValue(part, prefab.GetComponent(f.FieldType));
+                    }
+            }
     }
 
     // Engine.SceneBuilder: every scene has the NGUI panel prefabs go under and a main camera

@@ -433,7 +433,8 @@ namespace UnityEngine
                         if (!IsSerialized(f)) continue;
                         object v = f.GetValue(c);
                         Type e = ElementType(f.FieldType);
-                        if (v != null && !(e != null && ((IList)v).Count == 0)) continue;
+                        // (an array the script sizes, e.g. new GameObject[5], comes with the inspector's items)
+                        if (v != null && !(e != null && (((IList)v).Count == 0 || ((IList)v)[0] == null))) continue;
                         if (e != null && typeof(Object).IsAssignableFrom(e))
                         {
                             // Objects in the scene come as a few (tabs, buttons); art as a sheet (icons by index).
@@ -502,6 +503,12 @@ namespace UnityEngine
         {
             if (type == typeof(Collider)) type = typeof(BoxCollider);
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.ContainsGenericParameters) return null;
+            // The game's scripts of one family are one to an object: a dog (Dog : UnitBase) has no Cat.
+            foreach (Component c in go.components)
+            {
+                Type b = c.GetType().BaseType;
+                if (b.Assembly.GetName().Name == "Assembly-CSharp" && b.IsAssignableFrom(type)) return null;
+            }
             return AddComponent(go, type, true);
         }
 

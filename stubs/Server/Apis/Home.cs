@@ -1,5 +1,6 @@
 // Stands in for the game server's Home APIs: the home screen's data.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -32,7 +33,7 @@ public static class Home
         r["birthDayCatID"] = string.Join(",", born.Select(c => (int)c["cat_id"]));
 
         JsonObject neko = r["Nekojarasi"].AsObject();
-        foreach (var pair in p["nekojarasi"].AsObject()) neko[pair.Key] = pair.Value.DeepClone();
+        foreach (var pair in Nekojarasi()) neko[pair.Key] = pair.Value.DeepClone();
 
         JsonObject milk = m["milk"].AsObject();
         r["milkData"] = new JsonObject
@@ -42,5 +43,71 @@ public static class Home
             ["pre_text"] = milk["pre_text"].DeepClone(),
         };
         return Game.Ok(r);
+    }
+
+    // The deck cat at deckNo/deckOrder.
+    static JsonObject DeckCat(Post post) => Game.Cats.Select(c => c.AsObject()).First(c =>
+        (int)c["deck_no"] == int.Parse(post["deckNo"]) && (int)c["deck_order"] == int.Parse(post["deckOrder"]));
+
+    static long Now => DateTimeOffset.Now.ToUnixTimeSeconds();
+
+    // deckNo, deckOrder -> healStatus: petting a hurt cat heals heal_per % of its max HP, then
+    // waits wait_sec before the next heal (heal_value 0 meanwhile).
+    public static JsonObject nadeHeal(Post post)
+    {
+        JsonObject cat = DeckCat(post), rule = Game.Master["nadeHeal"].AsObject();
+        int hp = (int)cat["cat_hp"], max = (int)cat["cat_max_hp"], heal = 0;
+        long left = ((long?)cat["next_nade_at"] ?? 0) - Now;
+        if (left <= 0 && hp < max)
+        {
+            heal = Math.Min(max - hp, Math.Max(1, max * (int)rule["heal_per"] / 100));
+            cat["cat_hp"] = hp += heal;
+            cat["next_nade_at"] = Now + (left = (int)rule["wait_sec"]);
+        }
+        return Game.Ok(new JsonObject { ["healStatus"] = new JsonObject { ["heal_value"] = heal, ["cat_hp"] = hp, ["nade_left_time"] = Math.Max(0, left) } });
+    }
+
+    // deckNo, deckOrder -> healStatus: a can fills a hurt cat's HP.
+    public static JsonObject canHeal(Post post)
+    {
+        JsonObject cat = DeckCat(post), u = Game.User;
+        if ((int)u["can"] > 0 && (int)cat["cat_hp"] < (int)cat["cat_max_hp"])
+        {
+            u["can"] = (int)u["can"] - 1;
+            cat["cat_hp"] = (int)cat["cat_max_hp"];
+        }
+        return Game.Ok(new JsonObject { ["healStatus"] = new JsonObject { ["cat_hp"] = cat["cat_hp"].DeepClone(), ["can_num"] = u["can"].DeepClone() } });
+    }
+
+    // useItemType (0 normal, 1 mofumofu) -> Nekojarasi: a teaser starts when none is in use and
+    // the normal one is not waiting, or a mofumofu one is owned.
+    public static JsonObject exeNekojarasi(Post post)
+    {
+        JsonObject n = Game.Player["nekojarasi"].AsObject(), time = Game.Master["nekojarasiTime"].AsObject();
+        JsonObject now = Nekojarasi();
+        bool mofu = post.GetValueOrDefault("useItemType") == "1";
+        if ((int)now["usingItem"] < 0 && (mofu ? (int)n["mofumofuNum"] > 0 : (int)now["waitSec"] <= 0))
+        {
+            n["usingItem"] = mofu ? 1 : 0;
+            n["endAt"] = Now + (int)time[mofu ? "mofumofu_sec" : "normal_sec"];
+            if (mofu) n["mofumofuNum"] = (int)n["mofumofuNum"] - 1;
+            else n["waitAt"] = Now + (int)time["normal_wait_sec"];
+        }
+        JsonObject r = Game.Master["home"]["Nekojarasi"].DeepClone().AsObject();
+        foreach (var pair in Nekojarasi()) r[pair.Key] = pair.Value.DeepClone();
+        return Game.Ok(new JsonObject { ["Nekojarasi"] = r });
+    }
+
+    // The player's teaser now: the one in use (-1 when it has ended), its seconds left, the
+    // normal one's wait and the mofumofu ones owned.
+    static JsonObject Nekojarasi()
+    {
+        JsonObject n = Game.Player["nekojarasi"].AsObject();
+        long end = ((long?)n["endAt"] ?? 0) - Now, wait = ((long?)n["waitAt"] ?? 0) - Now;
+        return new JsonObject
+        {
+            ["usingItem"] = end > 0 ? (int)n["usingItem"] : -1, ["endSec"] = (int)Math.Max(0, end),
+            ["waitSec"] = (int)Math.Max(0, wait), ["mofumofuNum"] = n["mofumofuNum"].DeepClone(),
+        };
     }
 }

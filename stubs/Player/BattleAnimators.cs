@@ -1,0 +1,53 @@
+// Stands in for the battle's animator controllers (assets of the battle scene and of the cat and
+// dog prefabs): after the scripts' Update, as Unity's Animator does, it plays the state that the
+// controller's transitions lead to from the parameters the scripts set, and entering a state runs
+// the events of its clip on the scripts beside the Animator (blank clips end at once). An effect's
+// one-shot animation ends as it starts, with its last event (clipEnd).
+using System.Reflection;
+using UnityEngine;
+
+public class BattleAnimators : MonoBehaviour
+{
+    public string unit;   // "" the battle, "cat" or "dog"
+    public string clipEnd;
+    Animator animator;
+    string state;
+
+    void Awake() { animator = GetComponent<Animator>(); }
+
+    void Start() { if (!string.IsNullOrEmpty(clipEnd)) Event(clipEnd); }
+
+    bool On(string parameter) { return animator.GetBool(parameter); }
+
+    string Next()
+    {
+        if (unit == "")
+            return On("lose") ? "lose" : On("clear") ? "clear" : On("win") ? "win"
+                : On("sntStart") || On("snt") || On("sntFinish") ? "superNadenadeTime"
+                : On("battlePhase") ? "battlePhase" : On("battleStart") ? "battleStart" : "start";
+        return unit + (On("die") ? "Die" : On("move") ? "Move"
+            : On("attack") ? "Attack" : On("damage") ? "Damage" : On("glad") ? "Glad" : On("jump") ? "Jump" : "Idle");
+    }
+
+    void LateUpdate()
+    {
+        if (unit == "" && Time.frameCount % 100 == 0) Debug.Log("DBG auto=" + BattleMain.autoFlg + " pause=" + BattleMain.pauseFlg + " sb=" + (GameObject.Find("startButton(Clone)") != null)); // TEMPDBG
+        if (!string.IsNullOrEmpty(clipEnd)) return;
+        string next = Next();
+        if (next == state) return;
+        state = next; Debug.Log("STATE " + transform.root.name + "/" + name + " " + next + " f" + Time.frameCount); // TEMPDBG
+        animator.Play("Base Layer." + next);
+        if (next == "dogAttack") Event("parentAttack");
+        if (next == "dogDamage" || next == "catDamage") Event("parentDamageFinish");
+    }
+
+    // An animation event: the method of that name on every script of the Animator's object.
+    void Event(string method)
+    {
+        foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+        {
+            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (m != null) m.Invoke(mb, null);
+        }
+    }
+}

@@ -1,0 +1,173 @@
+// Stands in for the game server's Battle APIs: a story stage's battle (data/battle.json), the
+// party's HP kept between waves, continues, and the rewards of a win.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server.Apis;
+
+public static class Battle
+{
+    static int Int(Post post, string key) => int.TryParse(post.GetValueOrDefault(key, ""), out int v) ? v : 0;
+    // A stage's battle (battle.json) with its story fields (story.json); null if it has no battles.
+    static JsonObject Stage(int id)
+    {
+        JsonObject s = Game.Master["battleStages"][id.ToString()]?.DeepClone().AsObject() ?? new JsonObject();
+        foreach (var f in Game.Master["stages"]?[id.ToString()]?.AsObject() ?? new JsonObject()) s[f.Key] = f.Value.DeepClone();
+        return s.ContainsKey("battles") ? s : null;
+    }
+    static JsonObject Clears => (Game.Player["stage_clears"] ??= new JsonObject()).AsObject();
+    static JsonObject Fight => Game.Player["battle"].AsObject();
+
+    // The deck's user cats in deck order.
+    static JsonObject[] Party(int deckNo) => Game.Cats.Select(c => c.AsObject()).Where(c => (int)c["deck_no"] == deckNo)
+        .OrderBy(c => (int)c["deck_order"]).ToArray();
+
+    // deckNo, stageID, friendID, startCnt -> the party, the stage and its waves of enemies.
+    public static JsonObject init(Post post)
+    {
+        int deckNo = Int(post, "deckNo"), stageId = Int(post, "stageID");
+        JsonObject stage = Stage(stageId);
+        if (stage == null) return new JsonObject { ["result_code"] = 200, ["status"] = 202, ["text"] = "このステージはないにゃ！", ["result"] = new JsonObject() };
+        Game.Player["battle"] = new JsonObject { ["deck_no"] = deckNo, ["stage_id"] = stageId, ["friend_id"] = Int(post, "friendID") };
+        var s = new JsonObject();
+        foreach (var pair in stage) if (pair.Key != "battles") s[pair.Key] = pair.Value.DeepClone();
+        s["clear_num"] = (int?)Clears[stageId.ToString()] ?? 0;
+        var enemies = new JsonObject();
+        var skills = new JsonObject();
+        JsonArray battles = stage["battles"].AsArray();
+        for (int b = 0; b < battles.Count; b++)
+        {
+            var wave = new JsonObject();
+            foreach (JsonNode id in battles[b].AsArray())
+            {
+                JsonObject e = Game.Master["enemies"][id.ToString()].AsObject();
+                wave["enemyNo" + (wave.Count + 1)] = e.DeepClone();
+                foreach (string k in ((string)e["enemy_skill_table"]).Split(',').Where(k => k != "0"))
+                    skills["dogSkill" + k] = Game.Master["dogSkills"][k].DeepClone();
+            }
+            enemies["battleID" + (b + 1)] = wave;
+        }
+        var party = new JsonObject();
+        foreach (JsonObject cat in Party(deckNo)) party["deckOrder" + (party.Count + 1)] = Game.DeckCat(cat);
+        return Game.Ok(new JsonObject
+        {
+            ["UserData"] = Game.UserData(), ["UserCatData"] = party, ["StageData"] = s,
+            ["EnemyData"] = enemies, ["EnemySkillData"] = skills, ["FriendCatData"] = FriendCat(Friend()),
+        });
+    }
+
+    // The support friend of this battle (story.json's friends), if any.
+    static JsonObject Friend() => Game.Master["friends"]?.AsArray().Select(f => f.AsObject())
+        .FirstOrDefault(f => (int)f["friend_id"] == (int)Fight["friend_id"]);
+
+    // The friend's cat fights beside the party (R-DeckCat + isFriend); its stats grow with its level.
+    static JsonObject FriendCat(JsonObject f)
+    {
+        if (f == null) return null;
+        int lv = (int)f["cat_lv"];
+        JsonObject cat = Game.DeckCat(new JsonObject
+        {
+            ["cat_id"] = f["cat_id"].DeepClone(), ["cat_name"] = Game.MasterCat((int)f["cat_id"])["cat_name"].DeepClone(), ["deck_no"] = 0, ["deck_order"] = 0,
+            ["cat_lv"] = lv, ["cat_exp"] = 0, ["cat_max_hp"] = 80 + 10 * lv, ["cat_hp"] = 80 + 10 * lv, ["cat_atk"] = 100 + 10 * lv, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
+        });
+        cat["isFriend"] = (int)f["status"] == 2 ? 1 : 0;
+        cat["leader_skill_status"] = Game.Master["leaderSkills"][f["cat_leader_skill_id"].ToString()].DeepClone();
+        return cat;
+    }
+
+    // catHpStr ("a,b,c" in deck order) -> the party's HP is kept.
+    static void KeepHp(Post post)
+    {
+        string[] hp = post.GetValueOrDefault("catHpStr", "").Split(',');
+        JsonObject[] party = Party((int)Fight["deck_no"]);
+        for (int i = 0; i < party.Length && i < hp.Length; i++)
+            if (int.TryParse(hp[i], out int v)) party[i]["cat_hp"] = Math.Max(0, v);
+    }
+
+    public static JsonObject hpUpdate(Post post)
+    {
+        KeepHp(post);
+        return Game.Ok(new JsonObject());
+    }
+
+    // itemType (1 can, 2 fish) -> the party is revived for one of them.
+    public static JsonObject rebirth(Post post)
+    {
+        string item = Int(post, "itemType") == 1 ? "can" : "fish";
+        if ((int)Game.User[item] < 1) return Game.Code(item == "can" ? 510 : 511);
+        Game.User[item] = (int)Game.User[item] - 1;
+        return Game.Ok(new JsonObject { ["can"] = (int)Game.User["can"], ["fish"] = (int)Game.User["fish"] });
+    }
+
+    public static JsonObject lose(Post post)
+    {
+        KeepHp(post);
+        Game.Player.Remove("battle");
+        return Game.Ok(new JsonObject());
+    }
+
+    // starNum, catHpStr ... -> exp and bells for the win, the dropped cats join the box.
+    public static JsonObject result(Post post)
+    {
+        KeepHp(post);
+        int stageId = (int)Fight["stage_id"];
+        JsonObject stage = Stage(stageId);
+        Clears[stageId.ToString()] = ((int?)Clears[stageId.ToString()] ?? 0) + 1;
+        // Exp: the defeated enemies'; bells: the stage's.
+        JsonObject[] enemies = stage["battles"].AsArray().SelectMany(w => w.AsArray()).Select(id => Game.Master["enemies"][id.ToString()].AsObject()).ToArray();
+        int stars = Int(post, "starNum"), bell = (int)stage["stage_get_bell"], exp = enemies.Sum(e => (int)e["enemy_get_exp"]);
+        Game.User["bell"] = (int)Game.User["bell"] + bell;
+        Game.User["player_exp"] = (int)Game.User["player_exp"] + exp;
+
+        var deck = new JsonObject();
+        foreach (JsonObject cat in Party((int)Fight["deck_no"]))
+        {
+            JsonObject m = Game.MasterCat((int)cat["cat_id"]);
+            int rarity = (int)m["cat_rarity"], preLv = (int)cat["cat_lv"], preExp = (int)cat["cat_exp"];
+            int lv = preLv, e = preExp + exp;
+            while (lv < Game.Master["catExp"][rarity.ToString()].AsArray().Count && e >= Game.CatNextExp(rarity, lv)) lv++;
+            cat["cat_lv"] = lv;
+            cat["cat_exp"] = e;
+            deck["deckOrder" + (deck.Count + 1)] = new JsonObject
+            {
+                ["cat_id"] = m["cat_id"].DeepClone(), ["cat_chara_id"] = m["cat_chara_id"].DeepClone(), ["evo_step_num"] = m["evo_step_num"].DeepClone(),
+                ["cat_pre_lv"] = preLv, ["cat_pre_exp"] = preExp, ["cat_pre_min_exp"] = MinExp(rarity, preLv), ["cat_pre_max_exp"] = Game.CatNextExp(rarity, preLv),
+                ["cat_lv"] = lv, ["cat_exp"] = e, ["cat_now_min_exp"] = MinExp(rarity, lv), ["cat_now_max_exp"] = Game.CatNextExp(rarity, lv),
+            };
+        }
+
+        var drops = new JsonArray();
+        foreach (JsonObject enemy in enemies)
+        {
+            JsonNode drop = enemy["drop_status"];
+            if (drop == null || (int)drop["drop_type"] != 1) continue;
+            drops.Add(drop.DeepClone());
+            JsonObject m = Game.MasterCat((int)drop["drop_cat_id"]);
+            Game.Cats.Add(new JsonObject
+            {
+                ["user_cat_id"] = Game.Cats.Max(c => (int)c["user_cat_id"]) + 1, ["cat_id"] = m["cat_id"].DeepClone(),
+                ["cat_name"] = m["cat_name"].DeepClone(), ["deck_no"] = 0, ["deck_order"] = 0, ["cat_lv"] = 1, ["cat_exp"] = 0,
+                ["cat_max_hp"] = 90, ["cat_hp"] = 90, ["cat_atk"] = 100, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
+            });
+        }
+        JsonObject f = Friend();
+        Game.Player.Remove("battle");
+        return Game.Ok(new JsonObject
+        {
+            ["ResultFriendData"] = f == null ? null : new JsonObject
+            {
+                ["isFriend"] = (int)f["status"] == 2 ? 1 : 0, ["user_id"] = f["friend_id"].DeepClone(), ["player_name"] = f["friend_name"].DeepClone(),
+                ["player_lv"] = f["friend_player_lv"].DeepClone(), ["cat_id"] = f["cat_id"].DeepClone(), ["cat_rarity"] = f["cat_rarity"].DeepClone(),
+                ["element"] = f["cat_element"].DeepClone(), ["cat_lv"] = f["cat_lv"].DeepClone(),
+            },
+            ["ResultBattleData"] = new JsonObject { ["exp"] = exp, ["rank"] = Math.Clamp(stars + 1, 1, 4), ["bonus"] = "", ["bell"] = bell },
+            ["ResultDeckData"] = deck, ["ResultDropData"] = drops, ["ResultDropItemData"] = new JsonArray(),
+        });
+    }
+
+    // The opening battle (after userCreate): the first deck against stage 0, the opening (story.json).
+    public static JsonObject opningInit(Post post) => init(new Post { ["deckNo"] = "1", ["stageID"] = "0" });
+    static int MinExp(int rarity, int lv) => lv > 1 ? Game.CatNextExp(rarity, lv - 1) : 0;
+}

@@ -1,0 +1,110 @@
+// Stands in for the game server's Story APIs: the story map's areas, each area's stages, their
+// enemies and rewards, and the support friends (data/story.json over data/battle.json's stages).
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server.Apis;
+
+public static class Story
+{
+    static readonly string[] UserCatKeys =
+    {
+        "user_cat_id", "user_id", "cat_id", "cat_name", "deck_no", "deck_order", "cat_love", "cat_lv", "cat_lv_cap", "cat_max_lv",
+        "cat_exp", "cat_max_hp", "cat_max_hp_camera_plus", "cat_love_max_hp", "cat_hp", "cat_atk", "cat_atk_camera_plus",
+        "cat_love_atk", "cat_speed", "cat_speed_camera_plus", "element", "cat_rarity", "weapon_type", "mood", "cat_leader_skill_id",
+        "cat_skill_id", "feature_id1", "feature_id2", "feature_id3", "lock_status", "accessory_slot_num", "cat_start_exp",
+        "cat_next_exp", "cat_chara_id", "limit_break_need_num", "combo_max", "combo_atk_per", "def", "cat_awake_lv", "cat_grow_lv",
+        "cat_grow_max_lv", "cat_combo_damage_lv", "cat_combo_max_lv", "cat_def_lv", "damage_plus", "def_plus", "combo_plus", "cat_color",
+    };
+    static readonly string[] EnemyKeys =
+        { "enemy_id", "enemy_element", "enemy_weapon", "enemy_hp", "enemy_atk", "enemy_get_exp", "enemy_wait_table", "enemy_skill_table" };
+    static readonly string[] TimeKeys = { "cat_hp_recover_time", "mood_recover_time", "next_nade_time", "create_time", "last_update_time" };
+
+    static JsonObject Clears => Game.Player["stage_clears"]?.AsObject() ?? new JsonObject();
+
+    // R-UserCat (storyMain.USER_CAT): each key from the user cat, else its master cat, else 0.
+    static JsonObject UserCat(JsonObject cat)
+    {
+        JsonObject master = Game.MasterCat((int)cat["cat_id"]);
+        var o = new JsonObject();
+        foreach (string k in UserCatKeys) o[k] = (cat[k] ?? master[k] ?? 0).DeepClone();
+        foreach (string k in TimeKeys) o[k] = "";
+        int rarity = (int)o["cat_rarity"], lv = (int)o["cat_lv"];
+        o["user_id"] = Game.User["user_id"].DeepClone();
+        int cap = Game.Master["catExp"][rarity.ToString()].AsArray().Count;
+        o["cat_max_lv"] = cap;
+        o["cat_lv_cap"] = cap;
+        o["cat_start_exp"] = lv > 1 ? Game.CatNextExp(rarity, lv - 1) : 0;
+        o["cat_next_exp"] = Game.CatNextExp(rarity, lv);
+        return o;
+    }
+
+    // DATA_STAGE: the battle stage (battle.json) with its story fields (story.json).
+    static JsonObject[] Stages() => Game.Master["stages"].AsObject().Select(pair =>
+    {
+        JsonObject s = Game.Master["battleStages"][pair.Key]?.DeepClone().AsObject() ?? new JsonObject();
+        foreach (var f in pair.Value.AsObject()) s[f.Key] = f.Value.DeepClone();
+        return s;
+    }).ToArray();
+
+    // deck_no (0-based) -> the party cats, all areas, the player's cleared areas and stages.
+    public static JsonObject getSceneStartData(Post post)
+    {
+        JsonObject clears = Clears;
+        var userStages = new JsonArray(clears.Select(c => (JsonNode)new JsonObject
+        {
+            ["user_id"] = Game.User["user_id"].DeepClone(), ["stage_id"] = int.Parse(c.Key), ["stage_clear_times"] = c.Value.DeepClone(),
+            ["create_time"] = "", ["last_update_time"] = "",
+        }).ToArray());
+        // An area the player has cleared a stage of; it is clear when all its stages are.
+        var userAreas = new JsonArray(Stages().GroupBy(s => (int)s["area_id"])
+            .Where(g => g.Any(s => clears.ContainsKey(s["stage_id"].ToString()))).Select(g => (JsonNode)new JsonObject
+            {
+                ["user_id"] = Game.User["user_id"].DeepClone(), ["area_id"] = g.Key, ["create_time"] = "", ["last_update_time"] = "",
+                ["area_is_clear"] = g.All(s => clears.ContainsKey(s["stage_id"].ToString())) ? 1 : 0,
+            }).ToArray());
+        return Game.Ok(new JsonObject
+        {
+            ["UserCatDeck"] = new JsonArray(Game.Cats.Where(c => (int)c["deck_no"] > 0).Select(c => (JsonNode)UserCat(c.AsObject())).ToArray()),
+            ["AllAreaData"] = Game.Master["areas"].DeepClone(),
+            ["UserAreaData"] = userAreas,
+            ["UserStageData"] = userStages,
+            ["LeaderSkillData"] = new JsonArray(Game.Master["leaderSkills"].AsObject().Select(p => p.Value.DeepClone()).ToArray()),
+            ["isCatCountOverflow"] = Game.Cats.Count >= (int)Game.User["cat_max"],
+            ["existNowRanking"] = false, ["existOldRanking"] = false, ["existRankingReward"] = false,
+        });
+    }
+
+    // areaID -> the area's stages with their enemies and rewards, and the support friends.
+    public static JsonObject getStageDataBelongToArea(Post post)
+    {
+        int area = int.TryParse(post.GetValueOrDefault("areaID", ""), out int a) ? a : 0;
+        JsonObject[] stages = Stages().Where(s => (int)s["area_id"] == area).ToArray();
+        var enemies = new JsonArray();
+        foreach (JsonObject s in stages)
+        {
+            JsonArray battles = s["battles"].AsArray();
+            for (int b = 0; b < battles.Count; b++)
+                for (int n = 0; n < battles[b].AsArray().Count; n++)
+                {
+                    JsonObject e = Game.Master["enemies"][battles[b][n].ToString()].AsObject();
+                    var row = new JsonObject { ["stage_id"] = s["stage_id"].DeepClone(), ["battle_id"] = b + 1, ["enemy_no"] = n + 1 };
+                    foreach (string k in EnemyKeys) row[k] = e[k].DeepClone();
+                    row["drop_cat_table"] = (e["drop_status"]?["drop_cat_id"] ?? 0).ToString();
+                    enemies.Add(row);
+                }
+            s.Remove("battles");
+        }
+        var ids = stages.Select(s => (int)s["stage_id"]).ToList();
+        JsonArray friends = Game.Master["supportFriends"].AsArray();
+        return Game.Ok(new JsonObject
+        {
+            ["StageData"] = new JsonArray(stages.Cast<JsonNode>().ToArray()),
+            ["StageEnemyData"] = enemies,
+            ["StageRewardData"] = new JsonArray(Game.Master["stageRewards"].AsArray().Where(r => ids.Contains((int)r["stage_id"])).Select(r => r.DeepClone()).ToArray()),
+            ["FriendData"] = friends.DeepClone(),
+            ["FriendLeaderSkillData"] = new JsonArray(friends.Select(f => Game.Master["leaderSkills"][f["cat_leader_skill_id"].ToString()].DeepClone()).ToArray()),
+        });
+    }
+}
