@@ -7,6 +7,8 @@ public class AccessoryGacha : MonoBehaviour {
 
     public GameObject normalButton;
 
+    public GameObject fishWindowPrefab;
+
     void Awake() {
     }
 
@@ -16,5 +18,14 @@ public class AccessoryGacha : MonoBehaviour {
     }
 
     void Update() {
+    }
+
+    // The fish lottery buttons (inspector): the fish window for one or ten.
+    public void openFishWindowOne() {
+        AccessoryGachaFishWindow.Instantiate(fishWindowPrefab, Vector3.zero, () => {});
+    }
+
+    public void openFishWindowMulti() {
+        AccessoryGachaFishWindow.Instantiate(fishWindowPrefab, Vector3.zero, () => {}, true);
     }
 }

@@ -12,7 +12,7 @@ public class ButtonResultNext : ButtonBase {
 			bool replayFlg = LoadDataBase<BattleData>.Instance.stageData.getValue("clear_num", 0) == 0 ? false : true;
 			bool storySkipFlg = PlayerPrefs.GetInt("storySkip", 1) == 1 ? true : false;
 
-			Utage.AdvEngineStarter.loadTsvUrl = Util.getScenarioTsvURL(stageId);
+			Utage.AdvEngineStarter.loadTsvUrl = Util.getScenarioTsvURL(stageId, true);
 			if (LoadDataBase<BattleData>.Instance.stageData.getValue("stage_is_epilogue", 0) == 0 || (replayFlg == true && storySkipFlg == true)) {
 				LoadDataBase<HomeData>.Instance.homeInit();
 			} else {

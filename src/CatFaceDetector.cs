@@ -82,14 +82,6 @@ public class CatFaceDetector : MonoBehaviour{
 	
 	private static bool inited = false;
 	
-	[DllImport("hello-jni")]
-	private static extern void cppDetectCatFace(IntPtr colors, int width, int height
-		, ref double out_timecost
-		, ref bool out_detected
-		, ref double out_dfValue
-		, ref int out_colorType
-		);
-	
 	/// <summary>
 	/// 猫顔を検出し、その結果を返す。
 	/// </summary>
@@ -110,7 +102,7 @@ public class CatFaceDetector : MonoBehaviour{
 		int 		colorTypeCode 	= 0;
 		
 		try {
-			cppDetectCatFace (pPixelColors, width, height
+			HelloJni.cppDetectCatFace (pPixelColors, width, height
 				,ref timecost
 				,ref detected
 				,ref dfValue

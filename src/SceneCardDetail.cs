@@ -38,7 +38,7 @@ public class SceneCardDetail : MonoBehaviour
             d.cat_id = r.getValue<int>("cat_id");
             d.chara_id = r.getValue<int>("cat_chara_id");
 
-            d.cat_color = r.getValue<CatColorConst>("cat_color");
+            d.cat_color = r.getEnumValue<CatColorConst>("cat_color");
             Debug.Log("===================== cat_color:" + d.cat_color);
             d.element = r.getEnumValue<ElementConst>("element");
             d.cat_rarity = r.getEnumValue<RarityConst>("cat_rarity");

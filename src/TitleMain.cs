@@ -1,7 +1,8 @@
 /*
  * The title scene. The first SceneBase.Awake registers the device; a tap on the title starts the
  * game: a player who has not finished the opening battle registers through StartMain's popup
- * (terms, name, then the opening battle), a returning player logs in and goes home.
+ * (terms, name, then the opening battle), a returning player logs in and goes home. The transfer
+ * button takes over a player from another device.
  */
 using UnityEngine;
 using System.Collections;
@@ -9,6 +10,8 @@ using System.Collections;
 public class TitleMain : SceneBase
 {
 	public StartMain startMainPrefab;
+
+	public GameObject deviceChangeCodeInputPrefab;
 
 	private bool starting;
 
@@ -25,10 +28,20 @@ public class TitleMain : SceneBase
 		}
 	}
 
+	// The title's transfer button (inspector): takes over a player from another device.
+	public void onDeviceChange()
+	{
+		if (!starting) {
+			starting = true;
+			Instantiate(deviceChangeCodeInputPrefab);
+		}
+	}
+
 	void LateUpdate()
 	{
-		// Declining the terms closes the popup: the title waits for the next tap.
-		if (starting && !moving && FindObjectOfType(typeof(StartMain)) == null && !dbAccesser.nowLoading) {
+		// Declining the terms or closing the transfer: the title waits for the next tap.
+		if (starting && !moving && FindObjectOfType(typeof(StartMain)) == null
+			&& FindObjectOfType(typeof(DeviceChangeCodeInputMain)) == null && !dbAccesser.nowLoading) {
 			starting = false;
 		}
 	}

@@ -70,7 +70,8 @@ public class UtilBattle
 	/// <returns>乱数の範囲</returns>
 	/// <param name="rarity">レアリティ.</param>
 	public static float[] getRearityBonus(RarityConst rarity){
-		return rarityTable[(int)rarity];
+		// RarityConst is 1-based (N = 1); a dog has none (0) and takes the first row.
+		return rarityTable[Mathf.Max((int)rarity - 1, 0)];
 	}
 
 	/// <summary>

@@ -23,11 +23,12 @@ public class GrowthTests
     public void C6_TwoKatsuobushiRaiseALevel_AnItemNotOwnedIsRefused()
     {
         var (play, output) = Detail("press CardDetailImage.onKyouka", "press ItemUseWindow.nextItem", "press ItemUseWindow.use", "screen",
-            "press DialogPopup.onYes", "press ItemUseWindow.backItem", "press PowerUpItemUseNum.addNum", "press ItemUseWindow.use", "wait 30",
+            "press DialogPopup.onYes", "press ItemUseWindow.backItem", "press PowerUpItemUseNum.addNum", "screen", "press ItemUseWindow.use", "wait 30",
             "tap powerUpEffect(Clone)", "tap powerUpEffect(Clone)", "screen", "press PowerUpResult.close", "wait 100", "screen");
         using (play)
         {
             Assert.Contains("labelMessage: 持ってないにゃ！", output);
+            Assert.Contains("labelLvAfter: 2", output.Split("> screen")[2]);
             Assert.Equal(1, Count(play.ServerLog, "PowerUp/exePowerUp 200"));
             Assert.Contains("lv_after: 2", output);
             Assert.Contains("hp_after: 95", output);
@@ -54,6 +55,104 @@ public class GrowthTests
             string screen = Play.LastScreen(output);
             Assert.Contains("love: 100", screen);
             Assert.Contains("cat_name: ユキ", screen);
+        }
+    }
+
+    [Fact]
+    public void C7_AtMaxLevelGoldBellsRaiseTheMaxLevel_ASecondTimeTheyAreShort()
+    {
+        string[] feed = { "press ItemUseWindow.use", "wait 30", "tap powerUpEffect(Clone)", "tap powerUpEffect(Clone)", "press PowerUpResult.close", "wait 100" };
+        var (play, output) = Detail(new[] { "press CardDetailImage.onKyouka", "press ItemUseWindow.backItem", "press PowerUpItemUseNum.addNum" }
+            .Concat(feed).Concat(new[] { "press CardDetailImage.onKyouka", "press LimitBreakItemUseWindow.use", "wait 100", "screen",
+            "press CardDetailImage.onKyouka", "press ItemUseWindow.backItem" }).Concat(feed)
+            .Concat(new[] { "press CardDetailImage.onKyouka", "press LimitBreakItemUseWindow.use", "screen" }).ToArray());
+        using (play)
+        {
+            string[] screens = output.Split("> screen");
+            Assert.Contains("cat_lv: 10", screens[1]);
+            Assert.Contains("cat_max_lv: 15", screens[1]);
+            Assert.Equal(1, Count(play.ServerLog, "PowerUp/exeLimitBreak 200"));
+            Assert.Contains("cat_lv: 15", screens[2]);
+            Assert.Contains("labelBeforeBell: 0", screens[2]);
+            Assert.Contains("labelMessage: 金の鈴が足りないにゃ！", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void C8_EvolvingWantsLove_AfterMilkTheCatEvolves()
+    {
+        var (play, output) = Detail("press CardDetailImage.onSinnka", "press EvoItemUseWindow.use", "screen", "press DialogPopup.onYes",
+            "press EvoItemUseWindow.close", "press CardDetailInfo.onLoveUpButton", "press DialogPopup.onYes", "wait 10", "press DialogPopup.onYes",
+            "tap buttonReturnPrefab(Clone)", "wait 300", "tap Tutorial", "hold 230 picParent", "wait 60",
+            "press CardDetailImage.onSinnka", "press EvoItemUseWindow.use", "wait 150", "tap evolutionPrefab(Clone)", "wait 100", "screen");
+        using (play)
+        {
+            Assert.Contains("labelMessage: 親愛度が足りないにゃ！", output);
+            Assert.Equal(1, Count(play.ServerLog, "Evolution/Evolution 200"));
+            string screen = Play.LastScreen(output);
+            Assert.Contains("cat_combo_max: 4", screen);
+            Assert.Contains("cat_need_exp: 150", screen);
+        }
+    }
+
+    [Fact]
+    public void C13_C14_TheCafeShowsTheFruits_ApplesRaiseTheComboDamageUntilTheyRunShort()
+    {
+        var (play, output) = Detail("press ButtonCafe.openCafeMenu", "wait 10", "tap Tutorial", "tap Tutorial", "tap ButtonCafeItemList", "wait 10",
+            "screen", "press cafeListController.closePopup", "tap ButtonCafeMenuOrder", "press cafeOrderController.exeGrowth", "wait 30",
+            "tap happyUpEffect(Clone)", "wait 100", "screen", "tap Tutorial", "tap ButtonCafeMenuOrder", "press cafeOrderController.exeGrowth", "screen");
+        using (play)
+        {
+            Assert.Contains("m_FluitNumberList0: 3", output);
+            Assert.Contains("m_FluitNumberList1: 1", output);
+            Assert.Equal(1, Count(play.ServerLog, "DeckEdit/executeCafeLevelUp 200"));
+            Assert.Contains("m_HappyLevel: 1/2", output);
+            Assert.Contains("m_DamageValue: (+5%)", output);
+            string screen = Play.LastScreen(output);
+            Assert.Contains("m_MyNumLabel: ×1", screen);
+            Assert.Contains("labelMessage: 材料が足りないにゃ!", screen);
+        }
+    }
+
+    // A returning player in the cat pot (home's cat button): シロ Lv3 (4, in reserve) and シロ (3, in deck 2).
+    static (Play play, string output) Pot(params string[] commands)
+    {
+        var play = new Play();
+        play.Run(Boot);
+        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
+        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300", "tap ButtonCat", "tap ButtonCatSelectPot", "wait 30", "tap Tutorial", "tap Tutorial" }
+            .Concat(commands).ToArray()));
+    }
+
+    [Fact]
+    public void C11_TheFirstCatTakesTheSecondsCameraBonus_ASecondPotWantsGoldBells()
+    {
+        var (play, output) = Pot("tap cat4", "tap cat3", "tap executeButton", "tap okButton", "wait 30", "tap nekonabeEffect(Clone)", "wait 10",
+            "screen", "press NekonabeResult.close", "tap cat4", "tap cat3", "tap executeButton", "tap okButton", "screen");
+        using (play)
+        {
+            Assert.Equal(1, Count(play.ServerLog, "DeckEdit/exeNekonabe 200"));
+            string[] screens = output.Split("> screen");
+            Assert.Contains("hp_before: 30\n  hp_after: 0\n  atk_before: 16\n  atk_after: 0", screens[1].Replace("\r", ""));
+            Assert.Contains("labelBeforeBell: 0", screens[2]);
+            Assert.Contains("labelMessage: 金の鈴が足りないにゃ！", screens[2]);
+        }
+    }
+
+    [Fact]
+    public void C12_APartyCatCannotBeEaten_TheOtherWayRoundシロAwakes()
+    {
+        var (play, output) = Pot("tap cat4", "tap cat3", "tap kakuseiButton", "screen", "press DialogPopup.onYes",
+            "tap catPos1", "tap removeButton", "tap catPos2", "tap removeButton", "tap cat3", "tap cat4", "tap kakuseiButton", "tap okButton",
+            "wait 30", "tap awakeEffect(Clone)", "wait 10", "screen", "press KakuseiResult.close", "wait 10", "screen");
+        using (play)
+        {
+            string[] screens = output.Split("> screen");
+            Assert.Contains("labelMessage: 編成中のにゃんこが消えてしまうにゃ。", screens[1]);
+            Assert.Equal(1, Count(play.ServerLog, "DeckEdit/exeKakusei 200"));
+            Assert.Contains("happyLevel_after: 4", screens[2]);
+            Assert.Contains("AwakeLevelText: 1", screens[3]);
+            Assert.DoesNotContain("textLevel: 3", screens[3]);
         }
     }
 }

@@ -42,6 +42,9 @@ public sealed class Play : IDisposable
         if (!ready.Wait(TimeSpan.FromSeconds(60))) throw new Exception("the server did not start");
     }
 
+    // The settings (environment variables) the server and the player run with.
+    public IReadOnlyDictionary<string, string> Settings => env;
+
     public string PrefsFile => Path.Combine(dir, "playerprefs.json");
 
     // The API calls the server answered so far, as "Class/api code" lines.
@@ -76,10 +79,28 @@ public sealed class Play : IDisposable
     Process Start(string project, string argument)
     {
         var info = new ProcessStartInfo("dotnet") { WorkingDirectory = dir, RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (string a in new[] { "run", "--no-build", "--project", Path.Combine(Root, project) }) info.ArgumentList.Add(a);
-        if (argument != null) { info.ArgumentList.Add("--"); info.ArgumentList.Add(argument); }
+        info.ArgumentList.Add(Built(project));
+        if (argument != null) info.ArgumentList.Add(argument);
         foreach (var kv in env) info.Environment[kv.Key] = kv.Value;
         return Process.Start(info);
+    }
+
+    // The program a project builds (built before the tests: see Tests.csproj).
+    static readonly Dictionary<string, string> built = new();
+
+    internal static string Built(string project)
+    {
+        lock (built)
+        {
+            if (!built.TryGetValue(project, out string path))
+            {
+                var info = new ProcessStartInfo("dotnet", "msbuild -getProperty:TargetPath " + Path.Combine(Root, project)) { RedirectStandardOutput = true };
+                using Process p = Process.Start(info);
+                built[project] = path = p.StandardOutput.ReadToEnd().Trim();
+                p.WaitForExit();
+            }
+            return path;
+        }
     }
 
     static string FindRoot([System.Runtime.CompilerServices.CallerFilePath] string self = "") =>

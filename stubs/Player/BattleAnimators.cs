@@ -31,11 +31,10 @@ public class BattleAnimators : MonoBehaviour
 
     void LateUpdate()
     {
-        if (unit == "" && Time.frameCount % 100 == 0) Debug.Log("DBG auto=" + BattleMain.autoFlg + " pause=" + BattleMain.pauseFlg + " sb=" + (GameObject.Find("startButton(Clone)") != null)); // TEMPDBG
         if (!string.IsNullOrEmpty(clipEnd)) return;
         string next = Next();
         if (next == state) return;
-        state = next; Debug.Log("STATE " + transform.root.name + "/" + name + " " + next + " f" + Time.frameCount); // TEMPDBG
+        state = next;
         animator.Play("Base Layer." + next);
         if (next == "dogAttack") Event("parentAttack");
         if (next == "dogDamage" || next == "catDamage") Event("parentDamageFinish");

@@ -1,6 +1,7 @@
 // Stands in for the deck and cat list scenes (not in the repository): their main script and title,
 // and the prefabs with the parts their code finds by name or reads from fields (deck and slot
-// buttons, element tabs, sort buttons, the reserve cat, the summary zone's tabs and OK button).
+// buttons, the deck cat, element tabs, sort buttons, the reserve cat and its lock, the card's
+// accessory slots, the summary zone's tabs and OK button).
 using System;
 using UnityEngine;
 
@@ -15,8 +16,10 @@ static class CatScenes
         main.buttonHomePrefab = Prefab("buttonHomePrefab", typeof(DeckEditButtonHome));
         main.buttonReturnPrefab = Prefab("buttonReturnPrefab", typeof(DeckEditButtonReturn));
         main.buttonOpenSortMenuPrefab = Prefab("buttonOpenSortMenuPrefab", typeof(DeckEditOpenSortMenuButton));
+        main.accessorySlotPrefab = Prefab("accessorySlotPrefab", typeof(AccessorySlot));
         main.editAutoButtonPrefab = Prefab("editAutoButtonPrefab", typeof(DeckEditButtonAuto));
         main.deckZonePrefab = Prefab("deckZonePrefab", typeof(DeckZone));
+        main.deckZonePrefab.GetComponent<DeckZone>().DeckCatPrefab = Prefab("DeckCatPrefab", typeof(DeckCat));
         for (int i = 1; i <= 4; i++)
         {
             Engine.CreateChild(main.deckZonePrefab, "deckButton" + i, typeof(DeckEditDeckSelectButton)).GetComponent<DeckEditDeckSelectButton>().deckID = i;
@@ -34,6 +37,7 @@ static class CatScenes
         main.buttonHomePrefab = Prefab("buttonHomePrefab", typeof(DeckEditButtonHome));
         main.buttonReturnPrefab = Prefab("buttonReturnPrefab", typeof(DeckEditButtonReturn));
         main.buttonOpenSortMenuPrefab = Prefab("buttonOpenSortMenuPrefab", typeof(DeckEditOpenSortMenuButton));
+        main.accessorySlotPrefab = Prefab("accessorySlotPrefab", typeof(AccessorySlot));
         main.CatSummaryZonePrefab = Prefab("CatSummaryZonePrefab", typeof(CatSummaryZone));
         GameObject tab = Engine.CreateChild(main.CatSummaryZonePrefab, "tab");
         Engine.CreateChild(tab, "BtnCatList", typeof(DeckEditButton));
@@ -41,8 +45,8 @@ static class CatScenes
         Engine.CreateChild(Engine.CreateChild(main.CatSummaryZonePrefab, "RemoveMode"), "btnOK", typeof(DeckEditButton));
     }
 
-    // The reserve cats' zone: an element tab each, and the reserve cat with its lock button.
-    static GameObject ReserveZone()
+    // The reserve cats' zone: an element tab each, and the reserve cat with its lock button and its check mark, off.
+    internal static GameObject ReserveZone()
     {
         GameObject zone = Prefab("reserveZonePrefab", typeof(ReserveZone));
         string[] tabs = { "tabAll", "tabFire", "tabWater", "tabWind", "tabShine", "tabDark" };
@@ -50,7 +54,8 @@ static class CatScenes
             Engine.CreateChild(zone, tabs[i], typeof(DeckEditElementSelectButton)).GetComponent<DeckEditElementSelectButton>().elementFilter =
                 i == 0 ? global::ReserveZone.FILTER_ELEMENT.ALL : (global::ReserveZone.FILTER_ELEMENT)(1 << i);
         GameObject cat = Prefab("reserveCat", typeof(ReserveCat), typeof(ScreenName));
-        Engine.CreateChild(cat, "lockButton", typeof(DeckEditLockButton));
+        Engine.CreateChild(cat, "btnLock", typeof(DeckEditLockButton));
+        Engine.CreateChild(cat, "Check").SetActive(false);
         zone.GetComponent<ReserveZone>().reserveCatPrefab = cat;
         return zone;
     }

@@ -2,6 +2,7 @@
 // the window prefabs of inspector fields with the parts their scripts find by name, and the
 // effects with their clips' events (EffectClip).
 using System;
+using System.Linq;
 using UnityEngine;
 
 static class GrowthScenes
@@ -13,6 +14,34 @@ static class GrowthScenes
         main.itemUseWindow = Prefab("itemUseWindow", typeof(ItemUseWindow));
         foreach (string part in new[] { "listNum", "buttonPlus", "buttonMinus" }) Engine.CreateChild(main.itemUseWindow, part);
         main.itemUseWindow.GetComponent<ItemUseWindow>().effectPrefab = Clip(Prefab("powerUpEffect", typeof(PowerUpEffect)), "eatStart", "eatEnd");
+    }
+
+    // The cat pot scene: nekonabeEditMain, the reserve cats (as the deck's), the pot's two places,
+    // the fusion and awakening windows and their effects.
+    public static void Nekonabe()
+    {
+        NekonabeEditMain main = Engine.CreateRoot("nekonabeEditMain", typeof(NekonabeEditMain)).GetComponent<NekonabeEditMain>();
+        main.reserveZonePrefab = CatScenes.ReserveZone();
+        main.nekonabeZonePrefab = Prefab("nekonabeZonePrefab", typeof(NekonabeZone));
+        for (int i = 1; i <= 2; i++)
+            Engine.CreateChild(main.nekonabeZonePrefab, "catPos" + i, typeof(DeckEditCatPosButton)).GetComponent<DeckEditCatPosButton>().order = i;
+        main.itemUseWindow = Prefab("itemUseWindow", typeof(NekonabeItemUseWindow));
+        main.itemUseWindow.GetComponent<NekonabeItemUseWindow>().effectPrefab = Clip(Prefab("nekonabeEffect", typeof(NekonabeEffect)), Goro);
+        main.itemUseWindow_Kakusei = Prefab("itemUseWindow_Kakusei", typeof(KakuseiItemUseWindow));
+        main.itemUseWindow_Kakusei.GetComponent<KakuseiItemUseWindow>().effectPrefab =
+            Clip(Prefab("awakeEffect", typeof(AwakeEffect)), Goro.Concat(new[] { "awakeFinish", "finishEffect" }).ToArray());
+    }
+
+    static readonly string[] Goro = { "goroStart", "animeEffect1", "animeEffect2", "animeEffect3", "animeEffect4", "animeEffect5", "animeEffect6" };
+
+    // Engine.PrefabBuilder's part for these prefabs: the cafe menu's order and fruit-list buttons,
+    // the order window's effect.
+    public static void Prefab(string field, GameObject prefab)
+    {
+        if (field == "ButtonCafe.cafeWindowPrefab")
+            foreach (Type t in new[] { typeof(ButtonCafeMenuOrder), typeof(ButtonCafeItemList) }) Engine.CreateChild(prefab, t.Name, t);
+        if (field == "cafeMenuController.cafeOrderPrefab")
+            prefab.AddComponent<cafeOrderController>().m_EffectObj = Clip(Prefab("happyUpEffect", typeof(HappyUpEffect)), "eatStart", "eatEnd");
     }
 
     static GameObject Prefab(string name, params Type[] scripts)

@@ -92,7 +92,7 @@ static class Program
         for (int i = 0; i < frames; i++) Engine.Frame();
         Engine.TouchEnd();
         // NGUI sends OnClick to every script of the clicked object.
-        if (go.GetComponents<UIButton>().Length > 0)
+        if (go.GetComponents<UIButton>().Length > 0 || go.GetComponents<UIInput>().Length > 0)
             foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
             {
                 MethodInfo m = mb.GetType().GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);

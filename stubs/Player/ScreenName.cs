@@ -7,8 +7,10 @@ class ScreenName : MonoBehaviour
 {
     void LateUpdate()
     {
-        ReserveCat cat = GetComponent<ReserveCat>();
-        DeckEditSortButton sort = GetComponent<DeckEditSortButton>();
-        name = cat != null ? "cat" + cat.USER_CAT_ID : "sort" + sort.sort;
+        foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+        {
+            if (mb is ReserveCat) name = "cat" + ((ReserveCat)mb).USER_CAT_ID;
+            if (mb is DeckEditSortButton) name = "sort" + ((DeckEditSortButton)mb).sort;
+        }
     }
 }

@@ -4,9 +4,12 @@
 // Settings (environment variables):
 //   DESCRYPT_KEY, DESCRYPT_IV, POST_DESCRYPT_KEY, POST_DESCRYPT_IV  base64 of 16 bytes, as the client's
 //   GAME_SERVER_PORT (8780)
-//   GAME_SERVER_CERT  where the self-signed certificate's PEM is written (server-cert.pem)
+//   GAME_SERVER_CERT  where the self-signed certificate's PEM is written (server-cert.pem); a file
+//                     "result_code" beside it holding a code (502 resource update, 503/504
+//                     maintenance, 505 version up, 500 busy) is the answer to every call while it is there
 //   GAME_SERVER_DATA  the data files (the project's data/, copied beside the program)
-// Each API is a public static method Server.Apis.<Class>.<api>(Post) returning the response map.
+// Each API is a public static method Server.Apis.<Class>.<api>(Post) returning the response map
+// (<api>_ where the API is named as its class).
 global using Post = System.Collections.Generic.Dictionary<string, string>;
 using System;
 using System.Collections.Generic;
@@ -49,7 +52,7 @@ Game.Load(Setting("GAME_SERVER_DATA", Path.Combine(AppContext.BaseDirectory, "da
 var apis = typeof(Game).Assembly.GetTypes()
     .Where(t => t.Namespace == "Server.Apis" && !t.IsNested)
     .SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly), (t, m) => (t, m))
-    .ToDictionary(x => x.t.Name + "/" + x.m.Name, x => x.m.CreateDelegate<Func<Post, JsonObject>>());
+    .ToDictionary(x => x.t.Name + "/" + x.m.Name.TrimEnd('_'), x => x.m.CreateDelegate<Func<Post, JsonObject>>());
 
 // A self-signed certificate for 127.0.0.1 and localhost, whose public part the client trusts.
 using var rsa = RSA.Create(2048);
@@ -61,6 +64,7 @@ request.CertificateExtensions.Add(names.Build());
 using var made = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
 var cert = X509CertificateLoader.LoadPkcs12(made.Export(X509ContentType.Pfx), null);
 File.WriteAllText(Setting("GAME_SERVER_CERT", "server-cert.pem"), made.ExportCertificatePem());
+string noticeFile = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(Setting("GAME_SERVER_CERT", "server-cert.pem"))), "result_code");
 
 byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 byte[] bundle = new byte[16];
@@ -82,6 +86,7 @@ app.Run(async ctx =>
         string name = post == null ? "(unreadable)" : post.GetValueOrDefault("c") + "/" + post.GetValueOrDefault("f");
         JsonObject answer;
         if (post == null) answer = Game.Code(400);
+        else if (File.Exists(noticeFile)) answer = Game.Code(int.Parse(File.ReadAllText(noticeFile)));
         else if (!apis.TryGetValue(name, out var api)) answer = Game.Code(404);
         else
         {

@@ -23,6 +23,12 @@ public class UIInput : MonoBehaviour
         set { mDefaultText = value ?? ""; UpdateLabel(); }
     }
 
+    // A click on the input gives it the focus.
+    void OnClick()
+    {
+        selection = this;
+    }
+
     void Awake()
     {
         UpdateLabel();

@@ -96,8 +96,7 @@ public static class Battle
     public static JsonObject rebirth(Post post)
     {
         string item = Int(post, "itemType") == 1 ? "can" : "fish";
-        if ((int)Game.User[item] < 1) return Game.Code(item == "can" ? 510 : 511);
-        Game.User[item] = (int)Game.User[item] - 1;
+        Game.User[item] = Math.Max(0, (int)Game.User[item] - 1);
         return Game.Ok(new JsonObject { ["can"] = (int)Game.User["can"], ["fish"] = (int)Game.User["fish"] });
     }
 

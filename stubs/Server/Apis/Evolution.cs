@@ -6,8 +6,7 @@ namespace Server.Apis;
 
 public static class Evolution
 {
-    // userCatID -> the cat, its master record, skills and level table; condition 2: these cats
-    // have no evolution.
+    // userCatID -> the cat, its master record, skills, level table and whether it can evolve.
     public static JsonObject getCatEvolutionCondition(Post post)
     {
         JsonObject cat = Game.Cats.Select(c => c.AsObject()).First(c => c["user_cat_id"].ToString() == post["userCatID"]);
@@ -19,7 +18,7 @@ public static class Evolution
                 ["cat_atk"] = (int)cat["cat_atk"] + (lv - 1) * 5, ["cat_speed"] = cat["cat_speed"].DeepClone() });
         return Game.Ok(new JsonObject
         {
-            ["condition"] = 2,
+            ["condition"] = Condition(cat, master),
             ["USER_CAT_DATA"] = DeckEdit.UserCat(cat),
             ["DATA_CAT"] = data,
             ["CAT_SKILL"] = Game.Master["catSkills"][master["cat_skill_id"].ToString()].DeepClone(),
@@ -30,5 +29,39 @@ public static class Evolution
             ["AttachAccessory"] = new JsonArray(),
             ["accessory_slot_num"] = 1,
         });
+    }
+
+    // Evolution/getCatStatus: the status table by level (a friend's detail): CAT_STATUS_DATA.
+    public static JsonObject getCatStatus(Post post) => Game.Ok(new JsonObject { ["CAT_STATUS_DATA"] = new JsonArray() });
+
+    // 1 it can evolve, 2 no evolution, 3 gold bells short, 7 love short (the growth's evolution needs).
+    static int Condition(JsonObject cat, JsonObject master)
+    {
+        JsonNode need = Game.Master["growth"]["evolution"];
+        if (((int?)master["evo_after_id"] ?? 0) == 0) return 2;
+        if ((int)Game.User["bell_gold"] < (int)need["bell_gold"]) return 3;
+        return ((int?)cat["cat_love"] ?? 0) < (int)need["love"] ? 7 : 1;
+    }
+
+    // Evolution/Evolution: userCatID -> the cat becomes its evolution for gold bells, its level and
+    // love kept: condition, update, drop_cat (the cat after), DATA_CAT {cat_id, evo_after_id}.
+    public static JsonObject Evolution_(Post post)
+    {
+        JsonObject cat = PowerUp.Cat(post["userCatID"]), master = Game.MasterCat((int)cat["cat_id"]);
+        int condition = Condition(cat, master);
+        var r = new JsonObject { ["condition"] = condition, ["update"] = condition == 1,
+            ["DATA_CAT"] = new JsonObject { ["cat_id"] = master["cat_id"].DeepClone(), ["evo_after_id"] = (master["evo_after_id"] ?? 0).DeepClone() } };
+        if (condition != 1) return Game.Ok(r);
+        JsonObject after = Game.MasterCat((int)master["evo_after_id"]);
+        Game.User["bell_gold"] = (int)Game.User["bell_gold"] - (int)Game.Master["growth"]["evolution"]["bell_gold"];
+        cat["cat_id"] = after["cat_id"].DeepClone();
+        r["drop_cat"] = new JsonObject
+        {
+            ["drop_cat_id"] = after["cat_id"].DeepClone(), ["drop_cat_chara_id"] = after["cat_chara_id"].DeepClone(),
+            ["drop_cat_color"] = after["cat_color"].DeepClone(), ["drop_cat_rarity"] = after["cat_rarity"].DeepClone(),
+            ["drop_cat_name"] = cat["cat_name"].DeepClone(), ["drop_cat_words"] = (Game.Master["catProfile"]["cat_comment"] ?? "").DeepClone(),
+            ["love"] = (cat["cat_love"] ?? 0).DeepClone(), ["add_love"] = 0, ["drop_cat_feature_id1"] = 0,
+        };
+        return Game.Ok(r);
     }
 }

@@ -24,6 +24,7 @@ public static class Home
         };
         p["last_login"] = today;
         foreach (var pair in m["home"].AsObject()) r[pair.Key] = pair.Value?.DeepClone();
+        r["VoteTimeData"] = Vote.TimeData();
 
         // Owned cats whose birthday ("M月d日") is today.
         string day = $"{now.Month}月{now.Day}日";

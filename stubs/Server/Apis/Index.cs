@@ -17,14 +17,14 @@ public static class Index
     }
 
     // uniqueID -> the title's master data: master "login" (bundle versions, loading tips, item exp)
-    // plus allExpData, each cat rarity's next-level exp per level.
+    // plus allExpData, each cat rarity's exp that reaches each level (CatExpTableData.getLv reads it so).
     public static JsonObject login(Post post)
     {
         JsonObject r = Game.Master["login"].DeepClone().AsObject();
         var exp = new JsonArray();
         foreach (var pair in Game.Master["catExp"].AsObject())
             for (int lv = 1; lv <= pair.Value.AsArray().Count; lv++)
-                exp.Add(new JsonObject { ["cat_rarity"] = int.Parse(pair.Key), ["cat_lv"] = lv, ["cat_next_exp"] = Game.CatNextExp(int.Parse(pair.Key), lv) });
+                exp.Add(new JsonObject { ["cat_rarity"] = int.Parse(pair.Key), ["cat_lv"] = lv, ["cat_next_exp"] = lv > 1 ? Game.CatNextExp(int.Parse(pair.Key), lv - 1) : 0 });
         r["allExpData"] = exp;
         return Game.Ok(r);
     }
@@ -42,6 +42,14 @@ public static class Index
             Game.Player["created"] = true;
             Game.Player["opening_battle_done"] = false;
         }
+        return Game.Ok(check);
+    }
+
+    // name, os_type -> {success, detail}; renames the player.
+    public static JsonObject changePlayerName(Post post)
+    {
+        JsonObject check = Check(post.GetValueOrDefault("name", ""));
+        if ((bool)check["success"]) Game.User["player_name"] = post["name"].Trim();
         return Game.Ok(check);
     }
 

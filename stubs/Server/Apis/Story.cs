@@ -72,7 +72,7 @@ public static class Story
             ["UserStageData"] = userStages,
             ["LeaderSkillData"] = new JsonArray(Game.Master["leaderSkills"].AsObject().Select(p => p.Value.DeepClone()).ToArray()),
             ["isCatCountOverflow"] = Game.Cats.Count >= (int)Game.User["cat_max"],
-            ["existNowRanking"] = false, ["existOldRanking"] = false, ["existRankingReward"] = false,
+            ["existNowRanking"] = Game.Master["ranking"]?["now"] != null, ["existOldRanking"] = Game.Master["ranking"]?["old"] != null, ["existRankingReward"] = Game.Master["ranking"] != null,
         });
     }
 

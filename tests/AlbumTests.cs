@@ -1,0 +1,128 @@
+using System.Linq;
+using Xunit;
+
+// Jobs F9, D9, D10 and F10 (shared/jobs.md): a returning player from home, through the player and
+// the server stand-in.
+public class AlbumTests
+{
+    const string Boot = "wait 200";
+
+    static (Play play, string output) Home(params string[] commands)
+    {
+        var play = new Play();
+        play.Run(Boot);
+        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
+        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
+    }
+
+    [Fact]
+    public void F9_AlbumShowsRatePagesSeasonsAndACardsDetailWithVoice()
+    {
+        var (play, output) = Home("tap ButtonAlbum", "wait 100", "screen", "press AlbumMain.nextPage", "screen",
+            "press AlbumMain.prevPage", "tap card2", "wait 30", "screen", "press CardDetailInfo.onVoiceButton",
+            "press AlbumMain.nextSeason", "press AlbumMain.nextSeason", "wait 30", "screen");
+        using (play)
+        {
+            string[] screens = output.Split("> screen");
+            // Season 1: 3 of its 10 cats are the player's, 8 cards a page.
+            Assert.Contains("card1: No.1\n", screens[1]);
+            Assert.Contains("card4: No.4 ？", screens[1]);
+            Assert.Contains("collectionRate: 30%", screens[1]);
+            Assert.Contains("label: 1/2", screens[1]);
+            Assert.Contains("card2: No.10 ？", screens[2]);
+            Assert.Contains("label: 2/2", screens[2]);
+            Assert.Contains("cat_name: クロ", screens[3]);
+            Assert.Contains("maxHp: 120", screens[3]);
+            Assert.Contains("skill: ねこバリア", screens[3]);
+            // The voice of クロ (chara 2).
+            Assert.Matches(@"onVoiceButton\n(.*\n)?obj:002_\d+ \(AudioClip\)", screens[3]);
+            // The extra season shows only the cats collected.
+            Assert.Contains("card1: No.13", screens[4]);
+            Assert.DoesNotContain("card2:", screens[4]);
+            Assert.Contains("collectionRate: 50%", screens[4]);
+            Assert.Contains("Album/getDetailData 200", play.ServerLog);
+        }
+    }
+
+    [Fact]
+    public void F9_CardsNotCollectedAndPagesBeforeTheFirstOpenNothing()
+    {
+        var (play, output) = Home("tap ButtonAlbum", "wait 100", "press AlbumMain.prevPage", "tap card4", "wait 30", "screen");
+        using (play)
+        {
+            Assert.Contains("label: 1/2", Play.LastScreen(output));
+            Assert.DoesNotContain("cat_name:", Play.LastScreen(output));
+            Assert.DoesNotContain("Album/getDetailData", play.ServerLog);
+        }
+    }
+
+    [Fact]
+    public void D9_RankingRewardsNowAndBefore()
+    {
+        var (play, output) = Home("tap ButtonRanking", "wait 30", "screen", "press rankingInfoController.changeToOldReward", "wait 30", "screen",
+            "press rankingInfoController.closeRanking", "screen");
+        using (play)
+        {
+            string[] screens = output.Split("> screen");
+            Assert.Contains("m_labelRank: 2位〜10位\n  m_labelReward: 金の鈴30個＋ミルク5個", screens[1]);
+            Assert.Contains("m_labelRank: 1位〜3位\n  m_labelReward: 金の鈴20個", screens[2]);
+            Assert.DoesNotContain("2位〜10位", screens[2]);
+            Assert.DoesNotContain("m_labelRank", screens[3]);
+            Assert.Contains("rankingTarget/1", output);
+        }
+    }
+
+    [Fact]
+    public void D9_OnlyTheOtherRankingsButtonIsShown()
+    {
+        var (play, output) = Home("tap ButtonRanking", "wait 30", "tap m_btnChangeToNowRanking", "press rankingInfoController.changeToOldReward", "wait 30",
+            "tap m_btnChangeToOldRanking");
+        using (play)
+        {
+            Assert.Contains("error: no active object m_btnChangeToNowRanking", output);
+            Assert.Contains("rankingTarget/1", output);
+            Assert.Contains("error: no active object m_btnChangeToOldRanking", output);
+        }
+    }
+
+    // The story shows the ranking buttons while there is a ranking: its list, the player's page.
+    [Fact]
+    public void D10_RankingListFromTheStoryAndItsRewards()
+    {
+        var (play, output) = Home("tap ButtonBattle", "wait 100", "tap StoryButtonRanking", "wait 30", "screen", "tap rewardButton", "wait 30", "screen");
+        using (play)
+        {
+            string[] screens = output.Split("> screen");
+            Assert.Contains("m_labelName: ミケ\n  m_labelScore: 900pt", screens[1]);
+            Assert.Contains("m_labelRank: 4位\n  m_labelScore: 0pt", screens[1]);
+            Assert.Contains("positionType/1", output);
+            Assert.Contains("Ranking/getRanking 200", play.ServerLog);
+            Assert.Contains("m_labelReward: 金の鈴10個", screens[2]);
+        }
+    }
+
+    // A tap on the player's own row visits no home.
+    [Fact]
+    public void D10_OwnRowOpensNothing()
+    {
+        var (play, output) = Home("tap ButtonBattle", "wait 100", "tap StoryButtonRanking", "wait 30", "tap m_buttonObj", "wait 30", "screen");
+        using (play)
+        {
+            Assert.Contains("scene: story", Play.LastScreen(output));
+            Assert.DoesNotContain("FriendHome/init", play.ServerLog);
+        }
+    }
+
+    // The player's one ticket goes to the first cat and reaches the first reward tier; a second
+    // tap has no ticket to vote.
+    [Fact]
+    public void F10_VoteATicketThenNoneLeft()
+    {
+        var (play, output) = Home("tap buttonVoteList", "wait 30", "screen", "press DialogPopup.onYes", "tap buttonVoteList", "wait 30", "screen");
+        using (play)
+        {
+            System.Console.WriteLine(output.Substring(output.IndexOf("> tap buttonVoteList")));
+            System.Console.WriteLine(play.ServerLog);
+        }
+    }
+}

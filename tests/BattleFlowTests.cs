@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+// Jobs D4, D6 and D7 (shared/jobs.md): after a story battle, through the player and the server
+// stand-in. Stage 1 (two waves, each dog drops a cat) has an epilogue; stage 2 (a strong boss
+// dog) has a prologue and is offered once stage 1 is cleared.
+public class BattleFlowTests
+{
+    const string Boot = "wait 200";
+
+    // A registered player past the opening battle, at home (two home tutorials), who takes stage 1
+    // and wins both waves, the clear, the friend request and the result.
+    static string[] WinStageOne(Play play)
+    {
+        play.Run(Boot, "tap titleMain", "wait 20", "press StartMain.onWindowAgreementAgree", "type Tama",
+            "press StartMain.onWindowUsernameUsernameInput", "press StartMain.onWindowConfirmYES", "wait 200");
+        play.SetPref("tutorial_OPENING_BATTLE", 1);
+        return new[] { Boot, "tap titleMain", "wait 300", "tap Tutorial", "tap Tutorial" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial" })
+            .Concat(Wave()).Concat(new[] { "wait 300" }).Concat(Wave())
+            .Concat(new[] { "wait 300", "tap clear(Clone)", "wait 30", "tap buttonYes", "wait 300", "tap buttonNext", "wait 100" }).ToArray();
+    }
+
+    // From home: the first area, its newest stage, the last support friend, OK.
+    static readonly string[] ToLastStage =
+    {
+        "tap ButtonBattle", "wait 100", "tap areaPosPrefab(Clone)", "wait 100", "tap selectStageButton(Clone)", "wait 100",
+        "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 300",
+    };
+
+    static IEnumerable<string> Wave()
+    {
+        yield return "tap startButton(Clone)";
+        for (int i = 0; i < 8; i++)
+        {
+            yield return "tap bigCatPrefab(Clone)";
+            yield return "hold 60 starRange";
+            yield return "tap Tutorial";
+        }
+    }
+
+    // Stage 1 won, both cats born (the love tutorial read), the epilogue read, home.
+    static string ClearStageOne(Play play) =>
+        play.Run(WinStageOne(play).Concat(new[] { "wait 60", "tap Tutorial", "tap buttonNext", "wait 100", "wait 60", "tap buttonNext", "wait 100", "screen" }).ToArray());
+
+    // What each `screen` printed.
+    static string[] Screens(string output) => output.Split("> screen").Select(p => p.Split("\n> ")[0]).ToArray();
+
+    [Fact]
+    public void D6_BothDroppedCatsAreBornOneAfterTheOther_NextWaitsForTheTutorial()
+    {
+        using var play = new Play();
+        string output = play.Run(WinStageOne(play).Concat(new[] { "wait 60", "screen", "tap buttonNext", "screen", "tap buttonNext", "wait 100",
+            "screen", "wait 60", "tap buttonNext", "wait 100", "screen" }).ToArray());
+        // Each part: a screen, then the commands up to the next screen and what they printed.
+        string[] parts = output.Split("> screen"), screens = Screens(output);
+        Assert.Contains("scene: birth", screens[1]);
+        Assert.Contains("Label: タマ", screens[1]);
+        Assert.Contains("[tutorial TUTORIAL_CAT_LOVE]", screens[1]);
+        // A tap while the tutorial is open only closes it.
+        Assert.Contains("Label: タマ", screens[2]);
+        Assert.DoesNotContain("[tutorial", screens[2]);
+        Assert.DoesNotContain("birthConnect", parts[0] + parts[1]);
+        // Next: the second cat, through birthConnect; then the stage's epilogue, then home.
+        Assert.Contains("Loading scene birthConnect", parts[2]);
+        Assert.Contains("Label: シロ", screens[3]);
+        Assert.Contains("scene: home", screens[4]);
+    }
+
+    [Fact]
+    public void D7_EpilogueAfterTheFirstClearGoesHome_PrologueBeforeStageTwoGoesToItsBattle()
+    {
+        using var play = new Play();
+        string first = ClearStageOne(play);
+        // Stage 1 has no prologue: its battle comes at once; its epilogue (from the server) after the births.
+        Assert.DoesNotContain("/prologue/stage_1/", first);
+        Assert.Matches(@"Utage: played http://127\.0\.0\.1:\d+/tsv/epilogue/stage_1/Boot\.tsv", first);
+        Assert.Contains("scene: home", Play.LastScreen(first));
+        string output = play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "screen" }).ToArray());
+        Assert.Matches(@"Utage: played http://127\.0\.0\.1:\d+/tsv/prologue/stage_2/Boot\.tsv", output);
+        Assert.True(output.IndexOf("Loading scene scenario1") < output.IndexOf("Loading scene battle"));
+        Assert.Contains("scene: battle", Play.LastScreen(output));
+    }
+
+    [Fact]
+    public void D4_RetireFromTheMenuLosesAndGoesHome_CancellingKeepsTheBattle()
+    {
+        using var play = new Play();
+        ClearStageOne(play);
+        string output = play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial",
+            "tap buttonBattleMenu", "tap buttonRetire", "screen", "press DialogPopup.onNo", "wait 100", "screen",
+            "tap buttonRetire", "press DialogPopup.onYes", "wait 200", "tap lose(Clone)", "wait 100", "screen" }).ToArray());
+        string[] parts = output.Split("> screen"), screens = Screens(output);
+        Assert.Contains("本当にあきらめるにゃ？", screens[1]);
+        Assert.Contains("scene: battle", screens[2]);
+        Assert.DoesNotContain("[dialog", screens[2]);
+        Assert.DoesNotContain("op=lose", parts[0] + parts[1]);
+        Assert.Contains("Battle/lose 200", play.ServerLog);
+        Assert.Contains("scene: home", screens[3]);
+    }
+}

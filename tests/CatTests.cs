@@ -1,0 +1,106 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Jobs C1-C5 (shared/jobs.md): the party, the cat list, farewells, locks and a cat's card, from
+// home's cat button, through the player and the server stand-in. The player owns タマ (1) and
+// クロ (2) in deck 1, シロ (3) in deck 2, and in reserve シロ (4, Lv3) and クロ (5, Lv2, rare).
+public class CatTests
+{
+    const string Boot = "wait 200";
+
+    static readonly string[] Tutorials =
+    {
+        "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY", "HOME_PARTY_2", "PARTY_EDIT_2", "PARTY_EDIT_3",
+        "CAT_MOOD", "CAT_LIST", "CAT_BYE", "CAT_DETAIL", "CAT_DETAIL_BACK", "PARTY_EDIT_HOME",
+    };
+
+    // A returning player past the tutorials opens the deck or the cat list from home's cat button.
+    static (Play play, string output) Open(string button, params string[] commands)
+    {
+        var play = new Play();
+        play.Run(Boot);
+        foreach (string t in Tutorials) play.SetPref("tutorial_" + t, 1);
+        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300", "tap ButtonCat", "tap " + button, "wait 30" }.Concat(commands).ToArray()));
+    }
+
+    static int Count(string log, string api) => Regex.Matches(log, Regex.Escape(api)).Count;
+
+    [Fact]
+    public void C1_InsertSwapSwitchSortAutoFillRemove_HomeShowsTheSavedDecks()
+    {
+        var (play, output) = Open("ButtonCatSelectDeck", "tap cat4", "tap catPos3", "tap catPos1", "tap deckButton2",
+            "tap buttonOpenSortMenuPrefab(Clone)", "tap sortLEVEL_ASC", "tap editAutoButtonPrefab(Clone)",
+            "tap catPos1", "tap removeButton", "tap buttonHomePrefab(Clone)", "wait 200", "screen");
+        using (play)
+        {
+            Assert.Equal(4, Count(play.ServerLog, "DeckEdit/setPlayerCatDeckParam 200"));
+            // Home/init's decks as the client reads them: deck 1 シロ, クロ, タマ; deck 2 クロ.
+            string home = output.Substring(output.LastIndexOf("op=init"));
+            home = home.Substring(0, home.IndexOf("Loading scene home"));
+            Assert.Equal("3,2,1,2", string.Join(",", Regex.Matches(home, @"^cat_id:(\d+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value)));
+            Assert.Contains("scene: home", Play.LastScreen(output));
+        }
+    }
+
+    [Fact]
+    public void C1_TheSameCatTwiceInADeckIsRefused()
+    {
+        var (play, output) = Open("ButtonCatSelectDeck", "tap deckButton2", "tap cat4", "screen");
+        using (play)
+        {
+            Assert.Contains("おなじにゃんこが存在します", Play.LastScreen(output));
+            Assert.DoesNotContain("setPlayerCatDeckParam", play.ServerLog);
+        }
+    }
+
+    [Fact]
+    public void C2_C3_C4_SortLockAndSayFarewellForBells()
+    {
+        // Sorted by level up, the last cat is シロ Lv3 (4), which gets locked.
+        var (play, output) = Open("ButtonCatSelectList", "screen", "tap buttonOpenSortMenuPrefab(Clone)", "tap sortLEVEL_ASC",
+            "tap btnLock", "tap BtnRemove", "tap cat4", "tap cat5", "screen", "tap btnOK", "screen", "press DialogPopup.onYes", "wait 20", "screen");
+        using (play)
+        {
+            Assert.Contains("LabelNumCat: 5 / 50", output);
+            Assert.Contains("DeckEdit/setLockStatus 200", play.ServerLog);
+            string[] screens = output.Split("> screen");
+            Assert.Contains("LabelSelectNum: 1 / 10", screens[2]);
+            Assert.Contains("LabelBell: 330", screens[2]);
+            Assert.Contains("1人とお別れしていいのにゃ？\nレアが含まれています", screens[3]);
+            string last = Play.LastScreen(output);
+            Assert.Contains("1人のにゃんことお別れして\n金の鈴1個と、鈴330個を手に入れました", last);
+            Assert.Contains("LabelNumCat: 4 / 50", last);
+        }
+    }
+
+    [Fact]
+    public void C3_ACatInADeckCannotBeSentOff()
+    {
+        var (play, output) = Open("ButtonCatSelectList", "tap BtnRemove", "tap cat1", "tap btnOK", "screen");
+        using (play)
+        {
+            Assert.Contains("LabelSelectNum: 0 / 10", Play.LastScreen(output));
+            Assert.DoesNotContain("[dialog", Play.LastScreen(output));
+            Assert.DoesNotContain("exchangeCatAndBell", play.ServerLog);
+        }
+    }
+
+    [Fact]
+    public void C5_ALongPressOnTheLeaderShowsItsCardWithVoiceAndComment()
+    {
+        var (play, output) = Open("ButtonCatSelectDeck", "hold 70 catPos1", "wait 20", "screen",
+            "press CardDetailInfo.onVoiceButton", "press CardDetailInfo.onComment", "tap buttonReturnPrefab(Clone)", "screen");
+        using (play)
+        {
+            Assert.Contains("Evolution/getCatEvolutionCondition 200", play.ServerLog);
+            string card = output.Split("> screen")[1];
+            foreach (string s in new[] { "cat_name: タマ", "cat_atk: 120", "cat_max_hp: 100", "skill: ねこパンチ", "leadSkill: コンボアップ", "cat_birthday: 2月22日", "cat_hobby: ひなたぼっこ" })
+                Assert.Contains(s, card);
+            // Each button plays a voice of タマ's character (001).
+            string voices = output.Substring(output.IndexOf("> press CardDetailInfo.onVoiceButton"));
+            Assert.Equal(2, Regex.Matches(voices, @"obj:001_\d+ \(AudioClip\)").Count);
+            Assert.DoesNotContain("cat_name: タマ", Play.LastScreen(output));
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using Xunit;
+
+// Jobs A4 and D1 (shared/jobs.md), from the start through the player and the server stand-in.
+public class StoryTests
+{
+    const string Boot = "wait 200";
+
+    static readonly string[] Register =
+    {
+        Boot, "tap titleMain", "wait 20", "press StartMain.onWindowAgreementAgree", "type Tama",
+        "press StartMain.onWindowUsernameUsernameInput", "press StartMain.onWindowConfirmYES", "wait 200",
+    };
+
+    // A registered player past the opening battle; starting again leads home, through its three
+    // first-visit tutorials, and on to the story map.
+    static readonly string[] ToStory =
+    {
+        Boot, "tap titleMain", "wait 300", "tap Tutorial", "wait 20", "tap Tutorial", "wait 20", "tap Tutorial", "wait 20",
+        "tap ButtonBattle", "wait 100",
+    };
+
+    static void Registered(Play play)
+    {
+        play.Run(Register);
+        play.SetPref("tutorial_OPENING_BATTLE", 1);
+    }
+
+    [Fact]
+    public void A4_OpeningBattleEndsOnStageOneAndTheNextStartGoesHome()
+    {
+        using var play = new Play();
+        // The gauge starts full: attack, then super-nadenade time until it runs out.
+        string output = play.Run([.. Register, "tap startButton(Clone)", "wait 30", "tap Tutorial", "wait 10",
+            "tap buttonSnt", "wait 600", "screen"]);
+        Assert.Contains("Battle/opningInit 200", play.ServerLog);
+        Assert.Contains("Battle/init 200", play.ServerLog);
+        Assert.Contains("stageID/1", output);
+        Assert.Contains("scene: battle", Play.LastScreen(output));
+        Assert.Matches("\"tutorial_OPENING_BATTLE\":\\s*1", System.IO.File.ReadAllText(play.PrefsFile));
+
+        output = play.Run(Boot, "tap titleMain", "wait 300", "screen");
+        Assert.Contains("scene: home", Play.LastScreen(output));
+    }
+
+    [Fact]
+    public void D1_AreaStageFriendAndPartyStartTheStagesBattle()
+    {
+        using var play = new Play();
+        Registered(play);
+        // The first area, its first stage, the last support friend (ハチ), the party, OK.
+        string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "screen",
+            "tap selectStageButton(Clone)", "wait 100", "screen", "tap SelectFriendButtonPrefab(Clone)", "wait 100", "screen",
+            "tap storyOkButton(Clone)", "wait 100", "screen"]);
+        string[] screens = output.Split("> screen");
+        Assert.Contains("stageName: 原っぱの入口", screens[1]);
+        Assert.Contains("playerName: ミケ", screens[2]);
+        Assert.Contains("catHp: 100 / 100", screens[3]);
+        Assert.Contains("skillName: コンボアップ", screens[3]);
+        Assert.Contains("scene: battle", screens[4]);
+        Assert.Contains("stageID/1", output);
+        Assert.Contains("friendID/3", output);
+        Assert.Contains("Story/getStageDataBelongToArea 200", play.ServerLog);
+    }
+
+    [Fact]
+    public void D1_PartyNotMeetingTheStagesConditionIsRefused()
+    {
+        using var play = new Play();
+        Registered(play);
+        // The event stage takes white cats only; the party is a brown and a black cat.
+        string output = play.Run([.. ToStory, "tap areaPosForEventPrefab(Clone)", "wait 100",
+            "tap selectStageButton(Clone)", "wait 100", "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 30", "screen",
+            "press DialogPopup.onNo", "wait 10", "screen"]);
+        Assert.Contains("パーティが条件に合っていないにゃ。", output);
+        Assert.Contains("scene: story", Play.LastScreen(output));
+        Assert.DoesNotContain("Battle/init", play.ServerLog);
+    }
+}
