@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Jobs F9, D9, D10 and F10 (shared/jobs.md): a returning player from home, through the player and
@@ -121,8 +122,12 @@ public class AlbumTests
         var (play, output) = Home("tap buttonVoteList", "wait 30", "screen", "press DialogPopup.onYes", "tap buttonVoteList", "wait 30", "screen");
         using (play)
         {
-            System.Console.WriteLine(output.Substring(output.IndexOf("> tap buttonVoteList")));
-            System.Console.WriteLine(play.ServerLog);
+            string[] screens = output.Split("> screen");
+            Assert.Contains("catCharaId/2", screens[0]);
+            Assert.Contains("labelMessage: 投票したにゃ！", screens[1]);
+            Assert.DoesNotContain("labelMessage", screens[2]);
+            Assert.Equal(2, Regex.Matches(play.ServerLog, "Vote/getVoteRewardList 200").Count);
+            Assert.Equal(1, Regex.Matches(play.ServerLog, "Vote/executeVote").Count);
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// Jobs D4, D6 and D7 (shared/jobs.md): after a story battle, through the player and the server
+// Jobs D3, D4, D6 and D7 (shared/jobs.md): after a story battle, through the player and the server
 // stand-in. Stage 1 (two waves, each dog drops a cat) has an epilogue; stage 2 (a strong boss
 // dog) has a prologue and is offered once stage 1 is cleared.
 public class BattleFlowTests
@@ -80,6 +80,42 @@ public class BattleFlowTests
         Assert.Matches(@"Utage: played http://127\.0\.0\.1:\d+/tsv/prologue/stage_2/Boot\.tsv", output);
         Assert.True(output.IndexOf("Loading scene scenario1") < output.IndexOf("Loading scene battle"));
         Assert.Contains("scene: battle", Play.LastScreen(output));
+    }
+
+    // Stage 2 from home: the boss dog hits the front cat twice (a full cat keeps 1 HP), then the
+    // next cat is swapped in, until all three are beaten; the continue offer comes with its tutorial.
+    static string[] LoseStageTwo(Play play)
+    {
+        ClearStageOne(play);
+        return new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial", "tap startButton(Clone)",
+            "wait 600", "tap baseCat2", "wait 600", "tap baseCat3", "wait 600", "screen", "tap Tutorial" }).ToArray();
+    }
+
+    [Fact]
+    public void D3_ContinueWithACanRevivesThePartyAndTheBattleGoesOn()
+    {
+        using var play = new Play();
+        string output = play.Run(LoseStageTwo(play).Concat(new[] { "tap buttonYes", "wait 120", "screen", "tap startButton(Clone)" }).ToArray());
+        string[] parts = output.Split("> screen"), screens = Screens(output);
+        Assert.Contains("num: 3", screens[1]);
+        Assert.Contains("[tutorial BATTLE_CONTINUE]", screens[1]);
+        // One of the 3 cans is used and the battle goes on: the start button is back.
+        Assert.Contains("Battle/rebirth 200", play.ServerLog);
+        Assert.Contains("itemType/1", parts[1]);
+        Assert.Contains("can:2", parts[1]);
+        Assert.Contains("scene: battle", screens[2]);
+        Assert.DoesNotContain("num:", screens[2]);
+        Assert.DoesNotContain("error", parts[2]);
+    }
+
+    [Fact]
+    public void D3_DecliningTheContinueLosesAndGoesHome()
+    {
+        using var play = new Play();
+        string output = play.Run(LoseStageTwo(play).Concat(new[] { "tap buttonNo", "wait 60", "tap lose(Clone)", "wait 100", "screen" }).ToArray());
+        Assert.DoesNotContain("Battle/rebirth", play.ServerLog);
+        Assert.Contains("Battle/lose 200", play.ServerLog);
+        Assert.Contains("scene: home", Play.LastScreen(output));
     }
 
     [Fact]

@@ -18,8 +18,16 @@ public sealed class Play : IDisposable
     readonly StringBuilder serverLog = new();
     readonly string dir = Directory.CreateTempSubdirectory("play").FullName;
 
-    public Play()
+    // edit, if given, changes a copy of the server's data files (their folder) before it starts.
+    public Play(Action<string> edit = null)
     {
+        if (edit != null)
+        {
+            string data = Directory.CreateDirectory(Path.Combine(dir, "data")).FullName;
+            foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/Server/data"))) File.Copy(f, Path.Combine(data, Path.GetFileName(f)));
+            edit(data);
+            env["GAME_SERVER_DATA"] = data;
+        }
         foreach (string k in new[] { "DESCRYPT_KEY", "DESCRYPT_IV", "POST_DESCRYPT_KEY", "POST_DESCRYPT_IV" })
             env[k] = Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(16));
         var l = new TcpListener(IPAddress.Loopback, 0);

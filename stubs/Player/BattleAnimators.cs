@@ -26,7 +26,7 @@ public class BattleAnimators : MonoBehaviour
                 : On("sntStart") || On("snt") || On("sntFinish") ? "superNadenadeTime"
                 : On("battlePhase") ? "battlePhase" : On("battleStart") ? "battleStart" : "start";
         return unit + (On("die") ? "Die" : On("move") ? "Move"
-            : On("attack") ? "Attack" : On("damage") ? "Damage" : On("glad") ? "Glad" : On("jump") ? "Jump" : "Idle");
+            : On("attack") ? "Attack" : On("damage") ? "Damage" : On("glad") ? "Glad" : On("jump") && unit == "cat" ? "Jump" : "Idle");   // (a dog has no jump)
     }
 
     void LateUpdate()

@@ -13,6 +13,7 @@ static class BattleScene
         BattleMain main = root.GetComponent<BattleMain>();
         main.partyPrefab = Unit("cat", typeof(CatBattleAnimation));
         main.enemyPrefab = Unit("dog", typeof(DogAnimation));
+        main.bigCatPrefab = Prefab("bigCatPrefab", typeof(BigCat), typeof(BigCatClip));
         // A dropped cat flies to the drop count when its appearing clip ends.
         main.enemyPrefab.AddComponent<Dog>().dropPrefab = Clip(Prefab("dropCat", typeof(DropCat), typeof(BattleAnimators)), "moveStart");
         main.stageStart = Prefab("stageStart", typeof(StageEffect));
@@ -35,6 +36,12 @@ static class BattleScene
         Engine.CreateChild(window, "buttonRetire", typeof(ButtonBattleMenuRetire));
         main.continuePrefab = Prefab("continue", typeof(Continue));
         main.losePrefab = Prefab("lose", typeof(Lose));
+        // The continue: the stock left, one panel (can, fish or buy fish), yes (rebirth) and no (the lose).
+        GameObject popup = Engine.CreateChild(main.continuePrefab, "popup");
+        Engine.CreateChild(popup, "num", typeof(UILabel));
+        foreach (string panel in new[] { "continueCan", "continueFish", "buyFish" }) Engine.CreateChild(popup, panel).SetActive(false);
+        Engine.CreateChild(popup, "buttonYes", typeof(ButtonContinueYes));
+        Engine.CreateChild(popup, "buttonNo", typeof(ButtonContinueNo)).GetComponent<ButtonContinueNo>().losePrefab = main.losePrefab;
         main.clearPrefab = Prefab("clear", typeof(Clear));
         // The win: the clear reward, the friend request (yes / no) and the result windows.
         Clear clear = main.clearPrefab.GetComponent<Clear>();

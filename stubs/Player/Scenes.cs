@@ -97,6 +97,7 @@ static class Scenes
         ["ButtonMenuCode.serialCodePrefab"] = new[] { typeof(ButtonSerialCodeSubmit) },
         ["ButtonMenuDeviceChange.deviceChangePasswordPrefab"] = new[] { typeof(ButtonIdCopytoClipboard), typeof(ButtonDeviceChangePasswordSubmit) },
         ["TitleMain.deviceChangeCodeInputPrefab"] = new[] { typeof(ButtonDeviceChangeCodeSubmit), typeof(ButtonDeviceChangeClose) },
+        ["HomeMain.birthDayPrefab"] = new[] { typeof(ButtonBirthdayPopupClose) },
         ["FriendHomeMain.UIPrefab"] = new[]
         {
             typeof(FriendHomeName), typeof(FriendHomeLv), typeof(ButtonFriendHomeBack), typeof(ButtonFriendRoomMoveNext), typeof(ButtonFriendRoomMoveBack),
@@ -122,6 +123,7 @@ static class Scenes
         ["ButtonMenuInvite.invitePrefab"] = new[] { typeof(InviteCodeMain) },
         ["ButtonMenuDeviceChange.deviceChangePasswordPrefab"] = new[] { typeof(DeviceChangePasswordInputMain) },
         ["TitleMain.deviceChangeCodeInputPrefab"] = new[] { typeof(DeviceChangeCodeInputMain) },
+        ["HomeMain.birthDayPrefab"] = new[] { typeof(BirthdayPopup) },
         ["ButtonMenu.menuPrefab"] = new[] { typeof(HomeMenu) },
         ["ButtonMenuOption.optionPrefab"] = new[] { typeof(OptionMain) },
         ["ButtonNotice.noticePrefab"] = new[] { typeof(NoticeMain) },
@@ -143,6 +145,7 @@ static class Scenes
         [typeof(ButtonSpread)] = "root/button",
         [typeof(ButtonMenuClose)] = "frame/ButtonMenuClose",
         [typeof(ButtonInformationClose)] = "frame/ButtonInformationClose",
+        [typeof(ButtonBirthdayPopupClose)] = "frame/ButtonBirthdayPopupClose",
     };
 
     // Prefabs whose clones src finds by name ("homeUI(Clone)").

@@ -13,7 +13,7 @@ public static class Vote
     static int Votes => (int?)Game.Player["vote_num"] ?? 0;
 
     // Home/init's VoteTimeData: the vote's id and period.
-    public static JsonObject TimeData() => new()
+    internal static JsonObject TimeData() => new()
     {
         ["vote_id"] = Data["vote_id"].DeepClone(), ["start_time"] = Data["start_time"].DeepClone(), ["end_time"] = Data["end_time"].DeepClone(),
     };
