@@ -82,6 +82,14 @@ public class CatFaceDetector : MonoBehaviour{
 	
 	private static bool inited = false;
 	
+	[DllImport("hello-jni")]
+	private static extern void cppDetectCatFace(IntPtr colors, int width, int height
+		, ref double out_timecost
+		, ref bool out_detected
+		, ref double out_dfValue
+		, ref int out_colorType
+		);
+	
 	/// <summary>
 	/// 猫顔を検出し、その結果を返す。
 	/// </summary>
@@ -102,7 +110,7 @@ public class CatFaceDetector : MonoBehaviour{
 		int 		colorTypeCode 	= 0;
 		
 		try {
-			HelloJni.cppDetectCatFace (pPixelColors, width, height
+			cppDetectCatFace (pPixelColors, width, height
 				,ref timecost
 				,ref detected
 				,ref dfValue

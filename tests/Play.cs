@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -30,12 +28,7 @@ public sealed class Play : IDisposable
         }
         foreach (string k in new[] { "DESCRYPT_KEY", "DESCRYPT_IV", "POST_DESCRYPT_KEY", "POST_DESCRYPT_IV" })
             env[k] = Convert.ToBase64String(System.Security.Cryptography.RandomNumberGenerator.GetBytes(16));
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        int port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        env["GAME_SERVER_PORT"] = port.ToString();
-        env["GAME_HOST"] = "127.0.0.1:" + port;
+        env["GAME_SERVER_PORT"] = "0";
         env["GAME_SERVER_CERT"] = Path.Combine(dir, "server-cert.pem");
         env["PLAYERPREFS_FILE"] = PrefsFile;
         var ready = new ManualResetEventSlim();
@@ -43,7 +36,11 @@ public sealed class Play : IDisposable
         server.OutputDataReceived += (_, e) =>
         {
             lock (serverLog) serverLog.AppendLine(e.Data);
-            if (e.Data != null && e.Data.StartsWith("listening")) ready.Set();
+            if (e.Data != null && e.Data.StartsWith("listening "))
+            {
+                env["GAME_HOST"] = e.Data.Split(' ')[1];
+                ready.Set();
+            }
         };
         server.BeginOutputReadLine();
         server.BeginErrorReadLine();

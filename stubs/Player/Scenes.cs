@@ -165,6 +165,7 @@ static class Scenes
         GrowthScenes.Prefab(field, prefab);
         ShopScene.FillPrefab(field, prefab);
         AlbumScene.Prefab(field, prefab);
+        RaidScene.Prefab(field, prefab);
         if (prefabNames.TryGetValue(field, out name)) prefab.name = name;
         if (!prefabRoots.TryGetValue(field, out roots)) roots = Type.EmptyTypes;
         foreach (Type t in roots)

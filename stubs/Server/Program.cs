@@ -107,5 +107,6 @@ app.Run(async ctx =>
 });
 
 await app.StartAsync();
-Console.WriteLine($"listening 127.0.0.1:{port} (http and https)");
+// The port bound (GAME_SERVER_PORT 0 takes a free one).
+Console.WriteLine($"listening 127.0.0.1:{new Uri(app.Urls.First()).Port} (http and https)");
 await app.WaitForShutdownAsync();

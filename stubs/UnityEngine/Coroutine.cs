@@ -73,7 +73,9 @@ namespace UnityEngine
                 untilTime = 0f;
                 if (y is WaitForSeconds) untilTime = Time.time + ((WaitForSeconds)y).seconds;
                 else if (y is WaitForEndOfFrame) atEndOfFrame = true;
-                else if (y is Coroutine || y is WWW || y is AsyncOperation) { waitFor = y; afterFrame = -1; }
+                // A finished routine hands on at once; a download or load resumes a frame later at
+                // the soonest, as in Unity (so after the Start of what was made this frame).
+                else if (y is Coroutine || y is WWW || y is AsyncOperation) { waitFor = y; if (y is Coroutine) afterFrame = -1; }
                 if (waitFor != null && Ready) { waitFor = null; continue; }
                 return;
             }

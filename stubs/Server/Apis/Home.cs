@@ -25,6 +25,8 @@ public static class Home
         p["last_login"] = today;
         foreach (var pair in m["home"].AsObject()) r[pair.Key] = pair.Value?.DeepClone();
         r["VoteTimeData"] = Vote.TimeData();
+        // The raid (data/raid.json) when it is on: its keys over the home's.
+        if ((bool?)m["raid"]?["on"] == true) foreach (var pair in m["raid"].AsObject()) if (pair.Key != "on") r[pair.Key] = pair.Value?.DeepClone();
 
         // Owned cats whose birthday ("M月d日") is today.
         string day = $"{now.Month}月{now.Day}日";
@@ -78,6 +80,38 @@ public static class Home
             cat["cat_hp"] = (int)cat["cat_max_hp"];
         }
         return Game.Ok(new JsonObject { ["healStatus"] = new JsonObject { ["cat_hp"] = cat["cat_hp"].DeepClone(), ["can_num"] = u["can"].DeepClone() } });
+    }
+
+    // areaID -> can_num: a can fills the paw points (3) when the player has one.
+    public static JsonObject raidCanHeal(Post post)
+    {
+        JsonObject u = Game.User, np = Game.Master["raid"]["UserRaidNPData"].AsObject();
+        if ((int)u["can"] > 0)
+        {
+            u["can"] = (int)u["can"] - 1;
+            np["nikukyu_point"] = 3;
+            np["use_left_time"] = 0;
+        }
+        return Game.Ok(new JsonObject { ["can_num"] = u["can"].DeepClone() });
+    }
+
+    // areaID -> UserRaidStatus: the friends are asked to help (2 = may ask, 3 = asked).
+    public static JsonObject sendRaidHelpForFriend(Post post)
+    {
+        JsonObject raid = Game.Master["raid"].AsObject();
+        if ((int)raid["UserRaidStatus"] == 2) raid["UserRaidStatus"] = 3;
+        return Game.Ok(new JsonObject { ["UserRaidStatus"] = raid["UserRaidStatus"].DeepClone() });
+    }
+
+    // -> the support friends for a raid fight and their leader skills.
+    public static JsonObject getRaidFriendInfo(Post post)
+    {
+        JsonArray friends = Game.Master["supportFriends"].AsArray();
+        return Game.Ok(new JsonObject
+        {
+            ["FriendData"] = friends.DeepClone(),
+            ["FriendLeaderSkillData"] = new JsonArray(friends.Select(f => Game.Master["leaderSkills"][f["cat_leader_skill_id"].ToString()].DeepClone()).ToArray()),
+        });
     }
 
     // useItemType (0 normal, 1 mofumofu) -> Nekojarasi: a teaser starts when none is in use and
