@@ -24,9 +24,9 @@ public class OptionMain : MonoBehaviour
 
     void OnDestroy()
     {
-        PlayerPrefs.SetInt("bgmVolume", (int)(100 * bgmVolumeSlider.Value));
-        PlayerPrefs.SetInt("seVolume", (int)(100 * seVolumeSlider.Value));
-        PlayerPrefs.SetInt("voiceVolume", (int)(100 * voiceVolumeSlider.Value));
+        PlayerPrefs.SetInt("bgmVolume", Mathf.RoundToInt(100 * bgmVolumeSlider.Value));
+        PlayerPrefs.SetInt("seVolume", Mathf.RoundToInt(100 * seVolumeSlider.Value));
+        PlayerPrefs.SetInt("voiceVolume", Mathf.RoundToInt(100 * voiceVolumeSlider.Value));
         PlayerPrefs.SetInt("storySkip", storySkipCheckBox.IsCheck ? 1 : 0);
         PlayerPrefs.Save();
 

@@ -107,12 +107,12 @@ public class MenuTests
         var (play, output) = Home();
         using (play)
         {
-            play.SetPref("bgmVolume", 40);
+            play.SetPref("bgmVolume", 53);
             play.SetPref("seVolume", 250);
             output = play.Run(Boot, "tap titleMain", "wait 300", "tap ButtonMenu", "tap ButtonMenuOption",
                 "tap storySkipCheckBox", "tap ButtonOptionClose", "tap ButtonOptionClose");
             Assert.Single(output.Split("error:").Skip(1));
-            Assert.Equal(40, Pref(play, "bgmVolume").GetInt32());
+            Assert.Equal(53, Pref(play, "bgmVolume").GetInt32());
             Assert.Equal(100, Pref(play, "seVolume").GetInt32());
             Assert.Equal(100, Pref(play, "voiceVolume").GetInt32());
             Assert.Equal(0, Pref(play, "storySkip").GetInt32());
