@@ -56,9 +56,13 @@ public class AccessoryTests
     [Fact]
     public void E5_TheFishLotteryListsItsAccessories_ExitClosesIt()
     {
-        var (play, output) = Home("tap ButtonAccessoryGacha", "wait 30", "tap accessoryGachaButton_Rare", "wait 10", "screen", "tap accessoryGachaListButtonExit", "screen");
+        var (play, output) = Home("tap ButtonAccessoryGacha", "wait 30", "tap accessoryGachaButton_Rare", "wait 10", "screen", "tap accessoryGachaListButtonExit", "screen",
+            "tap bannerPrefab(Clone)");
         using (play)
         {
+            // The gacha's banner opens its page.
+            Assert.Contains("UniWebView (no web view on this device): https://member.example/?category_name=gacha", output);
+            output = output.Substring(0, output.LastIndexOf("> tap bannerPrefab"));
             Assert.Contains("AccessoryGacha/initAccessoryGachaList 200", play.ServerLog);
             string list = output.Substring(output.IndexOf("> screen"));
             Assert.Contains("rareOneTitle: おさかなガチャ", list);
