@@ -1,3 +1,4 @@
+using static Play;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -7,14 +8,6 @@ using Xunit;
 public class AlbumTests
 {
     const string Boot = "wait 200";
-
-    static (Play play, string output) Home(params string[] commands)
-    {
-        var play = new Play();
-        play.Run(Boot);
-        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
-        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
-    }
 
     [Fact]
     public void F9_AlbumShowsRatePagesSeasonsAndACardsDetailWithVoice()

@@ -1,3 +1,4 @@
+using static Play;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -7,15 +8,6 @@ using Xunit;
 public class HomeTests
 {
     const string Boot = "wait 200";
-
-    // A returning player past the home tutorials; the commands run from the home screen.
-    static (Play play, string output) Home(params string[] commands)
-    {
-        var play = new Play();
-        play.Run(Boot);
-        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
-        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
-    }
 
     // Strokes over a cat: each lift counts as a swipe frame, 31 of them heal.
     static readonly string[] Pet = Enumerable.Repeat("tap picParent", 33).Append("wait 30").ToArray();

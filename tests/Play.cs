@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.Json;
 using System.Threading;
@@ -69,6 +70,15 @@ public sealed class Play : IDisposable
         if (!p.WaitForExit(TimeSpan.FromMinutes(3))) { p.Kill(true); throw new Exception("the player hung:\n" + output); }
         p.WaitForExit();
         lock (output) return output.ToString();
+    }
+
+    // A returning player past the opening battle and the home tutorials: the commands run from home.
+    public static (Play play, string output) Home(params string[] commands)
+    {
+        var play = new Play();
+        play.Run("wait 200");
+        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
+        return (play, play.Run(new[] { "wait 200", "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
     }
 
     // The text after the last `screen` command.
