@@ -11,7 +11,7 @@ public class BattleFlowTests
 
     // A registered player past the opening battle, at home (two home tutorials), who takes stage 1
     // and wins both waves, the clear, the friend request and the result.
-    static string[] WinStageOne(Play play)
+    internal static string[] WinStageOne(Play play)
     {
         play.Run(Boot, "tap titleMain", "wait 20", "press StartMain.onWindowAgreementAgree", "type Tama",
             "press StartMain.onWindowUsernameUsernameInput", "press StartMain.onWindowConfirmYES", "wait 200");
@@ -22,13 +22,13 @@ public class BattleFlowTests
     }
 
     // From home: the first area, its newest stage, the last support friend, OK.
-    static readonly string[] ToLastStage =
+    internal static readonly string[] ToLastStage =
     {
         "tap ButtonBattle", "wait 100", "tap areaPosPrefab(Clone)", "wait 100", "tap selectStageButton(Clone)", "wait 100",
         "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 300",
     };
 
-    static IEnumerable<string> Wave()
+    internal static IEnumerable<string> Wave()
     {
         yield return "tap startButton(Clone)";
         for (int i = 0; i < 8; i++)
@@ -40,11 +40,11 @@ public class BattleFlowTests
     }
 
     // Stage 1 won, both cats born (the love tutorial read), the epilogue read, home.
-    static string ClearStageOne(Play play) =>
+    internal static string ClearStageOne(Play play) =>
         play.Run(WinStageOne(play).Concat(new[] { "wait 60", "tap Tutorial", "tap buttonNext", "wait 100", "wait 60", "tap buttonNext", "wait 100", "screen" }).ToArray());
 
     // What each `screen` printed.
-    static string[] Screens(string output) => output.Split("> screen").Select(p => p.Split("\n> ")[0]).ToArray();
+    internal static string[] Screens(string output) => output.Split("> screen").Select(p => p.Split("\n> ")[0]).ToArray();
 
     [Fact]
     public void D6_BothDroppedCatsAreBornOneAfterTheOther_NextWaitsForTheTutorial()

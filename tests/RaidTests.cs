@@ -4,18 +4,20 @@ using System.Text.Json.Nodes;
 using Xunit;
 
 // Job D8 (shared/jobs.md): the raid boss from home's raid panel, through the player and the server
-// stand-in, with the raid of data/raid.json on (no paw points left) and `can` cans.
+// stand-in, with the raid of data/raid.json on, `paw` paw points left and `can` cans.
 public class RaidTests
 {
     const string Boot = "wait 200";
 
-    static (Play play, string output) Home(int can, params string[] commands)
+    static (Play play, string output) Home(int can, int paw, int hp, params string[] commands)
     {
         var play = new Play(data =>
         {
             string file = Path.Combine(data, "raid.json");
             JsonNode raid = JsonNode.Parse(File.ReadAllText(file));
             raid["raid"]["on"] = true;
+            raid["raid"]["UserRaidNPData"]["nikukyu_point"] = paw;
+            raid["raid"]["UserRaidAppearData"][0]["left_hp"] = hp;
             File.WriteAllText(file, raid.ToJsonString());
             file = Path.Combine(data, "player.json");
             JsonNode player = JsonNode.Parse(File.ReadAllText(file));
@@ -32,7 +34,7 @@ public class RaidTests
     [Fact]
     public void D8_FoundRaidRewardsHelpAndACanHealsPawPoints()
     {
-        var (play, output) = Home(3, "screen", "press RaidEnemyWindow.OpenRaidRewardWindow", "wait 5", "screen", "press RaidRewardWindow.Close",
+        var (play, output) = Home(3, 0, 320, "screen", "press RaidEnemyWindow.OpenRaidRewardWindow", "wait 5", "screen", "press RaidRewardWindow.Close",
             "tap raidEnemyItemPrefab(Clone)", "wait 10", "screen", "press RaidCostWindow.SendHelpForFriend", "wait 10", "screen", "press DialogPopup.onYes",
             "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "screen", "press DialogPopup.onYes", "wait 10",
             "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "wait 30", "screen");
@@ -58,12 +60,60 @@ public class RaidTests
     [Fact]
     public void D8_NoCansToHealPawPoints()
     {
-        var (play, output) = Home(0, "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMinCost",
+        var (play, output) = Home(0, 0, 320, "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMinCost",
             "press DialogPopup.onYes", "wait 10", "screen");
         using (play)
         {
             Assert.Contains("猫缶がないのにゃあ", Play.LastScreen(output));
             Assert.DoesNotContain("raidCanHeal", play.ServerLog);
         }
+    }
+
+    // A friend picked for the most paw points (healed by a can): the member window starts the raid
+    // fight, the found boss at its HP with the long time limit; the points are spent.
+    [Fact]
+    public void D8_FriendPickedMemberWindowStartsTheRaidFight()
+    {
+        var (play, output) = Home(3, 0, 320, "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMaxCost",
+            "press DialogPopup.onYes", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "wait 30",
+            "tap raidFriendWindowItemPrefab(Clone)", "wait 30", "screen", "tap storyOkButtonPrefab(Clone)", "wait 100", "screen");
+        using (play)
+        {
+            string[] s = output.Split("> screen");
+            Assert.Contains("playerName: ハチ", s[1]);
+            Assert.Contains("skillName: 水の力", s[1]);
+            Assert.Contains("scene: battle", s[2]);
+            Assert.Contains("scriptLabel: 180", s[2]);
+            Assert.Contains("raid_left_hp:320", output);
+            Assert.Contains("enemy_id:201", output);
+            Assert.Contains("Battle/init 200", play.ServerLog);
+        }
+    }
+
+    // Two paw points are too few for the most: the heal is offered, declined, and the least cost
+    // fights with the short time limit.
+    [Fact]
+    public void D8_TooFewPawPointsForTheMostCost()
+    {
+        var (play, output) = Home(0, 2, 320, "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "screen",
+            "press DialogPopup.onNo", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMinCost", "wait 30",
+            "tap raidFriendWindowItemPrefab(Clone)", "wait 30", "tap storyOkButtonPrefab(Clone)", "wait 100", "screen");
+        using (play)
+        {
+            string[] s = output.Split("> screen");
+            Assert.Contains("にくきゅうポイントが2だにゃ！", s[1]);
+            Assert.Contains("scriptLabel: 60", s[2]);
+            Assert.DoesNotContain("raidCanHeal", play.ServerLog);
+        }
+    }
+
+    [Fact]
+    public void D8_Tmp()
+    {
+        var w = new System.Collections.Generic.List<string>();
+        for (int k = 0; k < 1; k++) { w.Add("tap startButton(Clone)"); for (int i = 0; i < 8; i++) { w.Add("tap bigCatPrefab(Clone)"); w.Add("hold 60 starRange"); w.Add("tap Tutorial"); } w.Add("wait 300"); w.Add("screen"); }
+        var (play, output) = Home(3, 3, 30, new[] { "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "wait 30",
+            "tap raidFriendWindowItemPrefab(Clone)", "wait 30", "tap storyOkButtonPrefab(Clone)", "wait 100", "screen" }.Concat(w).Concat(new[] { "tap timesText", "wait 30", "screen", "tap pointText", "wait 100", "screen" }).ToArray());
+        using (play) { System.IO.File.WriteAllText("/tmp/raid2/out.txt", output + "\n=====\n" + play.ServerLog); }
     }
 }

@@ -34,6 +34,17 @@ static class BattleScene
         Engine.CreateChild(window, "buttonBack", typeof(ButtonBattleMenuBack));
         Engine.CreateChild(window, "buttonOption", typeof(ButtonBattleMenuOption));
         Engine.CreateChild(window, "buttonRetire", typeof(ButtonBattleMenuRetire));
+        // A cat's skill window: use (shown once the cat's count is 0; its cut-in applies the skill),
+        // not yet, close. The buttons wake when shown, after the window knows its cat.
+        main.skillPrefab = Prefab("skill", typeof(Skill));
+        Skill skill = main.skillPrefab.GetComponent<Skill>();
+        GameObject skillWindow = Engine.CreateChild(main.skillPrefab, "window");
+        skill.buttonUse = Engine.CreateChild(skillWindow, "buttonUse", typeof(ButtonSkillUse));
+        skill.buttonUse.GetComponent<ButtonSkillUse>().cutinPrefab = Clip(Prefab("skillCutin", typeof(SkillCutin), typeof(BattleAnimators)), "animeFinish");
+        skill.buttonDisable = Engine.CreateChild(skillWindow, "buttonDisable");
+        skill.buttonUse.SetActive(false);
+        skill.buttonDisable.SetActive(false);
+        Engine.CreateChild(skillWindow, "buttonClose", typeof(ButtonSkillClose));
         main.continuePrefab = Prefab("continue", typeof(Continue));
         main.losePrefab = Prefab("lose", typeof(Lose));
         // The continue: the stock left, one panel (can, fish or buy fish), yes (rebirth) and no (the lose).

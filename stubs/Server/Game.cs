@@ -72,7 +72,8 @@ public static class Game
         return o;
     }
 
-    // UserCatData: deckNo1..4 -> deckOrder1..N -> R-DeckCat; empty decks are left out.
+    // UserCatData: deckNo1..4 -> deckOrder1..N -> R-DeckCat over R-UserCat (the raid's member
+    // window reads them as user cats); empty decks are left out.
     public static JsonObject Decks()
     {
         var decks = new JsonObject();
@@ -80,7 +81,11 @@ public static class Game
         {
             var deck = new JsonObject();
             foreach (JsonObject cat in Cats.Select(c => c.AsObject()).Where(c => (int)c["deck_no"] == d).OrderBy(c => (int)c["deck_order"]))
-                deck["deckOrder" + (deck.Count + 1)] = DeckCat(cat);
+            {
+                JsonObject o = Apis.DeckEdit.UserCat(cat);
+                foreach (var p in DeckCat(cat)) o[p.Key] = p.Value?.DeepClone();
+                deck["deckOrder" + (deck.Count + 1)] = o;
+            }
             if (deck.Count > 0) decks["deckNo" + d] = deck;
         }
         return decks;

@@ -13,10 +13,12 @@ public static class Battle
     // A stage's battle (battle.json) with its story fields (story.json); null if it has no battles.
     static JsonObject Stage(int id)
     {
-        JsonObject s = Game.Master["battleStages"][id.ToString()]?.DeepClone().AsObject() ?? new JsonObject();
+        JsonObject s = (Game.Master["battleStages"][id.ToString()] ?? Game.Master["raidStages"]?[id.ToString()])?.DeepClone().AsObject() ?? new JsonObject();
         foreach (var f in Game.Master["stages"]?[id.ToString()]?.AsObject() ?? new JsonObject()) s[f.Key] = f.Value.DeepClone();
         return s.ContainsKey("battles") ? s : null;
     }
+    // A stage's enemy (battle.json), or a raid boss (raid.json).
+    static JsonObject Enemy(JsonNode id) => (Game.Master["enemies"][id.ToString()] ?? Game.Master["raidEnemies"][id.ToString()]).AsObject();
     static JsonObject Clears => (Game.Player["stage_clears"] ??= new JsonObject()).AsObject();
     static JsonObject Fight => Game.Player["battle"].AsObject();
 
@@ -24,13 +26,16 @@ public static class Battle
     static JsonObject[] Party(int deckNo) => Game.Cats.Select(c => c.AsObject()).Where(c => (int)c["deck_no"] == deckNo)
         .OrderBy(c => (int)c["deck_order"]).ToArray();
 
-    // deckNo, stageID, friendID, startCnt -> the party, the stage and its waves of enemies.
+    // deckNo, stageID, friendID, startCnt [raidTimeMode, raidUserID] -> the party, the stage and its
+    // waves of enemies; a raid fight spends its paw points (time mode 1: the most) and fights the boss found.
     public static JsonObject init(Post post)
     {
         int deckNo = Int(post, "deckNo"), stageId = Int(post, "stageID");
         JsonObject stage = Stage(stageId);
         if (stage == null) return new JsonObject { ["result_code"] = 200, ["status"] = 202, ["text"] = "このステージはないにゃ！", ["result"] = new JsonObject() };
-        Game.Player["battle"] = new JsonObject { ["deck_no"] = deckNo, ["stage_id"] = stageId, ["friend_id"] = Int(post, "friendID") };
+        if (post.ContainsKey("raidUserID") && !Raid(post, stage))
+            return new JsonObject { ["result_code"] = 200, ["status"] = 202, ["text"] = "にくきゅうポイントが足りないにゃ！", ["result"] = new JsonObject() };
+        Game.Player["battle"] = new JsonObject { ["deck_no"] = deckNo, ["stage_id"] = stageId, ["friend_id"] = Int(post, "friendID"), ["raid_user_id"] = stage["raid_user_id"]?.DeepClone() };
         var s = new JsonObject();
         foreach (var pair in stage) if (pair.Key != "battles") s[pair.Key] = pair.Value.DeepClone();
         s["clear_num"] = (int?)Clears[stageId.ToString()] ?? 0;
@@ -42,7 +47,7 @@ public static class Battle
             var wave = new JsonObject();
             foreach (JsonNode id in battles[b].AsArray())
             {
-                JsonObject e = Game.Master["enemies"][id.ToString()].AsObject();
+                JsonObject e = Enemy(id);
                 wave["enemyNo" + (wave.Count + 1)] = e.DeepClone();
                 foreach (string k in ((string)e["enemy_skill_table"]).Split(',').Where(k => k != "0"))
                     skills["dogSkill" + k] = Game.Master["dogSkills"][k].DeepClone();
@@ -56,6 +61,20 @@ public static class Battle
             ["UserData"] = Game.UserData(), ["UserCatData"] = party, ["StageData"] = s,
             ["EnemyData"] = enemies, ["EnemySkillData"] = skills, ["FriendCatData"] = FriendCat(Friend()),
         });
+    }
+
+    // Spends the fight's paw points and puts the raid's keys in the stage; false if too few.
+    static bool Raid(Post post, JsonObject stage)
+    {
+        JsonObject raid = Game.Master["raid"].AsObject(), np = raid["UserRaidNPData"].AsObject();
+        int mode = Int(post, "raidTimeMode"), cost = (int)raid[mode == 1 ? "MaxRaidBattleCount" : "MinRaidBattleCount"];
+        if ((int)np["nikukyu_point"] < cost) return false;
+        np["nikukyu_point"] = (int)np["nikukyu_point"] - cost;
+        JsonNode found = raid["UserRaidAppearData"].AsArray().First(a => (int)a["user_id"] == Int(post, "raidUserID"));
+        stage["raid_time"] = raid["raidTime"][mode].DeepClone();
+        stage["raid_user_id"] = found["user_id"].DeepClone();
+        stage["raid_left_hp"] = found["left_hp"].DeepClone();
+        return true;
     }
 
     // The support friend of this battle (story.json's friends), if any.
@@ -103,8 +122,30 @@ public static class Battle
     public static JsonObject lose(Post post)
     {
         KeepHp(post);
+        var r = new JsonObject();
+        RaidEnd(post, r);
         Game.Player.Remove("battle");
-        return Game.Ok(new JsonObject());
+        return Game.Ok(r);
+    }
+
+    // raidHp -> the found boss keeps the HP left, the player's damage is logged and is its ranking
+    // points; the one who beats it gets its reward (cans).
+    static void RaidEnd(Post post, JsonObject r)
+    {
+        if (Fight["raid_user_id"] == null) return;
+        JsonObject raid = Game.Master["raid"].AsObject();
+        JsonArray found = raid["UserRaidAppearData"].AsArray();
+        int i = found.Select(a => (int)a["user_id"]).ToList().IndexOf((int)Fight["raid_user_id"]);
+        JsonNode boss = found[i];
+        int hp = Math.Max(0, Int(post, "raidHp")), damage = (int)boss["left_hp"] - hp;
+        boss["left_hp"] = hp;
+        raid["UserRaidDamageData"][i].AsArray().Add(new JsonObject { ["user_id"] = Game.User["user_id"].DeepClone(), ["user_name"] = Game.User["player_name"].DeepClone(), ["damage"] = damage });
+        r["ResultRaidRankingPoint"] = new JsonObject { ["ranking_point"] = damage.ToString() };
+        JsonNode reward = raid["RaidRewardData"].AsArray().FirstOrDefault(w => (int)w["area_id"] == (int)boss["area_id"] && (int)w["raid_lv"] == (int)boss["raid_lv"]);
+        if (hp > 0 || reward == null) return;
+        if ((int)reward["reward_type"] == 5) Game.User["can"] = (int)Game.User["can"] + (int)reward["reward_num"];
+        r["ResultRaidRewardData"] = new JsonObject { ["reward_type"] = reward["reward_type"].DeepClone(), ["reward_id"] = reward["reward_id"].DeepClone(),
+            ["reward_title"] = "討伐報酬", ["reward_text"] = reward["reward_name"] + "×" + reward["reward_num"] };
     }
 
     // starNum, catHpStr ... -> exp and bells for the win, the dropped cats join the box.
@@ -115,7 +156,7 @@ public static class Battle
         JsonObject stage = Stage(stageId);
         Clears[stageId.ToString()] = ((int?)Clears[stageId.ToString()] ?? 0) + 1;
         // Exp: the defeated enemies'; bells: the stage's.
-        JsonObject[] enemies = stage["battles"].AsArray().SelectMany(w => w.AsArray()).Select(id => Game.Master["enemies"][id.ToString()].AsObject()).ToArray();
+        JsonObject[] enemies = stage["battles"].AsArray().SelectMany(w => w.AsArray()).Select(Enemy).ToArray();
         int stars = Int(post, "starNum"), bell = (int)stage["stage_get_bell"], exp = enemies.Sum(e => (int)e["enemy_get_exp"]);
         Game.User["bell"] = (int)Game.User["bell"] + bell;
         Game.User["player_exp"] = (int)Game.User["player_exp"] + exp;
@@ -152,8 +193,7 @@ public static class Battle
             });
         }
         JsonObject f = Friend();
-        Game.Player.Remove("battle");
-        return Game.Ok(new JsonObject
+        var r = new JsonObject
         {
             ["ResultFriendData"] = f == null ? null : new JsonObject
             {
@@ -163,7 +203,10 @@ public static class Battle
             },
             ["ResultBattleData"] = new JsonObject { ["exp"] = exp, ["rank"] = Math.Clamp(stars + 1, 1, 4), ["bonus"] = "", ["bell"] = bell },
             ["ResultDeckData"] = deck, ["ResultDropData"] = drops, ["ResultDropItemData"] = new JsonArray(),
-        });
+        };
+        RaidEnd(post, r);
+        Game.Player.Remove("battle");
+        return Game.Ok(r);
     }
 
     // The opening battle (after userCreate): the first deck against stage 0, the opening (story.json).

@@ -1,0 +1,32 @@
+using System.Linq;
+using Xunit;
+
+// Job D2 (shared/jobs.md): auto on/off, the pause menu's option and back, and a cat's skill window
+// in stage 2's battle, through the player and the server stand-in.
+public class BattleMoreTests
+{
+    const string Boot = "wait 200";
+
+    [Fact]
+    public void D2_AutoToggles_MenuOptionAndBackResume_SkillCannotBeUsedBeforeItsCountEnds()
+    {
+        using var play = new Play();
+        BattleFlowTests.ClearStageOne(play);
+        string output = play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(BattleFlowTests.ToLastStage).Concat(new[] { "tap Tutorial",
+            "tap buttonAutoOff", "tap buttonAutoOn", "wait 2", "tap buttonAutoOff", "wait 2", "screen",
+            "tap buttonBattleMenu", "tap buttonOption", "tap storySkipCheckBox", "tap ButtonOptionClose", "wait 2", "tap buttonBack", "wait 2", "screen",
+            "tap startButton(Clone)", "tap baseCat1", "wait 5", "screen", "tap buttonUse", "tap buttonClose", "wait 5", "screen" }).ToArray());
+        string[] parts = output.Split("> screen"), screens = BattleFlowTests.Screens(output);
+        // Stage 2 allows auto: the off button shows only while auto is on.
+        Assert.Contains("error: no active object buttonAutoOff", parts[0]);
+        Assert.Equal(1, parts[0].Split("error:").Length - 1);
+        // The menu's option opens and closes; back resumes the battle with its labels.
+        Assert.DoesNotContain("error", parts[1]);
+        Assert.Contains("strLabel: あと", screens[2]);
+        // Tapping the front cat opens its skill window; with its count at 3 there is no use button.
+        Assert.Contains("nameLabel: ねこパンチ", screens[3]);
+        Assert.Contains("error: no active object buttonUse", parts[3]);
+        Assert.DoesNotContain("nameLabel", screens[4]);
+        Assert.Contains("Label: 3", screens[4]);
+    }
+}
