@@ -37,6 +37,7 @@ public sealed class Play : IDisposable
         server.OutputDataReceived += (_, e) =>
         {
             lock (serverLog) serverLog.AppendLine(e.Data);
+            lastLine = DateTime.UtcNow;
             if (e.Data != null && e.Data.StartsWith("listening "))
             {
                 env["GAME_HOST"] = e.Data.Split(' ')[1];
@@ -53,8 +54,18 @@ public sealed class Play : IDisposable
 
     public string PrefsFile => Path.Combine(dir, "playerprefs.json");
 
-    // The API calls the server answered so far, as "Class/api code" lines.
-    public string ServerLog { get { lock (serverLog) return serverLog.ToString(); } }
+    // The API calls the server answered so far, as "Class/api code" lines (once its output has
+    // been quiet for a moment: the last line may still be on its way).
+    public string ServerLog
+    {
+        get
+        {
+            for (int i = 0; i < 20 && DateTime.UtcNow - lastLine < TimeSpan.FromMilliseconds(200); i++) Thread.Sleep(50);
+            lock (serverLog) return serverLog.ToString();
+        }
+    }
+
+    DateTime lastLine = DateTime.UtcNow;
 
     // Runs the player with these commands; returns what it printed.
     public string Run(params string[] commands)
@@ -69,6 +80,7 @@ public sealed class Play : IDisposable
         p.BeginErrorReadLine();
         if (!p.WaitForExit(TimeSpan.FromMinutes(3))) { p.Kill(true); throw new Exception("the player hung:\n" + output); }
         p.WaitForExit();
+        lastLine = DateTime.UtcNow;
         lock (output) return output.ToString();
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -70,7 +71,7 @@ public class RaidTests
     }
 
     // A friend picked for the most paw points (healed by a can): the member window starts the raid
-    // fight, the found boss at its HP with the long time limit; the points are spent.
+    // fight against the found boss at its HP, with the long time limit.
     [Fact]
     public void D8_FriendPickedMemberWindowStartsTheRaidFight()
     {
@@ -107,13 +108,23 @@ public class RaidTests
         }
     }
 
+    // The boss (30 HP left) is beaten in the first attack: its reward (cans) and then the damage as
+    // ranking points are shown before the battle's result.
     [Fact]
-    public void D8_Tmp()
+    public void D8_BossBeatenShowsRewardThenRankingPoints()
     {
-        var w = new System.Collections.Generic.List<string>();
-        for (int k = 0; k < 1; k++) { w.Add("tap startButton(Clone)"); for (int i = 0; i < 8; i++) { w.Add("tap bigCatPrefab(Clone)"); w.Add("hold 60 starRange"); w.Add("tap Tutorial"); } w.Add("wait 300"); w.Add("screen"); }
+        var strokes = new List<string> { "tap startButton(Clone)" };
+        for (int i = 0; i < 6; i++) strokes.AddRange(new[] { "tap bigCatPrefab(Clone)", "hold 60 starRange", "tap Tutorial" });
         var (play, output) = Home(3, 3, 30, new[] { "tap raidEnemyItemPrefab(Clone)", "wait 10", "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "wait 30",
-            "tap raidFriendWindowItemPrefab(Clone)", "wait 30", "tap storyOkButtonPrefab(Clone)", "wait 100", "screen" }.Concat(w).Concat(new[] { "tap timesText", "wait 30", "screen", "tap pointText", "wait 100", "screen" }).ToArray());
-        using (play) { System.IO.File.WriteAllText("/tmp/raid2/out.txt", output + "\n=====\n" + play.ServerLog); }
+            "tap raidFriendWindowItemPrefab(Clone)", "wait 30", "tap storyOkButtonPrefab(Clone)", "wait 300" }.Concat(strokes)
+            .Concat(new[] { "wait 300", "tap Panel", "wait 30", "screen", "tap Panel", "wait 100", "screen" }).ToArray());
+        using (play)
+        {
+            string[] s = output.Split("> screen");
+            Assert.Contains("timesText: 討伐報酬", s[1]);
+            Assert.Contains("text: 猫缶×3", s[1]);
+            Assert.Contains("pointText: +30", s[2]);
+            Assert.Contains("Battle/result 200", play.ServerLog);
+        }
     }
 }
