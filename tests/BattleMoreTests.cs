@@ -29,4 +29,31 @@ public class BattleMoreTests
         Assert.DoesNotContain("nameLabel", screens[4]);
         Assert.Contains("Label: 3", screens[4]);
     }
+
+    [Fact]
+    public void D2_SkillReadyAfterOneHit_UseHitsTheDogAndTheCountIsBack()
+    {
+        // Skills ready after one hit.
+        using var play = new Play(data =>
+        {
+            string file = System.IO.Path.Combine(data, "master.json");
+            var master = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
+            foreach (var skill in master["catSkills"].AsObject()) skill.Value["cat_skill_cnt"] = 1;
+            System.IO.File.WriteAllText(file, master.ToJsonString());
+        });
+        // Stage 1's first wave (each cat's count reaches 0), then the second wave's start.
+        string output = play.Run(BattleFlowTests.WinStageOne(play).TakeWhile(c => c != "tap startButton(Clone)").Concat(BattleFlowTests.Wave())
+            .Concat(new[] { "wait 300", "tap startButton(Clone)", "wait 5", "screen", "tap baseCat1", "wait 5", "screen", "tap buttonUse", "wait 40", "screen" }).ToArray());
+        string[] parts = output.Split("> screen"), screens = BattleFlowTests.Screens(output);
+        System.Func<string, string, int> count = (screen, line) => screen.Split('\n').Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, line));
+        // Ready: the front cat's count is hidden; tapping it opens its window, and use works.
+        Assert.Equal(2, count(screens[1], "strLabel: あと"));
+        Assert.Contains("nameLabel: ねこパンチ", screens[2]);
+        Assert.DoesNotContain("error", parts[2]);
+        Assert.DoesNotContain("Exception", parts[2]);
+        // The skill hit the dog (one more damage label) and the count is back.
+        Assert.DoesNotContain("nameLabel", screens[3]);
+        Assert.Equal(3, count(screens[3], "strLabel: あと"));
+        Assert.Equal(count(screens[1], "^  Label: [0-9]+$") + 2, count(screens[3], "^  Label: [0-9]+$"));
+    }
 }
