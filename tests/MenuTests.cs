@@ -10,13 +10,7 @@ public class MenuTests
     const string Boot = "wait 200";
 
     // A returning player past the home tutorials; the commands run from the home screen.
-    static (Play play, string output) Home(params string[] commands)
-    {
-        var play = new Play();
-        play.Run(Boot);
-        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
-        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 30" }.Concat(commands).ToArray()));
-    }
+    static (Play play, string output) Home(params string[] commands) => Play.Home(Play.HomeTutorials, "wait 30", commands);
 
     static JsonElement Pref(Play play, string key) => JsonDocument.Parse(File.ReadAllText(play.PrefsFile)).RootElement.GetProperty(key);
 

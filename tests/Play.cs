@@ -85,12 +85,17 @@ public sealed class Play : IDisposable
     }
 
     // A returning player past the opening battle and the home tutorials: the commands run from home.
-    public static (Play play, string output) Home(params string[] commands)
+    public static (Play play, string output) Home(params string[] commands) => Home(HomeTutorials, "wait 300", commands);
+
+    public static readonly string[] HomeTutorials = { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" };
+
+    // The same, past these tutorials, waiting so long at home before the commands.
+    public static (Play play, string output) Home(string[] tutorials, string wait, string[] commands)
     {
         var play = new Play();
         play.Run("wait 200");
-        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
-        return (play, play.Run(new[] { "wait 200", "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
+        foreach (string t in tutorials) play.SetPref("tutorial_" + t, 1);
+        return (play, play.Run(new[] { "wait 200", "tap titleMain", wait }.Concat(commands).ToArray()));
     }
 
     // The text after the last `screen` command.

@@ -8,13 +8,7 @@ public class SocialTests
     const string Boot = "wait 200";
 
     // A returning player past the opening battle; the commands run from the home screen.
-    static (Play play, string output) Home(params string[] commands)
-    {
-        var play = new Play();
-        play.Run(Boot);
-        foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY", "DAIRY_MISSION" }) play.SetPref("tutorial_" + t, 1);
-        return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300" }.Concat(commands).ToArray()));
-    }
+    static (Play play, string output) Home(params string[] commands) => Play.Home(Play.HomeTutorials.Append("DAIRY_MISSION").ToArray(), "wait 300", commands);
 
     static readonly string[] Friends = { "tap ButtonMenu", "wait 20", "tap ButtonMenuFriend", "wait 60" };
 
