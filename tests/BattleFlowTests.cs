@@ -84,7 +84,7 @@ public class BattleFlowTests
 
     // Stage 2 from home: the boss dog hits the front cat twice (a full cat keeps 1 HP), then the
     // next cat is swapped in, until all three are beaten; the continue offer comes with its tutorial.
-    static string[] LoseStageTwo(Play play)
+    internal static string[] LoseStageTwo(Play play)
     {
         ClearStageOne(play);
         return new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial", "tap startButton(Clone)",
@@ -106,6 +106,30 @@ public class BattleFlowTests
         Assert.Contains("scene: battle", screens[2]);
         Assert.DoesNotContain("num:", screens[2]);
         Assert.DoesNotContain("error", parts[2]);
+    }
+
+    [Fact]
+    public void D3_WithoutCansAFishContinues_WithoutFishTheQuickShopOpensAndAnUnpaidPurchaseLeavesTheContinue()
+    {
+        using var play = Play.With("player.json", player => { player["user"]["can"] = 0; player["user"]["fish"] = 1; });
+        string output = play.Run(LoseStageTwo(play).Concat(new[] { "tap buttonYes", "wait 120", "tap startButton(Clone)", "wait 600", "tap baseCat2",
+            "wait 600", "tap baseCat3", "wait 600", "screen", "tap buttonYes", "wait 30", "tap buy1", "wait 10", "screen",
+            "press DialogPopup.onYes", "tap btnClose", "wait 10", "screen", "tap buttonNo", "wait 60", "tap lose(Clone)", "wait 30" }).ToArray());
+        string[] parts = output.Split("> screen"), screens = Screens(output);
+        // The one fish is used.
+        Assert.Contains("num: 1", screens[1]);
+        Assert.Contains("itemType/2", parts[1]);
+        Assert.Contains("fish:0", parts[1]);
+        // No fish left: yes opens the quick shop; the store does not take the money.
+        Assert.Contains("num: 0", screens[2]);
+        Assert.Contains("LabelItem: おさかな×10", screens[3]);
+        Assert.Contains("labelMessage: キャンセルしたにゃ！", screens[3]);
+        Assert.Contains("Shop/deletePayloadID 200", play.ServerLog);
+        // Closed, the continue is back and no still loses.
+        Assert.DoesNotContain("LabelItem", screens[4]);
+        Assert.Contains("num: 0", screens[4]);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(play.ServerLog, "Battle/rebirth"));
+        Assert.Contains("Battle/lose 200", play.ServerLog);
     }
 
     [Fact]

@@ -34,12 +34,9 @@ public class BattleMoreTests
     public void D2_SkillReadyAfterOneHit_UseHitsTheDogAndTheCountIsBack()
     {
         // Skills ready after one hit.
-        using var play = new Play(data =>
+        using var play = Play.With("master.json", master =>
         {
-            string file = System.IO.Path.Combine(data, "master.json");
-            var master = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
             foreach (var skill in master["catSkills"].AsObject()) skill.Value["cat_skill_cnt"] = 1;
-            System.IO.File.WriteAllText(file, master.ToJsonString());
         });
         // Stage 1's first wave (each cat's count reaches 0), then the second wave's start.
         string output = play.Run(BattleFlowTests.WinStageOne(play).TakeWhile(c => c != "tap startButton(Clone)").Concat(BattleFlowTests.Wave())
@@ -55,5 +52,24 @@ public class BattleMoreTests
         Assert.DoesNotContain("nameLabel", screens[3]);
         Assert.Equal(3, count(screens[3], "strLabel: あと"));
         Assert.Equal(count(screens[1], "^  Label: [0-9]+$") + 2, count(screens[3], "^  Label: [0-9]+$"));
+    }
+
+    [Fact]
+    public void D2_StarsStrokedFromTheBigCatFillTheGauge_ItsButtonStartsSuperNadenadeTimeUntilItRunsOut()
+    {
+        // A slow first dog: the party lives while the stars are stroked out.
+        using var play = Play.With("battle.json", battle => battle["enemies"]["1"]["enemy_wait_table"] = "5000,5000");
+        var stars = Enumerable.Repeat(new[] { "hold 200 starHit", "tap Tutorial" }, 14).SelectMany(c => c);
+        string output = play.Run(BattleFlowTests.WinStageOne(play).TakeWhile(c => c != "tap startButton(Clone)")
+            .Concat(new[] { "tap startButton(Clone)", "tap buttonSnt" }).Concat(stars)
+            .Concat(new[] { "tap buttonSnt", "wait 60", "hold 5 starHit", "tap baseCat1", "wait 400", "hold 5 starHit" }).ToArray());
+        string time = output.Substring(output.LastIndexOf("> tap buttonSnt"));
+        // The button shows once the gauge is full.
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "error: no active object buttonSnt"));
+        Assert.DoesNotContain("buttonSnt", time.Split('\n')[1]);
+        // During the time the big cat is away and a tapped cat attacks; then it is back.
+        Assert.Contains("error: no active object starHit", time);
+        Assert.Contains("attackFinish", time.Substring(time.IndexOf("> tap baseCat1")));
+        Assert.DoesNotContain("error", time.Substring(time.LastIndexOf("> hold")));
     }
 }

@@ -106,13 +106,7 @@ public class HomeTests
     public void B13_ACatsBirthdayIsCelebratedOnceADay()
     {
         // タマ (cat 1, in the party) is born today.
-        using var play = new Play(data =>
-        {
-            string file = System.IO.Path.Combine(data, "master.json");
-            var master = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(file));
-            master["cats"]["1"]["cat_birthday"] = $"{System.DateTime.Now.Month}月{System.DateTime.Now.Day}日";
-            System.IO.File.WriteAllText(file, master.ToJsonString());
-        });
+        using var play = Play.With("master.json", master => master["cats"]["1"]["cat_birthday"] = $"{System.DateTime.Now.Month}月{System.DateTime.Now.Day}日");
         play.Run(Boot);
         foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
         string output = play.Run(Boot, "tap titleMain", "wait 300", "screen", "tap ButtonBirthdayPopupClose", "wait 10", "screen");

@@ -49,6 +49,15 @@ public sealed class Play : IDisposable
         if (!ready.Wait(TimeSpan.FromSeconds(60))) throw new Exception("the server did not start");
     }
 
+    // A game whose server data file (data/FILE) is changed by edit first.
+    public static Play With(string file, Action<System.Text.Json.Nodes.JsonNode> edit) => new Play(data =>
+    {
+        string path = Path.Combine(data, file);
+        var node = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path));
+        edit(node);
+        File.WriteAllText(path, node.ToJsonString());
+    });
+
     // The settings (environment variables) the server and the player run with.
     public IReadOnlyDictionary<string, string> Settings => env;
 

@@ -75,4 +75,26 @@ public class StoryTests
         Assert.Contains("scene: story", Play.LastScreen(output));
         Assert.DoesNotContain("Battle/init", play.ServerLog);
     }
+
+    [Fact]
+    public void D1_ACatWithoutHpInThePartyIsRefused()
+    {
+        using var play = Play.With("player.json", player => player["cats"][0]["cat_hp"] = 0);
+        Registered(play);
+        string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "tap selectStageButton(Clone)", "wait 100",
+            "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 30", "screen", "press DialogPopup.onNo", "wait 10", "screen"]);
+        Assert.Contains("HP0のにゃんこはつれていけないにゃ。", output);
+        Assert.Contains("scene: story", Play.LastScreen(output));
+        Assert.DoesNotContain("Battle/init", play.ServerLog);
+    }
+
+    [Fact]
+    public void D1_AFullBoxIsRefusedBeforeTheMap()
+    {
+        using var play = Play.With("player.json", player => player["user"]["cat_max"] = player["cats"].AsArray().Count);
+        Registered(play);
+        string output = play.Run([.. ToStory, "screen", "press DialogPopup.onNo", "wait 10", "tap areaPosPrefab(Clone)"]);
+        Assert.Contains("にゃんこの所持数がいっぱいなので出発できないにゃ。", output);
+        Assert.EndsWith("error: no active object areaPosPrefab(Clone)", output.TrimEnd());
+    }
 }

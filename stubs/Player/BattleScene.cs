@@ -9,6 +9,10 @@ static class BattleScene
     {
         // Until the opening battle is over (its PlayerPref), the battle is the opening battle.
         Type script = PlayerPrefs.GetInt(Tutorial.getOpeningBattlePlayerPrefs(), 0) == 0 ? typeof(OpeningBattleMain) : typeof(BattleMain);
+        // NGUI's UI root: 360 UI units a world unit, as the quick shop's touch tests count, its
+        // origin 375 units right of the screen's centre, where the quick shop's offset centres it.
+        GameObject.Find("Panel").transform.localScale = Vector3.one / 360f;
+        GameObject.Find("Panel").transform.localPosition = new Vector3(375f / 360f, 0f, 0f);
         GameObject root = Engine.CreateRoot("battleMain", script, typeof(Animator), typeof(BattleAnimators));
         BattleMain main = root.GetComponent<BattleMain>();
         main.partyPrefab = Unit("cat", typeof(CatBattleAnimation));
@@ -16,6 +20,9 @@ static class BattleScene
         main.bigCatPrefab = Prefab("bigCatPrefab", typeof(BigCat), typeof(BigCatClip));
         // A dropped cat flies to the drop count when its appearing clip ends.
         main.enemyPrefab.AddComponent<Dog>().dropPrefab = Clip(Prefab("dropCat", typeof(DropCat), typeof(BattleAnimators)), "moveStart");
+        // A star stroked out of the big cat: once its clip ends it flies to the gauge and fills it.
+        main.partyPrefab.AddComponent<Cat>().starPrefab = Prefab("star", typeof(NadePopStar));
+        Clip(Engine.CreateChild(main.partyPrefab.GetComponent<Cat>().starPrefab, "gaugeStar", typeof(NadeGaugeStar), typeof(BattleAnimators)), "AnimeFinish");
         main.stageStart = Prefab("stageStart", typeof(StageEffect));
         main.stageStart.GetComponent<StageEffect>().labelPrefab = Prefab("stageLabel", typeof(StageLabel));
         main.startButtonPrefab = Prefab("startButton", typeof(AttackStartButton));
