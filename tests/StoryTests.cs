@@ -97,4 +97,15 @@ public class StoryTests
         Assert.Contains("にゃんこの所持数がいっぱいなので出発できないにゃ。", output);
         Assert.EndsWith("error: no active object areaPosPrefab(Clone)", output.TrimEnd());
     }
+
+    [Fact]
+    public void D1_AStageWhosePeriodHasEndedIsRefusedByTheBattleAndGoesHome()
+    {
+        using var play = Play.With("story.json", story => story["stages"]["1"]["stage_end_time"] = "2020-01-01 00:00:00");
+        Registered(play);
+        string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "tap selectStageButton(Clone)", "wait 100",
+            "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 100", "screen", "press DialogPopup.onYes", "wait 200", "screen"]);
+        Assert.Contains("このステージは対象期間外にゃ！", output);
+        Assert.Contains("scene: home", Play.LastScreen(output));
+    }
 }

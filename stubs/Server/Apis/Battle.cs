@@ -17,6 +17,9 @@ public static class Battle
         foreach (var f in Game.Master["stages"]?[id.ToString()]?.AsObject() ?? new JsonObject()) s[f.Key] = f.Value.DeepClone();
         return s.ContainsKey("battles") ? s : null;
     }
+    // Whether now is within a period ("yyyy-MM-dd HH:mm:ss"; an empty or missing end is open).
+    static bool Now(string start, string end) =>
+        (string.IsNullOrEmpty(start) || DateTime.Parse(start) <= DateTime.Now) && (string.IsNullOrEmpty(end) || DateTime.Now <= DateTime.Parse(end));
     // A stage's enemy (battle.json), or a raid boss (raid.json).
     static JsonObject Enemy(JsonNode id) => (Game.Master["enemies"][id.ToString()] ?? Game.Master["raidEnemies"][id.ToString()]).AsObject();
     static JsonObject Clears => (Game.Player["stage_clears"] ??= new JsonObject()).AsObject();
@@ -33,6 +36,8 @@ public static class Battle
         int deckNo = Int(post, "deckNo"), stageId = Int(post, "stageID");
         JsonObject stage = Stage(stageId);
         if (stage == null) return new JsonObject { ["result_code"] = 200, ["status"] = 202, ["text"] = "このステージはないにゃ！", ["result"] = new JsonObject() };
+        if (!Now((string)stage["stage_start_time"], (string)stage["stage_end_time"]))
+            return new JsonObject { ["result_code"] = 200, ["status"] = 201, ["result"] = new JsonObject() };
         if (post.ContainsKey("raidUserID") && !Raid(post, stage))
             return new JsonObject { ["result_code"] = 200, ["status"] = 202, ["text"] = "にくきゅうポイントが足りないにゃ！", ["result"] = new JsonObject() };
         Game.Player["battle"] = new JsonObject { ["deck_no"] = deckNo, ["stage_id"] = stageId, ["friend_id"] = Int(post, "friendID"), ["raid_user_id"] = stage["raid_user_id"]?.DeepClone() };
