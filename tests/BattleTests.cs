@@ -52,8 +52,9 @@ public class BattleTests
         Assert.Contains("playerName: ハチ", screens[2]);
         Assert.Contains("Friend/applyFriend 200", play.ServerLog);
         Assert.Contains("friendID/3", output);
-        // The second wave's dog dropped a cat: it is born.
+        // The second wave's dog dropped a cat: it is born (the battle's UI intact until then).
         Assert.Contains("scene: birth", screens[3]);
+        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]

@@ -108,4 +108,26 @@ public class StoryTests
         Assert.Contains("このステージは対象期間外にゃ！", output);
         Assert.Contains("scene: home", Play.LastScreen(output));
     }
+
+    [Fact]
+    public void D1_D5_AnEventStagesWinAddsItsPointsAndGivesTheRewardReached_TheAreaListsPointsAndRewards()
+    {
+        // The festival's stage for any cats; its dog brings 15 points (rewards at 10, and at 30 and every 30 more).
+        using var play = Play.With("story.json", story => story["stages"]["101"]["stage_type"] = 0);
+        Registered(play);
+        string[] toFestival = { "tap areaPosForEventPrefab(Clone)", "wait 100", "press AreaInfo.OpenRewardWindow", "wait 30", "screen" };
+        string output = play.Run([.. ToStory, .. toFestival, "press RewardWindow.Close", "wait 10", "tap selectStageButton(Clone)", "wait 100",
+            "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 300", .. BattleFlowTests.Wave(),
+            "wait 300", "tap clear(Clone)", "wait 30", "screen", "press EventRewardWindow.OnOk", "wait 30", "tap buttonYes", "wait 300",
+            "tap buttonNext", "wait 200", "tap ButtonBattle", "wait 100", .. toFestival]);
+        string[] screens = BattleFlowTests.Screens(output);
+        Assert.Contains("currentCountText: 0", screens[1]);
+        Assert.Contains("PointText: ×10\n  ItemNameText: さかな\n  CountText: ×3", screens[1]);
+        Assert.Contains("PointText: ×30以上 30毎", screens[1]);
+        // The win: 15 points, the 10 points' reward (3 fish) reached and given.
+        Assert.Contains("CountText: 15個GET!", screens[2]);
+        Assert.Contains("CountText: x3", screens[2]);
+        Assert.Contains("fish:8", output);
+        Assert.Contains("currentCountText: 15", screens[3]);
+    }
 }

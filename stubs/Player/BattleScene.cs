@@ -68,7 +68,9 @@ static class BattleScene
         clear.rewardPrefab = Prefab("clearReward", typeof(ClearRewardWindow));
         clear.rewardPrefab.GetComponent<ClearRewardWindow>().friendPrefab = clear.friendPrefab;
         clear.rewardPrefab.GetComponent<ClearRewardWindow>().resultPrefab = clear.resultPrefab;
-        GameObject request = Engine.CreateChild(clear.friendPrefab, "window");
+        // The request's window is not blank: it is no scroll window (its friend button stays put).
+        GameObject request = new GameObject("window");
+        request.transform.parent = clear.friendPrefab.transform;
         Engine.CreateChild(request, "buttonYes", typeof(ButtonFriendRequestYes)).GetComponent<ButtonFriendRequestYes>().resultPrefab = clear.resultPrefab;
         Engine.CreateChild(request, "buttonNo", typeof(ButtonFriendRequestNo)).GetComponent<ButtonFriendRequestNo>().resultPrefab = clear.resultPrefab;
     }

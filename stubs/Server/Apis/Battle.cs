@@ -17,6 +17,13 @@ public static class Battle
         foreach (var f in Game.Master["stages"]?[id.ToString()]?.AsObject() ?? new JsonObject()) s[f.Key] = f.Value.DeepClone();
         return s.ContainsKey("battles") ? s : null;
     }
+    // How often a point reward is reached at these points (one that repeats: again every repeat_reward_point).
+    static int Reached(JsonNode w, int points)
+    {
+        int at = (int)w["event_point"], every = (int)w["repeat_reward_point"];
+        return points < at ? 0 : (int)w["is_max"] == 1 && every > 0 ? 1 + (points - at) / every : 1;
+    }
+
     // Whether now is within a period ("yyyy-MM-dd HH:mm:ss"; an empty or missing end is open).
     static bool Now(string start, string end) =>
         (string.IsNullOrEmpty(start) || DateTime.Parse(start) <= DateTime.Now) && (string.IsNullOrEmpty(end) || DateTime.Now <= DateTime.Parse(end));
@@ -209,6 +216,20 @@ public static class Battle
             ["ResultBattleData"] = new JsonObject { ["exp"] = exp, ["rank"] = Math.Clamp(stars + 1, 1, 4), ["bonus"] = "", ["bell"] = bell },
             ["ResultDeckData"] = deck, ["ResultDropData"] = drops, ["ResultDropItemData"] = new JsonArray(),
         };
+        // An event area's points: the defeated enemies'; the point rewards they reach are given.
+        int area = (int)stage["area_id"], got = enemies.Sum(e => (int)e["get_event_point"]);
+        JsonArray rewards = Story.EventRewards(area);
+        if (rewards != null)
+        {
+            JsonObject user = Story.EventPoints(area, got);
+            int now = (int)user["event_point"];
+            var reached = new JsonArray(rewards.Where(w => Reached(w, now) > Reached(w, now - got)).Select(w => w.DeepClone()).ToArray());
+            foreach (JsonNode w in reached) Gift.Give((int)w["reward_type"], (int)w["reward_id"], (int)w["reward_num"] * (Reached(w, now) - Reached(w, now - got)));
+            user["get_point"] = got;
+            user["get_ranking_point"] = got;
+            r["UserPointData"] = user;
+            r["EventPointRewardData"] = reached;
+        }
         RaidEnd(post, r);
         Game.Player.Remove("battle");
         return Game.Ok(r);

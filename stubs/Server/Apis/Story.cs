@@ -105,6 +105,22 @@ public static class Story
             ["StageRewardData"] = new JsonArray(Game.Master["stageRewards"].AsArray().Where(r => ids.Contains((int)r["stage_id"])).Select(r => r.DeepClone()).ToArray()),
             ["FriendData"] = friends.DeepClone(),
             ["FriendLeaderSkillData"] = new JsonArray(friends.Select(f => Game.Master["leaderSkills"][f["cat_leader_skill_id"].ToString()].DeepClone()).ToArray()),
+            ["EventPointRewardData"] = EventRewards(area), ["UserEventPointData"] = EventRewards(area) == null ? null : EventPoints(area, 0),
         });
+    }
+
+    // An event area's point rewards (story.json), null for other areas.
+    internal static JsonArray EventRewards(int area)
+    {
+        JsonNode[] rewards = Game.Master["eventPointRewards"].AsArray().Where(r => (int)r["area_id"] == area).Select(r => r.DeepClone()).ToArray();
+        return rewards.Length == 0 ? null : new JsonArray(rewards);
+    }
+
+    // The player's points in an event area, after adding these.
+    internal static JsonObject EventPoints(int area, int add)
+    {
+        JsonObject points = (Game.Player["event_points"] ??= new JsonObject()).AsObject();
+        points[area.ToString()] = ((int?)points[area.ToString()] ?? 0) + add;
+        return new JsonObject { ["user_id"] = Game.User["user_id"].DeepClone(), ["area_id"] = area, ["event_point"] = (int)points[area.ToString()] };
     }
 }
