@@ -47,12 +47,15 @@ public class StoryTests
     {
         using var play = new Play();
         Registered(play);
-        // The first area, its first stage, the last support friend (ハチ), the party, OK.
-        string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "screen",
-            "tap selectStageButton(Clone)", "wait 100", "screen", "tap SelectFriendButtonPrefab(Clone)", "wait 100", "screen",
+        // The first area, its first stage's clear rewards (a long press), the stage, the last
+        // support friend (ハチ), the party, OK.
+        string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "hold 90 selectStageButton(Clone)", "wait 30", "screen",
+            "press StageClearRewardWindow.Close", "wait 10", "tap selectStageButton(Clone)", "wait 100", "screen", "tap SelectFriendButtonPrefab(Clone)", "wait 100", "screen",
             "tap storyOkButton(Clone)", "wait 100", "screen"]);
         string[] screens = output.Split("> screen");
         Assert.Contains("stageName: 原っぱの入口", screens[1]);
+        Assert.Contains("ClearTimeText: 1回目\n  ItemNameText: ベル\n  CountText: ×100", screens[1]);
+        Assert.DoesNotContain("ClearTimeText", screens[2]);
         Assert.Contains("playerName: ミケ", screens[2]);
         Assert.Contains("catHp: 100 / 100", screens[3]);
         Assert.Contains("skillName: コンボアップ", screens[3]);
