@@ -58,12 +58,15 @@ public class ShopTests
         // 3 of the 5 fish go for a bigger box; 11 shots need 4.
         using var play = Shop(out string output, "tap ButtonDoor", "wait 60", "tap tab3", "tap buy6", "press DialogPopup.onYes", "wait 30",
             "press DialogPopup.onYes", "tap ShopButtonHome", "wait 300", "tap ButtonCamera", "wait 100", "press CameraGachaMain.right", "wait 60",
-            "tap ButtonCameraGachaMulti", "screen", "press DialogPopup.onYes", "wait 30", "screen", "tap btnClose", "wait 10", "screen");
+            "tap ButtonCameraGachaMulti", "screen", "press DialogPopup.onYes", "wait 30", "screen", "tap buy1", "wait 10", "press DialogPopup.onYes",
+            "tap btnClose", "wait 10", "screen");
         Assert.Contains("labelMessage: おさかなが足りないにゃ！おみせで買うにゃ？", output);
         string shop = output.Substring(output.IndexOf("> press DialogPopup.onYes\n", output.IndexOf("> tap ButtonCameraGachaMulti")));
         Assert.Contains("scene: cameraGacha", shop);
         Assert.Contains("LabelItem: おさかな×10", shop);
         Assert.Equal(2, Regex.Matches(play.ServerLog, "Shop/getSceneStartData 200").Count);
+        // Its items go to the store (which does not take the money here).
+        Assert.Contains("Shop/deletePayloadID 200", play.ServerLog);
         // Closing it shows the cameras again.
         Assert.DoesNotContain("LabelItem", Play.LastScreen(output));
         Assert.Contains("rareMultiTitle: 11回撮影", Play.LastScreen(output));

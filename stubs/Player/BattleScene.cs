@@ -9,10 +9,7 @@ static class BattleScene
     {
         // Until the opening battle is over (its PlayerPref), the battle is the opening battle.
         Type script = PlayerPrefs.GetInt(Tutorial.getOpeningBattlePlayerPrefs(), 0) == 0 ? typeof(OpeningBattleMain) : typeof(BattleMain);
-        // NGUI's UI root: 360 UI units a world unit, as the quick shop's touch tests count, its
-        // origin 375 units right of the screen's centre, where the quick shop's offset centres it.
-        GameObject.Find("Panel").transform.localScale = Vector3.one / 360f;
-        GameObject.Find("Panel").transform.localPosition = new Vector3(375f / 360f, 0f, 0f);
+        Scenes.QuickShopPanel();
         GameObject root = Engine.CreateRoot("battleMain", script, typeof(Animator), typeof(BattleAnimators));
         BattleMain main = root.GetComponent<BattleMain>();
         main.partyPrefab = Unit("cat", typeof(CatBattleAnimation));

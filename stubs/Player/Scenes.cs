@@ -48,10 +48,11 @@ static class Scenes
         // The camera's picture is one, for CameraMain and the shutter button.
         ["camera"] = () =>
         {
+            QuickShopPanel();
             Root("cameraMain", typeof(CameraMain), typeof(rankingMain)); Root("UI1");
             Root("cameraTexture", typeof(CameraTexture)); Root("TakePhotoButton", typeof(TakePhotoButton));
         },
-        ["cameraGacha"] = () => { Root("CameraGachaMain", typeof(CameraGachaMain)); Root("cameraGachaController", typeof(CameraGachaController)); },
+        ["cameraGacha"] = () => { QuickShopPanel(); Root("CameraGachaMain", typeof(CameraGachaMain)); Root("cameraGachaController", typeof(CameraGachaController)); },
         ["accessoryGacha"] = AccessoryScenes.Gacha,
         ["AccessoryGachaResult"] = AccessoryScenes.Result,
         ["accessoryBox"] = AccessoryScenes.Box,
@@ -158,6 +159,15 @@ static class Scenes
     };
 
     static void Root(string name, params Type[] scripts) { Engine.CreateRoot(name, scripts); }
+
+    // NGUI's UI root of a scene with the quick shop (InstantShop): 360 UI units a world unit, as
+    // the shop's touch tests count, its origin 375 units right of the screen's centre, where the
+    // quick shop's offset centres it.
+    public static void QuickShopPanel()
+    {
+        GameObject.Find("Panel").transform.localScale = Vector3.one / 360f;
+        GameObject.Find("Panel").transform.localPosition = new Vector3(375f / 360f, 0f, 0f);
+    }
 
     // Engine.PrefabBuilder.
     public static void BuildPrefab(string field, GameObject prefab)
