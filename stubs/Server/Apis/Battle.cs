@@ -17,6 +17,7 @@ public static class Battle
         foreach (var f in Game.Master["stages"]?[id.ToString()]?.AsObject() ?? new JsonObject()) s[f.Key] = f.Value.DeepClone();
         return s.ContainsKey("battles") ? s : null;
     }
+
     // How often a point reward is reached at these points (one that repeats: again every repeat_reward_point).
     static int Reached(JsonNode w, int points)
     {
@@ -27,6 +28,7 @@ public static class Battle
     // Whether now is within a period ("yyyy-MM-dd HH:mm:ss"; an empty or missing end is open).
     static bool Now(string start, string end) =>
         (string.IsNullOrEmpty(start) || DateTime.Parse(start) <= DateTime.Now) && (string.IsNullOrEmpty(end) || DateTime.Now <= DateTime.Parse(end));
+
     // A stage's enemy (battle.json), or a raid boss (raid.json).
     static JsonObject Enemy(JsonNode id) => (Game.Master["enemies"][id.ToString()] ?? Game.Master["raidEnemies"][id.ToString()]).AsObject();
     static JsonObject Clears => (Game.Player["stage_clears"] ??= new JsonObject()).AsObject();
