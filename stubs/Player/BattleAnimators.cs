@@ -3,7 +3,6 @@
 // controller's transitions lead to from the parameters the scripts set, and entering a state runs
 // the events of its clip on the scripts beside the Animator (blank clips end at once). An effect's
 // one-shot animation ends as it starts, with its last event (clipEnd).
-using System.Reflection;
 using UnityEngine;
 
 public class BattleAnimators : MonoBehaviour
@@ -40,13 +39,6 @@ public class BattleAnimators : MonoBehaviour
         if (next == "dogDamage" || next == "catDamage") Event("parentDamageFinish");
     }
 
-    // An animation event: the method of that name on every script of the Animator's object.
-    void Event(string method)
-    {
-        foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-        {
-            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null) m.Invoke(mb, null);
-        }
-    }
+    // An animation event on the scripts of the Animator's object.
+    void Event(string method) { EffectClip.Event(gameObject, method); }
 }

@@ -14,11 +14,17 @@ public class EffectClip : MonoBehaviour
         foreach (string e in events)
         {
             yield return null;
-            foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-            {
-                MethodInfo m = mb.GetType().GetMethod(e, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) m.Invoke(mb, null);
-            }
+            Event(gameObject, e);
+        }
+    }
+
+    // An animation event: the method of that name on every script of the object.
+    internal static void Event(GameObject go, string method)
+    {
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        {
+            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (m != null) m.Invoke(mb, null);
         }
     }
 }

@@ -1,6 +1,6 @@
-// Stands in for the room-move prefab's animation clip (an asset of the home scene): the wall
-// slides over the screen; the clip's events call RoomMove.move once it covers the screen and
-// RoomMove.animationEnd at the end.
+// Stands in for the room-move prefab's animation clip (an asset of the home and friendHome
+// scenes): the wall slides over the screen; the clip's events call move once it covers the screen
+// and animationEnd at the end, on the room-move script above it (RoomMove or FriendRoomMove).
 using System.Collections;
 using UnityEngine;
 
@@ -8,10 +8,9 @@ public class RoomMoveAnimation : MonoBehaviour
 {
     IEnumerator Start()
     {
-        RoomMove roomMove = transform.parent.GetComponent<RoomMove>();
         yield return new WaitForSeconds(0.5f);
-        roomMove.move();
+        EffectClip.Event(transform.parent.gameObject, "move");
         yield return new WaitForSeconds(0.5f);
-        roomMove.animationEnd();
+        EffectClip.Event(transform.parent.gameObject, "animationEnd");
     }
 }

@@ -104,8 +104,8 @@ static class Scenes
         {
             typeof(FriendHomeName), typeof(FriendHomeLv), typeof(ButtonFriendHomeBack), typeof(ButtonFriendRoomMoveNext), typeof(ButtonFriendRoomMoveBack),
         },
-        ["ButtonFriendRoomMoveNext.roomMovePrefab"] = new[] { typeof(FriendRoomMoveAnimation) },
-        ["ButtonFriendRoomMoveBack.roomMovePrefab"] = new[] { typeof(FriendRoomMoveAnimation) },
+        ["ButtonFriendRoomMoveNext.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
+        ["ButtonFriendRoomMoveBack.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
         ["ButtonCat.catSelectPrefab"] = new[] { typeof(ButtonCatSelectDeck), typeof(ButtonCatSelectList), typeof(ButtonCatSelectPot) },
         ["ButtonMoveNext.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
         ["ButtonMoveBack.roomMovePrefab"] = new[] { typeof(RoomMoveAnimation) },
