@@ -87,9 +87,12 @@ public class BattleFlowTests
     internal static string[] LoseStageTwo(Play play)
     {
         ClearStageOne(play);
-        return new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial", "tap startButton(Clone)",
-            "wait 600", "tap baseCat2", "wait 600", "tap baseCat3", "wait 600", "screen", "tap Tutorial" }).ToArray();
+        return new[] { Boot, "tap titleMain", "wait 300" }.Concat(ToLastStage).Concat(new[] { "tap Tutorial" }).Concat(BeatenByTheBoss)
+            .Concat(new[] { "tap Tutorial" }).ToArray();
     }
+
+    // The fight started, the three cats beaten one after the other, the continue offer on screen.
+    static readonly string[] BeatenByTheBoss = { "tap startButton(Clone)", "wait 600", "tap baseCat2", "wait 600", "tap baseCat3", "wait 600", "screen" };
 
     [Fact]
     public void D3_ContinueWithACanRevivesThePartyAndTheBattleGoesOn()
@@ -112,8 +115,8 @@ public class BattleFlowTests
     public void D3_WithoutCansAFishContinues_WithoutFishTheQuickShopOpensAndAnUnpaidPurchaseLeavesTheContinue()
     {
         using var play = Play.With("player.json", player => { player["user"]["can"] = 0; player["user"]["fish"] = 1; });
-        string output = play.Run(LoseStageTwo(play).Concat(new[] { "tap buttonYes", "wait 120", "tap startButton(Clone)", "wait 600", "tap baseCat2",
-            "wait 600", "tap baseCat3", "wait 600", "screen", "tap buttonYes", "wait 30", "tap buy1", "wait 10", "screen",
+        string output = play.Run(LoseStageTwo(play).Concat(new[] { "tap buttonYes", "wait 120" }).Concat(BeatenByTheBoss).Concat(new[] {
+            "tap buttonYes", "wait 30", "tap buy1", "wait 10", "screen",
             "press DialogPopup.onYes", "tap btnClose", "wait 10", "screen", "tap buttonNo", "wait 60", "tap lose(Clone)", "wait 30" }).ToArray());
         string[] parts = output.Split("> screen"), screens = Screens(output);
         // The one fish is used.
