@@ -225,8 +225,14 @@ public static class Battle
         {
             JsonObject user = Story.EventPoints(area, got);
             int now = (int)user["event_point"];
-            var reached = new JsonArray(rewards.Where(w => Reached(w, now) > Reached(w, now - got)).Select(w => w.DeepClone()).ToArray());
-            foreach (JsonNode w in reached) Gift.Give((int)w["reward_type"], (int)w["reward_id"], (int)w["reward_num"] * (Reached(w, now) - Reached(w, now - got)));
+            var reached = new JsonArray();
+            foreach (JsonNode w in rewards)
+            {
+                int times = Reached(w, now) - Reached(w, now - got);
+                if (times == 0) continue;
+                Gift.Give((int)w["reward_type"], (int)w["reward_id"], (int)w["reward_num"] * times);
+                reached.Add(w.DeepClone());
+            }
             user["get_point"] = got;
             user["get_ranking_point"] = got;
             r["UserPointData"] = user;

@@ -97,7 +97,7 @@ public static class Story
             s.Remove("battles");
         }
         var ids = stages.Select(s => (int)s["stage_id"]).ToList();
-        JsonArray friends = Game.Master["supportFriends"].AsArray();
+        JsonArray friends = Game.Master["supportFriends"].AsArray(), eventRewards = EventRewards(area);
         return Game.Ok(new JsonObject
         {
             ["StageData"] = new JsonArray(stages.Cast<JsonNode>().ToArray()),
@@ -105,7 +105,7 @@ public static class Story
             ["StageRewardData"] = new JsonArray(Game.Master["stageRewards"].AsArray().Where(r => ids.Contains((int)r["stage_id"])).Select(r => r.DeepClone()).ToArray()),
             ["FriendData"] = friends.DeepClone(),
             ["FriendLeaderSkillData"] = new JsonArray(friends.Select(f => Game.Master["leaderSkills"][f["cat_leader_skill_id"].ToString()].DeepClone()).ToArray()),
-            ["EventPointRewardData"] = EventRewards(area), ["UserEventPointData"] = EventRewards(area) == null ? null : EventPoints(area, 0),
+            ["EventPointRewardData"] = eventRewards, ["UserEventPointData"] = eventRewards == null ? null : EventPoints(area, 0),
         });
     }
 
