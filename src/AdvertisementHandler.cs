@@ -1,6 +1,6 @@
 /*
- * Rewarded-video ad on its own object. The ad service is not on this device, so no ad can be
- * shown: Show logs that and reports onError (the result callback is not called).
+ * Rewarded-video ad on its own object, through Unity Ads: Show plays the ad and hands on how it
+ * ended; with no ad ready it reports onError (the result callback is not called).
  */
 using System;
 using UnityEngine;
@@ -17,9 +17,12 @@ public class AdvertisementHandler : MonoBehaviour
 
 		public void Show (Action<ShowResult> onResult)
 		{
-				Debug.Log ("AdvertisementHandler: no ad service on this device, no ad to show");
-				if (onError != null) {
-						onError ("動画を再生できないのにゃ");
+				if (!Advertisement.IsReady ()) {
+						if (onError != null) {
+								onError ("動画を再生できないのにゃ");
+						}
+						return;
 				}
+				Advertisement.Show (null, new ShowOptions { resultCallback = onResult });
 		}
 }

@@ -67,7 +67,7 @@ public class FriendMain : MonoBehaviour
             data.user_cat_id = result.getValue< Int32 >( "user_cat_id", 0 );
             data.cat_id = result.getValue<Int32>("cat_id", 0);
             data.chara_id = result.getValue<Int32>("cat_chara_id", 0);
-            data.cat_color = result.getValue< CatColorConst >( "cat_color", 0 );
+            data.cat_color = result.getEnumValue< CatColorConst >( "cat_color", 0 );
             data.element = result.getEnumValue<ElementConst>("element", ElementConst.ELEMENT_TYPE_FIRE);
             data.cat_rarity = result.getEnumValue<RarityConst>("cat_rarity", RarityConst.RARITY_N);
             data.cat_name = result.getValue<string>("cat_name", null);

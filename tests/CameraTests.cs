@@ -9,9 +9,10 @@ public class CameraTests
     const string Boot = "wait 200";
 
     // A returning player past the home and camera-gacha tutorials, at the camera gacha.
-    static Play AtCameraGacha(out string output, params string[] commands)
+    static Play AtCameraGacha(out string output, params string[] commands) => AtCameraGacha(new Play(), out output, commands);
+
+    static Play AtCameraGacha(Play play, out string output, params string[] commands)
     {
-        var play = new Play();
         play.Run(Boot);
         foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY", "CAMERA_GACHA" }) play.SetPref("tutorial_" + t, 1);
         output = play.Run(new[] { Boot, "tap titleMain", "wait 300", "tap ButtonCamera", "wait 100" }.Concat(commands).ToArray());
@@ -72,5 +73,17 @@ public class CameraTests
         // Back at the camera, no shot is left today: the result offers no birth.
         Assert.Contains("labelNumToday: 0", screens[4]);
         Assert.EndsWith("error: no active object selectConfirm", output.TrimEnd());
+    }
+
+    [Fact]
+    public void E2_AWhiteFrameIsAWhiteCat_AndTheCameraLeadsHome()
+    {
+        var white = new Play();
+        white.Settings["CAMERA_COLOR"] = "ffffff";
+        using var play = AtCameraGacha(white, out string output, "tap ButtonCameraGachaSelf", "wait 100", "tap Tutorial", "tap TakePhotoButton",
+            "wait 60", "screen", "press CameraMain.toHome", "wait 100", "screen");
+        string[] screens = output.Split("> screen");
+        Assert.Contains("labelColor: 白", screens[1]);
+        Assert.Contains("scene: home", screens[2]);
     }
 }

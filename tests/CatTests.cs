@@ -86,6 +86,22 @@ public class CatTests
         }
     }
 
+    // Job C6 from the party's card (its leader タマ) and the cat list's (タマ's info button).
+    [Theory]
+    [InlineData("ButtonCatSelectDeck", "hold 70 catPos1")]
+    [InlineData("ButtonCatSelectList", "tap btnInfo")]
+    public void C6_KatsuobushiFromACardRaiseItsCatsLevel(string button, string card)
+    {
+        var (play, output) = Open(button, card, "wait 20", "press CardDetailImage.onKyouka", "press ItemUseWindow.backItem",
+            "press PowerUpItemUseNum.addNum", "press ItemUseWindow.use", "wait 30", "tap powerUpEffect(Clone)", "tap powerUpEffect(Clone)", "screen");
+        using (play)
+        {
+            Assert.Equal(1, Count(play.ServerLog, "PowerUp/exePowerUp 200"));
+            Assert.Contains("lv_after: 10", Play.LastScreen(output));
+            Assert.DoesNotContain("Exception", output);
+        }
+    }
+
     [Fact]
     public void C5_ALongPressOnTheLeaderShowsItsCardWithVoiceAndComment()
     {

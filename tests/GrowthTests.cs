@@ -9,9 +9,10 @@ public class GrowthTests
     const string Boot = "wait 200";
 
     // A returning player on シロ's detail page; the commands run from there.
-    static (Play play, string output) Detail(params string[] commands)
+    static (Play play, string output) Detail(params string[] commands) => Detail(new Play(), commands);
+
+    static (Play play, string output) Detail(Play play, params string[] commands)
     {
-        var play = new Play();
         play.Run(Boot);
         foreach (string t in new[] { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" }) play.SetPref("tutorial_" + t, 1);
         return (play, play.Run(new[] { Boot, "tap titleMain", "wait 300", "hold 230 picParent", "wait 60", "tap Tutorial" }.Concat(commands).ToArray()));
@@ -99,8 +100,8 @@ public class GrowthTests
     public void C13_C14_TheCafeShowsTheFruits_ApplesRaiseTheComboDamageUntilTheyRunShort()
     {
         var (play, output) = Detail("press ButtonCafe.openCafeMenu", "wait 10", "tap Tutorial", "tap Tutorial", "tap ButtonCafeItemList", "wait 10",
-            "screen", "press cafeListController.closePopup", "tap ButtonCafeMenuOrder", "press cafeOrderController.exeGrowth", "wait 30",
-            "tap happyUpEffect(Clone)", "wait 100", "screen", "tap Tutorial", "tap ButtonCafeMenuOrder", "press cafeOrderController.exeGrowth", "screen");
+            "screen", "press cafeListController.closePopup", "tap ButtonCafeMenuOrderDamageUp", "press cafeOrderController.exeGrowth", "wait 30",
+            "tap happyUpEffect(Clone)", "wait 100", "screen", "tap Tutorial", "tap ButtonCafeMenuOrderDamageUp", "press cafeOrderController.exeGrowth", "screen");
         using (play)
         {
             Assert.Contains("m_FluitNumberList0: 3", output);
@@ -111,6 +112,22 @@ public class GrowthTests
             string screen = Play.LastScreen(output);
             Assert.Contains("m_MyNumLabel: ×1", screen);
             Assert.Contains("labelMessage: 材料が足りないにゃ!", screen);
+        }
+    }
+
+    [Fact]
+    public void C13_TheComboAndDefenseGrowthsAreOrderedEachByItsButton()
+    {
+        string[] order(string growth) => new[] { "tap ButtonCafeMenuOrder" + growth, "press cafeOrderController.exeGrowth", "wait 30", "tap happyUpEffect(Clone)", "wait 100" };
+        var (play, output) = Detail(Play.With("player.json", p => { p["items"]["51"] = 2; p["items"]["52"] = 2; }),
+            new[] { "press ButtonCafe.openCafeMenu", "wait 10", "tap Tutorial", "tap Tutorial" }.Concat(order("CountPlus"))
+            .Concat(new[] { "tap Tutorial" }).Concat(order("DefenseUp")).Append("screen").ToArray());
+        using (play)
+        {
+            Assert.Equal(2, Count(play.ServerLog, "DeckEdit/executeCafeLevelUp 200"));
+            string screen = Play.LastScreen(output);
+            Assert.Contains("m_CountPlusValue: (+1)", screen);
+            Assert.Contains("m_DefenceValue: (-5%)", screen);
         }
     }
 

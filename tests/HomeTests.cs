@@ -89,16 +89,16 @@ public class HomeTests
     }
 
     [Fact]
-    public void B9_RewardVideoWithoutAnAdServiceSaysSo_DecliningShowsNothing()
+    public void B9_AWatchedRewardVideoBringsItsReward_DecliningShowsNothing()
     {
         var (play, output) = Home("tap ButtonHomeAdvertisement", "press DialogPopup.onNo", "wait 10",
             "tap ButtonHomeAdvertisement", "screen", "press DialogPopup.onYes", "wait 10", "screen");
         using (play)
         {
             Assert.Contains("CM動画を最後まで見ると\n猫缶が貰えるにゃ！", output);
-            Assert.Equal(1, Count(output, "AdvertisementHandler: no ad service"));
-            Assert.Contains("動画を再生できないのにゃ", Play.LastScreen(output));
-            Assert.DoesNotContain("Advertisement/receiveReward", play.ServerLog);
+            Assert.Equal(1, Count(output, "Unity Ads: asked to show an ad"));
+            Assert.Equal(1, Count(play.ServerLog, "Advertisement/receiveReward 200"));
+            Assert.Contains("labelTitle: 猫缶プレゼントにゃ", Play.LastScreen(output));
         }
     }
 

@@ -96,7 +96,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void G1_OptionsKeepVolumesAndStorySkip_AnOutOfRangeVolumeIsClamped()
+    public void G1_OptionsKeepVolumesAndStorySkip_AnOutOfRangeVolumeIsClamped_ASlidVolumeIsKept()
     {
         var (play, output) = Home();
         using (play)
@@ -104,11 +104,11 @@ public class MenuTests
             play.SetPref("bgmVolume", 53);
             play.SetPref("seVolume", 250);
             output = play.Run(Boot, "tap titleMain", "wait 300", "tap ButtonMenu", "tap ButtonMenuOption",
-                "tap storySkipCheckBox", "tap ButtonOptionClose", "tap ButtonOptionClose");
+                "slide 0.25 voiceVolumeSlider", "tap storySkipCheckBox", "tap ButtonOptionClose", "tap ButtonOptionClose");
             Assert.Single(output.Split("error:").Skip(1));
             Assert.Equal(53, Pref(play, "bgmVolume").GetInt32());
             Assert.Equal(100, Pref(play, "seVolume").GetInt32());
-            Assert.Equal(100, Pref(play, "voiceVolume").GetInt32());
+            Assert.Equal(25, Pref(play, "voiceVolume").GetInt32());
             Assert.Equal(0, Pref(play, "storySkip").GetInt32());
         }
     }

@@ -58,8 +58,9 @@ public sealed class Play : IDisposable
         File.WriteAllText(path, node.ToJsonString());
     });
 
-    // The settings (environment variables) the server and the player run with.
-    public IReadOnlyDictionary<string, string> Settings => env;
+    // The settings (environment variables) the server and the player run with; a test may add the
+    // player's own (CAMERA_COLOR) before a run.
+    public IDictionary<string, string> Settings => env;
 
     public string PrefsFile => Path.Combine(dir, "playerprefs.json");
 

@@ -57,6 +57,9 @@ public class SocialTests
             Assert.Contains("cat_name: シロ", output);
             Assert.Contains("フレンドを解除したにゃ！", output);
             Assert.Contains("labelNowFriend: 0", Play.LastScreen(output));
+            // The unfriended row is gone; her cat's colour is read (no failed cast).
+            Assert.DoesNotContain("playerName: ミケ", Play.LastScreen(output));
+            Assert.DoesNotContain("<key=cat_color", output);
         }
     }
 

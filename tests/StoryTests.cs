@@ -48,10 +48,10 @@ public class StoryTests
         using var play = new Play();
         Registered(play);
         // The first area, its first stage's clear rewards (a long press), the stage, the last
-        // support friend (ハチ), the party, OK.
+        // support friend (ハチ), the second party and back to the first, OK.
         string output = play.Run([.. ToStory, "tap areaPosPrefab(Clone)", "wait 100", "hold 90 selectStageButton(Clone)", "wait 30", "screen",
             "press StageClearRewardWindow.Close", "wait 10", "tap selectStageButton(Clone)", "wait 100", "screen", "tap SelectFriendButtonPrefab(Clone)", "wait 100", "screen",
-            "tap storyOkButton(Clone)", "wait 100", "screen"]);
+            "tap RoomIcon2", "wait 20", "screen", "tap RoomIcon1", "wait 20", "screen", "tap storyOkButton(Clone)", "wait 100", "screen"]);
         string[] screens = output.Split("> screen");
         Assert.Contains("stageName: 原っぱの入口", screens[1]);
         Assert.Contains("ClearTimeText: 1回目\n  ItemNameText: ベル\n  CountText: ×100", screens[1]);
@@ -59,7 +59,10 @@ public class StoryTests
         Assert.Contains("playerName: ミケ", screens[2]);
         Assert.Contains("catHp: 100 / 100", screens[3]);
         Assert.Contains("skillName: コンボアップ", screens[3]);
-        Assert.Contains("scene: battle", screens[4]);
+        // The second party's icon shows シロ (30 of 90 HP); the first's brings the first party back.
+        Assert.Contains("catHp: 30 / 90", screens[4]);
+        Assert.DoesNotContain("catHp: 30 / 90", screens[5]);
+        Assert.Contains("scene: battle", screens[6]);
         Assert.Contains("stageID/1", output);
         Assert.Contains("friendID/3", output);
         Assert.Contains("Story/getStageDataBelongToArea 200", play.ServerLog);

@@ -1,7 +1,7 @@
 // Stands in for the deck and cat list scenes (not in the repository): their main script and title,
 // and the prefabs with the parts their code finds by name or reads from fields (deck and slot
 // buttons, the deck cat, element tabs, sort buttons, the reserve cat and its lock, the card's
-// accessory slots, the summary zone's tabs and OK button).
+// accessory slots, the summary zone's tabs and OK button, the card's power-up window).
 using System;
 using UnityEngine;
 
@@ -18,6 +18,7 @@ static class CatScenes
         main.buttonOpenSortMenuPrefab = Prefab("buttonOpenSortMenuPrefab", typeof(DeckEditOpenSortMenuButton));
         main.accessorySlotPrefab = Prefab("accessorySlotPrefab", typeof(AccessorySlot));
         main.editAutoButtonPrefab = Prefab("editAutoButtonPrefab", typeof(DeckEditButtonAuto));
+        main.itemUseWindow = GrowthScenes.ItemUseWindow();
         main.deckZonePrefab = Prefab("deckZonePrefab", typeof(DeckZone));
         main.deckZonePrefab.GetComponent<DeckZone>().DeckCatPrefab = Prefab("DeckCatPrefab", typeof(DeckCat));
         for (int i = 1; i <= 4; i++)
@@ -38,6 +39,7 @@ static class CatScenes
         main.buttonReturnPrefab = Prefab("buttonReturnPrefab", typeof(DeckEditButtonReturn));
         main.buttonOpenSortMenuPrefab = Prefab("buttonOpenSortMenuPrefab", typeof(DeckEditOpenSortMenuButton));
         main.accessorySlotPrefab = Prefab("accessorySlotPrefab", typeof(AccessorySlot));
+        main.itemUseWindow = GrowthScenes.ItemUseWindow();
         main.CatSummaryZonePrefab = Prefab("CatSummaryZonePrefab", typeof(CatSummaryZone));
         GameObject tab = Engine.CreateChild(main.CatSummaryZonePrefab, "tab");
         Engine.CreateChild(tab, "BtnCatList", typeof(DeckEditButton));

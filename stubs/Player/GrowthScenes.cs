@@ -7,13 +7,19 @@ using UnityEngine;
 
 static class GrowthScenes
 {
-    // The detail scene: catDetailMain, its power-up window (count label, + and - buttons) and effect.
+    // The detail scene: catDetailMain and its power-up window.
     public static void Detail()
     {
-        CatDetailMain main = Engine.CreateRoot("catDetailMain", typeof(CatDetailMain)).GetComponent<CatDetailMain>();
-        main.itemUseWindow = Prefab("itemUseWindow", typeof(ItemUseWindow));
-        foreach (string part in new[] { "listNum", "buttonPlus", "buttonMinus" }) Engine.CreateChild(main.itemUseWindow, part);
-        main.itemUseWindow.GetComponent<ItemUseWindow>().effectPrefab = Clip(Prefab("powerUpEffect", typeof(PowerUpEffect)), "eatStart", "eatEnd");
+        Engine.CreateRoot("catDetailMain", typeof(CatDetailMain)).GetComponent<CatDetailMain>().itemUseWindow = ItemUseWindow();
+    }
+
+    // A card's power-up window (the detail, deck and cat list scenes): count label, + and - buttons, and its effect.
+    public static GameObject ItemUseWindow()
+    {
+        GameObject window = Prefab("itemUseWindow", typeof(ItemUseWindow));
+        foreach (string part in new[] { "listNum", "buttonPlus", "buttonMinus" }) Engine.CreateChild(window, part);
+        window.GetComponent<ItemUseWindow>().effectPrefab = Clip(Prefab("powerUpEffect", typeof(PowerUpEffect)), "eatStart", "eatEnd");
+        return window;
     }
 
     // The cat pot scene: nekonabeEditMain, the reserve cats (as the deck's), the pot's two places,
@@ -34,12 +40,16 @@ static class GrowthScenes
 
     static readonly string[] Goro = { "goroStart", "animeEffect1", "animeEffect2", "animeEffect3", "animeEffect4", "animeEffect5", "animeEffect6" };
 
-    // Engine.PrefabBuilder's part for these prefabs: the cafe menu's order and fruit-list buttons,
-    // the order window's effect.
+    // Engine.PrefabBuilder's part for these prefabs: the cafe menu's fruit-list button and an order
+    // button a growth ("ButtonCafeMenuOrderDamageUp" ...), the order window's effect.
     public static void Prefab(string field, GameObject prefab)
     {
         if (field == "ButtonCafe.cafeWindowPrefab")
-            foreach (Type t in new[] { typeof(ButtonCafeMenuOrder), typeof(ButtonCafeItemList) }) Engine.CreateChild(prefab, t.Name, t);
+        {
+            Engine.CreateChild(prefab, "ButtonCafeItemList", typeof(ButtonCafeItemList));
+            foreach (ButtonCafeMenuOrder.CatCafeOrderType type in Enum.GetValues(typeof(ButtonCafeMenuOrder.CatCafeOrderType)))
+                Engine.CreateChild(prefab, "ButtonCafeMenuOrder" + type, typeof(ButtonCafeMenuOrder)).GetComponent<ButtonCafeMenuOrder>().m_OrderType = type;
+        }
         if (field == "cafeMenuController.cafeOrderPrefab")
             prefab.AddComponent<cafeOrderController>().m_EffectObj = Clip(Prefab("happyUpEffect", typeof(HappyUpEffect)), "eatStart", "eatEnd");
     }

@@ -3,10 +3,12 @@
 //   tap NAME            touch down over the active object NAME, hold, lift (and NGUI's OnClick)
 //   hold N NAME         the same, held N frames (a long press)
 //   press Type.method   a button wired in the inspector: that public method of the active Type
+//   slide VALUE NAME    drags the slider on (or under) the active object NAME, leaving it at VALUE
 //   type TEXT           into the active UIInput
 //   wait N              N frames (frames while an HTTP request is in flight don't count)
 //   screen              the scene name, the labels on screen and the open dialogs
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -52,6 +54,12 @@ static class Program
                 else Console.WriteLine("error: hold needs a number of frames and a name");
                 break;
             case "press": Press(arg); break;
+            case "slide":
+                space = arg.IndexOf(' ');
+                float value;
+                if (space > 0 && float.TryParse(arg.Substring(0, space), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) Slide(arg.Substring(space + 1).Trim(), value);
+                else Console.WriteLine("error: slide needs a value and a name");
+                break;
             case "type": TypeText(arg); break;
             case "wait":
                 if (int.TryParse(arg, out n)) Wait(n); else Console.WriteLine("error: wait needs a number of frames");
@@ -109,6 +117,16 @@ static class Program
         MethodInfo m = c == null ? null : c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
         if (m == null) { Console.WriteLine("error: no active " + what + "()"); return; }
         Call(c, m);
+        Wait(FramesAfterInput);
+    }
+
+    // The finger drags the slider: NGUI sets its value where the finger leaves it.
+    static void Slide(string name, float value)
+    {
+        GameObject go = Engine.FindActive(name);
+        UISlider slider = go == null ? null : go.GetComponentsInChildren<UISlider>().FirstOrDefault();
+        if (slider == null) { Console.WriteLine("error: no active slider " + name); return; }
+        slider.value = value;
         Wait(FramesAfterInput);
     }
 

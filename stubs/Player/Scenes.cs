@@ -36,20 +36,21 @@ static class Scenes
         ["catList"] = CatScenes.BuildCatList,
         ["detail"] = GrowthScenes.Detail,
         ["nekonabe"] = GrowthScenes.Nekonabe,
-        // friend, mission and camera have no SceneBase of their own: the empty rankingMain holds
-        // the scene's server access; "UI1" is what their main script destroys.
+        // friend, mission and camera have no SceneBase of their own: the empty rankingMain, on an
+        // object of its own (their main scripts destroy themselves on leaving), holds the scene's
+        // server access; "UI1" is what their main script destroys.
         ["friend"] = () =>
         {
-            Root("friendMain", typeof(FriendMain), typeof(rankingMain)); Root("UI1");
+            Root("friendMain", typeof(FriendMain)); Root("rankingMain", typeof(rankingMain)); Root("UI1");
             Root("sceneList", typeof(SceneFriendList)); Root("sceneDetail", typeof(SceneFriendDetail)); Root("sceneSearch", typeof(SceneFriendSearch));
         },
         ["friendHome"] = () => Root("friendHomeMain", typeof(FriendHomeMain)),
-        ["mission"] = () => { Root("missionMain", typeof(MissionMain), typeof(rankingMain)); Root("UI1"); },
+        ["mission"] = () => { Root("missionMain", typeof(MissionMain)); Root("rankingMain", typeof(rankingMain)); Root("UI1"); },
         // The camera's picture is one, for CameraMain and the shutter button.
         ["camera"] = () =>
         {
             QuickShopPanel();
-            Root("cameraMain", typeof(CameraMain), typeof(rankingMain)); Root("UI1");
+            Root("cameraMain", typeof(CameraMain)); Root("rankingMain", typeof(rankingMain)); Root("UI1");
             Root("cameraTexture", typeof(CameraTexture)); Root("TakePhotoButton", typeof(TakePhotoButton));
         },
         ["cameraGacha"] = () => { QuickShopPanel(); Root("CameraGachaMain", typeof(CameraGachaMain)); Root("cameraGachaController", typeof(CameraGachaController)); },
@@ -190,6 +191,18 @@ static class Scenes
                     if (f.GetValue(root) == null) f.SetValue(root, Engine.CreateChild(prefab, f.Name, f.FieldType).GetComponent(f.FieldType));
                     ((Component)f.GetValue(root)).gameObject.SetActive(false);
                 }
+        }
+        // The story's and the raid's party icons: each picks its own party.
+        if (field.EndsWith(".DeckSelectInterfacePrefab"))
+            for (int i = 1; i <= 4; i++)
+                Engine.CreateChild(prefab, "RoomIcon" + i, typeof(DeckSelectButton)).GetComponent<DeckSelectButton>().NextRoom = i;
+        // A friend row: its select button hangs under a plain object, no scroll window for the
+        // button to make of it (the row stays in the list's grid).
+        if (field == "FriendList.prefab")
+        {
+            GameObject row = new GameObject("row");
+            row.transform.parent = prefab.transform;
+            prefab.GetComponent<Friend>().selectFriendButton.transform.parent = row.transform;
         }
         // The gacha's and camera's naming window: its parent is left empty in the inspector (a
         // destroyed object reads as Unity's None), so it opens under Panel.

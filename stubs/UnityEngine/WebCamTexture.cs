@@ -1,4 +1,7 @@
-// Stand-in for Unity's WebCamTexture and WebCamDevice: one camera that gives a blank (black) frame.
+// Stand-in for Unity's WebCamTexture and WebCamDevice: one camera whose frame is all one colour,
+// the setting CAMERA_COLOR (hex RRGGBB; default 000000, black).
+using System;
+
 namespace UnityEngine
 {
     public struct WebCamDevice
@@ -14,6 +17,9 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
+        static readonly int rgb = Convert.ToInt32(Environment.GetEnvironmentVariable("CAMERA_COLOR") ?? "000000", 16);
+        static readonly Color32 frame = new Color32((byte)(rgb >> 16), (byte)(rgb >> 8), (byte)rgb, 255);
+
         public WebCamTexture(int requestedWidth, int requestedHeight, int requestedFPS)
             : this(devices[0].name, requestedWidth, requestedHeight, requestedFPS) { }
 
@@ -27,19 +33,19 @@ namespace UnityEngine
         public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; }
 
-        public Color GetPixel(int x, int y) { return Color.black; }
+        public Color GetPixel(int x, int y) { return frame; }
 
         public Color[] GetPixels()
         {
             Color[] p = new Color[width * height];
-            for (int i = 0; i < p.Length; i++) p[i] = Color.black;
+            for (int i = 0; i < p.Length; i++) p[i] = frame;
             return p;
         }
 
         public Color32[] GetPixels32()
         {
             Color32[] p = new Color32[width * height];
-            for (int i = 0; i < p.Length; i++) p[i] = new Color32(0, 0, 0, 255);
+            for (int i = 0; i < p.Length; i++) p[i] = frame;
             return p;
         }
     }
