@@ -107,6 +107,19 @@ public class AlbumTests
         }
     }
 
+    // A tap on another player's row visits their home: ハチ's, the last row once the player leads.
+    [Fact]
+    public void D10_AnotherPlayersRowVisitsTheirHome()
+    {
+        var (play, output) = Play.Home(Play.HomeTutorials, "wait 300", new[] { "tap ButtonBattle", "wait 100", "tap StoryButtonRanking", "wait 30",
+            "tap m_buttonObj", "wait 100", "screen" }, Play.With("player.json", p => p["user"]["ranking_point"] = 1000));
+        using (play)
+        {
+            Assert.Contains("FriendHome/init 200", play.ServerLog);
+            Assert.Contains("Label: ハチ", Play.LastScreen(output));
+        }
+    }
+
     // The player's one ticket goes to the first cat and reaches the first reward tier; a second
     // tap has no ticket to vote.
     [Fact]

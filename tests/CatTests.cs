@@ -74,6 +74,18 @@ public class CatTests
         }
     }
 
+    // シロ Lv3 (4) with her camera bonus (20 + 10): a tenth of it in gold bells, as the summary shows.
+    [Fact]
+    public void C3_AFarewellGivesTheCameraBonusInGoldBells()
+    {
+        var (play, output) = Open("ButtonCatSelectList", "tap BtnRemove", "tap cat4", "screen", "tap btnOK", "press DialogPopup.onYes", "wait 20", "screen");
+        using (play)
+        {
+            Assert.Contains("LabelBellGold: 3", output.Split("> screen")[1]);
+            Assert.Contains("金の鈴3個", Play.LastScreen(output));
+        }
+    }
+
     [Fact]
     public void C3_ACatInADeckCannotBeSentOff()
     {

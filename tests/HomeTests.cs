@@ -98,6 +98,7 @@ public class HomeTests
             Assert.Contains("CM動画を最後まで見ると\n猫缶が貰えるにゃ！", output);
             Assert.Equal(1, Count(output, "Unity Ads: asked to show an ad"));
             Assert.Equal(1, Count(play.ServerLog, "Advertisement/receiveReward 200"));
+            Assert.Contains("labelMessage: 動画を見てくれてありがとうにゃ！\n報酬を受け取ったにゃ！", Play.LastScreen(output));
             Assert.Contains("labelTitle: 猫缶プレゼントにゃ", Play.LastScreen(output));
         }
     }

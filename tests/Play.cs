@@ -99,10 +99,10 @@ public sealed class Play : IDisposable
 
     public static readonly string[] HomeTutorials = { "OPENING_BATTLE", "HOME_NADE", "HOME_NADE_2", "HOME_PARTY" };
 
-    // The same, past these tutorials, waiting so long at home before the commands.
-    public static (Play play, string output) Home(string[] tutorials, string wait, string[] commands)
+    // The same, past these tutorials, waiting so long at home before the commands (in this game, if given).
+    public static (Play play, string output) Home(string[] tutorials, string wait, string[] commands, Play play = null)
     {
-        var play = new Play();
+        play ??= new Play();
         play.Run("wait 200");
         foreach (string t in tutorials) play.SetPref("tutorial_" + t, 1);
         return (play, play.Run(new[] { "wait 200", "tap titleMain", wait }.Concat(commands).ToArray()));

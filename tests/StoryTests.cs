@@ -116,7 +116,7 @@ public class StoryTests
     }
 
     [Fact]
-    public void D1_D5_AnEventStagesWinAddsItsPointsAndGivesTheRewardReached_TheAreaListsPointsAndRewards()
+    public void D1_D5_AnEventStagesWinAddsItsPointsAndGivesTheRewardReachedAndTheClearReward_TheAreaListsPointsAndRewards()
     {
         // The festival's stage for any cats; its dog brings 15 points (rewards at 10, and at 30 and every 30 more).
         using var play = Play.With("story.json", story => story["stages"]["101"]["stage_type"] = 0);
@@ -124,7 +124,7 @@ public class StoryTests
         string[] toFestival = { "tap areaPosForEventPrefab(Clone)", "wait 100", "press AreaInfo.OpenRewardWindow", "wait 30", "screen" };
         string output = play.Run([.. ToStory, .. toFestival, "press RewardWindow.Close", "wait 10", "tap selectStageButton(Clone)", "wait 100",
             "tap SelectFriendButtonPrefab(Clone)", "wait 100", "tap storyOkButton(Clone)", "wait 300", .. BattleFlowTests.Wave(),
-            "wait 300", "tap clear(Clone)", "wait 30", "screen", "press EventRewardWindow.OnOk", "wait 30", "tap buttonYes", "wait 300",
+            "wait 300", "tap clear(Clone)", "wait 30", "screen", "press EventRewardWindow.OnOk", "wait 30", "screen", "tap clearReward(Clone)", "wait 30", "tap buttonYes", "wait 300",
             "tap buttonNext", "wait 200", "tap ButtonBattle", "wait 100", .. toFestival]);
         string[] screens = BattleFlowTests.Screens(output);
         Assert.Contains("currentCountText: 0", screens[1]);
@@ -134,6 +134,9 @@ public class StoryTests
         Assert.Contains("CountText: 15個GET!", screens[2]);
         Assert.Contains("CountText: x3", screens[2]);
         Assert.Contains("fish:8", output);
-        Assert.Contains("currentCountText: 15", screens[3]);
+        // Then the stage's first-clear reward.
+        Assert.Contains("timesText: 1回目\n  text: 金のベル×1", screens[3]);
+        Assert.Contains("bell_gold:11", output);
+        Assert.Contains("currentCountText: 15", screens[4]);
     }
 }

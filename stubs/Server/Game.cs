@@ -30,6 +30,19 @@ public static class Game
     public static JsonObject MasterCat(int catId) => Master["cats"][catId.ToString()].AsObject();
     public static int ItemNum(int itemId) => (int?)Player["items"][itemId.ToString()] ?? 0;
 
+    // A new cat of the player's: the master cat at level 1, in no deck; its user cat id.
+    public static int AddCat(int catId)
+    {
+        int id = Cats.Max(c => (int)c["user_cat_id"]) + 1;
+        Cats.Add(new JsonObject
+        {
+            ["user_cat_id"] = id, ["cat_id"] = catId, ["cat_name"] = MasterCat(catId)["cat_name"].DeepClone(),
+            ["deck_no"] = 0, ["deck_order"] = 0, ["cat_lv"] = 1, ["cat_exp"] = 0,
+            ["cat_max_hp"] = 90, ["cat_hp"] = 90, ["cat_atk"] = 100, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
+        });
+        return id;
+    }
+
     // Exp a cat of this rarity needs for its next level (the table's last entry at the cap).
     public static int CatNextExp(int rarity, int lv)
     {

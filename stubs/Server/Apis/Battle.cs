@@ -168,7 +168,8 @@ public static class Battle
         KeepHp(post);
         int stageId = (int)Fight["stage_id"];
         JsonObject stage = Stage(stageId);
-        Clears[stageId.ToString()] = ((int?)Clears[stageId.ToString()] ?? 0) + 1;
+        int clearNum = ((int?)Clears[stageId.ToString()] ?? 0) + 1;
+        Clears[stageId.ToString()] = clearNum;
         // Exp: the defeated enemies'; bells: the stage's.
         JsonObject[] enemies = stage["battles"].AsArray().SelectMany(w => w.AsArray()).Select(Enemy).ToArray();
         int stars = Int(post, "starNum"), bell = (int)stage["stage_get_bell"], exp = enemies.Sum(e => (int)e["enemy_get_exp"]);
@@ -198,17 +199,16 @@ public static class Battle
             JsonNode drop = enemy["drop_status"];
             if (drop == null || (int)drop["drop_type"] != 1) continue;
             drops.Add(drop.DeepClone());
-            JsonObject m = Game.MasterCat((int)drop["drop_cat_id"]);
-            Game.Cats.Add(new JsonObject
-            {
-                ["user_cat_id"] = Game.Cats.Max(c => (int)c["user_cat_id"]) + 1, ["cat_id"] = m["cat_id"].DeepClone(),
-                ["cat_name"] = m["cat_name"].DeepClone(), ["deck_no"] = 0, ["deck_order"] = 0, ["cat_lv"] = 1, ["cat_exp"] = 0,
-                ["cat_max_hp"] = 90, ["cat_hp"] = 90, ["cat_atk"] = 100, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
-            });
+            Game.AddCat((int)drop["drop_cat_id"]);
         }
+        // The stage's reward for this clear count (story.json), given.
+        JsonNode clear = Game.Master["stageRewards"].AsArray().FirstOrDefault(w => (int)w["stage_id"] == stageId && (int)w["clear_times"] == clearNum);
+        if (clear != null) Gift.Give((int)clear["reward_type"], (int)clear["reward_id"], (int)clear["reward_num"]);
         JsonObject f = Friend();
         var r = new JsonObject
         {
+            ["ResultRewardData"] = clear == null ? null : new JsonObject { ["reward_type"] = clear["reward_type"].DeepClone(), ["reward_id"] = clear["reward_id"].DeepClone(),
+                ["reward_title"] = clearNum + "回目", ["reward_text"] = clear["reward_name"] + "×" + clear["reward_num"] },
             ["ResultFriendData"] = f == null ? null : new JsonObject
             {
                 ["isFriend"] = (int)f["status"] == 2 ? 1 : 0, ["user_id"] = f["friend_id"].DeepClone(), ["player_name"] = f["friend_name"].DeepClone(),

@@ -76,13 +76,7 @@ public static class CameraGacha
         for (int i = 0; i < n; i++)
         {
             JsonObject m = Game.MasterCat(lineup[Random.Shared.Next(lineup.Length)]);
-            int id = Game.Cats.Max(c => (int)c["user_cat_id"]) + 1;
-            Game.Cats.Add(new JsonObject
-            {
-                ["user_cat_id"] = id, ["cat_id"] = m["cat_id"].DeepClone(), ["cat_name"] = m["cat_name"].DeepClone(),
-                ["deck_no"] = 0, ["deck_order"] = 0, ["cat_lv"] = 1, ["cat_exp"] = 0,
-                ["cat_max_hp"] = 90, ["cat_hp"] = 90, ["cat_atk"] = 100, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
-            });
+            int id = Game.AddCat((int)m["cat_id"]);
             got.Add(new JsonObject
             {
                 ["cat_id"] = m["cat_id"].DeepClone(), ["cat_chara_id"] = m["cat_chara_id"].DeepClone(), ["cat_color"] = m["cat_color"].DeepClone(),

@@ -171,7 +171,8 @@ public static class DeckEdit
         return Game.Ok(new JsonObject());
     }
 
-    // userCatID0..numCat-1 -> the cats (not in a deck, not locked) leave for bells by rarity and level.
+    // userCatID0..numCat-1 -> the cats (not in a deck, not locked) leave for bells by rarity and level,
+    // and gold bells for their camera bonus too (a tenth of it).
     public static JsonObject exchangeCatAndBell(Post post)
     {
         string[] rarity = { "", "N", "R", "SR" };
@@ -183,7 +184,7 @@ public static class DeckEdit
             int lv = (int)cat["cat_lv"] - 1;
             JsonNode rate = Game.Master["catBellExchange"][rarity[(int)Game.MasterCat((int)cat["cat_id"])["cat_rarity"]]];
             bell += (int)rate["bell_base"] + (int)rate["bell_lv_coef"] * lv;
-            gold += (int)rate["bellgold_base"] + (int)rate["bellgold_lv_coef"] * lv;
+            gold += (int)rate["bellgold_base"] + (int)rate["bellgold_lv_coef"] * lv + (((int?)cat["cat_max_hp_camera_plus"] ?? 0) + ((int?)cat["cat_atk_camera_plus"] ?? 0)) / 10;
             Game.Cats.Remove(cat);
             count++;
         }

@@ -12,10 +12,6 @@ public static class Evolution
         JsonObject cat = Game.Cats.Select(c => c.AsObject()).First(c => c["user_cat_id"].ToString() == post["userCatID"]);
         JsonObject master = Game.MasterCat((int)cat["cat_id"]), data = master.DeepClone().AsObject();
         foreach (var pair in Game.Master["catProfile"].AsObject()) data[pair.Key] ??= pair.Value.DeepClone();
-        var status = new JsonArray();
-        for (int lv = 1; lv <= (int)Game.Master["catMaxLv"]; lv++)
-            status.Add(new JsonObject { ["cat_lv"] = lv, ["cat_hp"] = (int)cat["cat_max_hp"] + (lv - 1) * 5,
-                ["cat_atk"] = (int)cat["cat_atk"] + (lv - 1) * 5, ["cat_speed"] = cat["cat_speed"].DeepClone() });
         return Game.Ok(new JsonObject
         {
             ["condition"] = Condition(cat, master),
@@ -25,14 +21,26 @@ public static class Evolution
             ["CAT_LEADER_SKILL"] = Game.Master["leaderSkills"][master["cat_leader_skill_id"].ToString()].DeepClone(),
             ["USER_DATA"] = Game.UserData(),
             ["USER_ITEM"] = new JsonArray(),
-            ["CAT_STATUS_DATA"] = status,
-            ["AttachAccessory"] = new JsonArray(),
-            ["accessory_slot_num"] = 1,
+            ["CAT_STATUS_DATA"] = Status(cat),
+            ["AttachAccessory"] = Accessory.Attached((int)cat["user_cat_id"]),
+            ["accessory_slot_num"] = Accessory.SlotNum(cat),
         });
     }
 
-    // Evolution/getCatStatus: the status table by level (a friend's detail): CAT_STATUS_DATA.
-    public static JsonObject getCatStatus(Post post) => Game.Ok(new JsonObject { ["CAT_STATUS_DATA"] = new JsonArray() });
+    // A cat's status by level: {cat_lv, cat_hp, cat_atk, cat_speed}.
+    static JsonArray Status(JsonObject cat)
+    {
+        var status = new JsonArray();
+        for (int lv = 1; lv <= (int)Game.Master["catMaxLv"]; lv++)
+            status.Add(new JsonObject { ["cat_lv"] = lv, ["cat_hp"] = (int)cat["cat_max_hp"] + (lv - 1) * 5,
+                ["cat_atk"] = (int)cat["cat_atk"] + (lv - 1) * 5, ["cat_speed"] = cat["cat_speed"].DeepClone() });
+        return status;
+    }
+
+    // Evolution/getCatStatus (a friend's detail, which posts no cat): CAT_STATUS_DATA of the friend's
+    // cat whose detail was asked last (Friend/getFriendDetail).
+    public static JsonObject getCatStatus(Post post) =>
+        Game.Ok(new JsonObject { ["CAT_STATUS_DATA"] = Friend.Detailed == null ? new JsonArray() : Status(Friend.Detailed) });
 
     // 1 it can evolve, 2 no evolution, 3 gold bells short, 7 love short (the growth's evolution needs).
     static int Condition(JsonObject cat, JsonObject master)

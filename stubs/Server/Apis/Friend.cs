@@ -57,10 +57,13 @@ public static class Friend
         return Game.Ok(new JsonObject { ["success"] = msg == "", ["msg"] = msg, ["friendID"] = msg == "" ? (int)f["friend_id"] : 0 });
     }
 
+    // The friend's cat whose detail was asked last.
+    internal static JsonObject Detailed;
+
     // friendID -> their leader cat's card detail, their id, name and level.
     public static JsonObject getFriendDetail(Post post)
     {
-        JsonObject f = Find(post.GetValueOrDefault("friendID")), cat = Leader(f), r = Game.DeckCat(cat);
+        JsonObject f = Find(post.GetValueOrDefault("friendID")), cat = Detailed = Leader(f), r = Game.DeckCat(cat);
         foreach (var pair in Game.MasterCat((int)cat["cat_id"]).Concat(Game.Master["catProfile"].AsObject())) r[pair.Key] ??= pair.Value.DeepClone();
         r["cat_max_lv"] = Game.Master["catExp"][r["cat_rarity"].ToString()].AsArray().Count + 1;
         foreach (string k in new[] { "cat_love", "cat_start_exp", "cat_love_max_hp", "cat_love_atk", "cat_max_hp_camera_plus", "cat_atk_camera_plus" }) r[k] = 0;

@@ -44,14 +44,7 @@ public static class Gift
         else if (type == 1)
         {
             if (Game.Cats.Count + num > (int)u["cat_max"]) return false;
-            JsonObject m = Game.MasterCat(id);
-            for (int i = 0; i < num; i++)
-                Game.Cats.Add(new JsonObject
-                {
-                    ["user_cat_id"] = Game.Cats.Max(c => (int)c["user_cat_id"]) + 1, ["cat_id"] = id, ["cat_name"] = m["cat_name"].DeepClone(),
-                    ["deck_no"] = 0, ["deck_order"] = 0, ["cat_lv"] = 1, ["cat_exp"] = 0,
-                    ["cat_max_hp"] = 90, ["cat_hp"] = 90, ["cat_atk"] = 100, ["cat_speed"] = 5, ["accessory"] = new JsonArray(),
-                });
+            for (int i = 0; i < num; i++) Game.AddCat(id);
         }
         return true;
     }

@@ -8,37 +8,10 @@ namespace Server.Apis;
 
 public static class Story
 {
-    static readonly string[] UserCatKeys =
-    {
-        "user_cat_id", "user_id", "cat_id", "cat_name", "deck_no", "deck_order", "cat_love", "cat_lv", "cat_lv_cap", "cat_max_lv",
-        "cat_exp", "cat_max_hp", "cat_max_hp_camera_plus", "cat_love_max_hp", "cat_hp", "cat_atk", "cat_atk_camera_plus",
-        "cat_love_atk", "cat_speed", "cat_speed_camera_plus", "element", "cat_rarity", "weapon_type", "mood", "cat_leader_skill_id",
-        "cat_skill_id", "feature_id1", "feature_id2", "feature_id3", "lock_status", "accessory_slot_num", "cat_start_exp",
-        "cat_next_exp", "cat_chara_id", "limit_break_need_num", "combo_max", "combo_atk_per", "def", "cat_awake_lv", "cat_grow_lv",
-        "cat_grow_max_lv", "cat_combo_damage_lv", "cat_combo_max_lv", "cat_def_lv", "damage_plus", "def_plus", "combo_plus", "cat_color",
-    };
     static readonly string[] EnemyKeys =
         { "enemy_id", "enemy_element", "enemy_weapon", "enemy_hp", "enemy_atk", "enemy_get_exp", "enemy_wait_table", "enemy_skill_table" };
-    static readonly string[] TimeKeys = { "cat_hp_recover_time", "mood_recover_time", "next_nade_time", "create_time", "last_update_time" };
 
     static JsonObject Clears => Game.Player["stage_clears"]?.AsObject() ?? new JsonObject();
-
-    // R-UserCat (storyMain.USER_CAT): each key from the user cat, else its master cat, else 0.
-    static JsonObject UserCat(JsonObject cat)
-    {
-        JsonObject master = Game.MasterCat((int)cat["cat_id"]);
-        var o = new JsonObject();
-        foreach (string k in UserCatKeys) o[k] = (cat[k] ?? master[k] ?? 0).DeepClone();
-        foreach (string k in TimeKeys) o[k] = "";
-        int rarity = (int)o["cat_rarity"], lv = (int)o["cat_lv"];
-        o["user_id"] = Game.User["user_id"].DeepClone();
-        int cap = Game.Master["catExp"][rarity.ToString()].AsArray().Count;
-        o["cat_max_lv"] = cap;
-        o["cat_lv_cap"] = cap;
-        o["cat_start_exp"] = lv > 1 ? Game.CatNextExp(rarity, lv - 1) : 0;
-        o["cat_next_exp"] = Game.CatNextExp(rarity, lv);
-        return o;
-    }
 
     // DATA_STAGE: the battle stage (battle.json) with its story fields (story.json).
     static JsonObject[] Stages() => Game.Master["stages"].AsObject().Select(pair =>
@@ -66,7 +39,7 @@ public static class Story
             }).ToArray());
         return Game.Ok(new JsonObject
         {
-            ["UserCatDeck"] = new JsonArray(Game.Cats.Where(c => (int)c["deck_no"] > 0).Select(c => (JsonNode)UserCat(c.AsObject())).ToArray()),
+            ["UserCatDeck"] = new JsonArray(Game.Cats.Where(c => (int)c["deck_no"] > 0).Select(c => (JsonNode)DeckEdit.UserCat(c.AsObject())).ToArray()),
             ["AllAreaData"] = Game.Master["areas"].DeepClone(),
             ["UserAreaData"] = userAreas,
             ["UserStageData"] = userStages,
