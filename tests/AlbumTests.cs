@@ -120,20 +120,24 @@ public class AlbumTests
         }
     }
 
-    // The player's one ticket goes to the first cat and reaches the first reward tier; a second
-    // tap has no ticket to vote.
+    // With two tickets, one goes to the second cat (タマ) and reaches the first reward tier; the
+    // window shows the tickets left and the tier reached; closing it leaves home.
     [Fact]
-    public void F10_VoteATicketThenNoneLeft()
+    public void F10_TheVoteWindowVotesForTheCatChosen()
     {
-        var (play, output) = Home("tap buttonVoteList", "wait 30", "screen", "press DialogPopup.onYes", "tap buttonVoteList", "wait 30", "screen");
+        var (play, output) = Play.Home(Play.HomeTutorials, "wait 300", new[] { "tap buttonVoteList", "wait 30", "screen", "tap タマ", "wait 30", "screen",
+            "press DialogPopup.onYes", "press voteController.close", "screen" }, Play.With("album.json", a => a["vote"]["tickets"] = 2));
         using (play)
         {
             string[] screens = output.Split("> screen");
-            Assert.Contains("catCharaId/2", screens[0]);
-            Assert.Contains("labelMessage: 投票したにゃ！", screens[1]);
-            Assert.DoesNotContain("labelMessage", screens[2]);
-            Assert.Equal(2, Regex.Matches(play.ServerLog, "Vote/getVoteRewardList 200").Count);
-            Assert.Equal(1, Regex.Matches(play.ServerLog, "Vote/executeVote").Count);
+            Assert.Contains("labelTicketNum: 2", screens[1]);
+            Assert.Contains("クロ: クロ\n  タマ: タマ", screens[1]);
+            Assert.Contains("1票 金の鈴5個\n", screens[1]);
+            Assert.Contains("catCharaId/1", screens[1]);
+            Assert.Contains("labelMessage: 投票したにゃ！\n1票 金の鈴5個", screens[2]);
+            Assert.Contains("labelTicketNum: 1", screens[2]);
+            Assert.Contains("1票 金の鈴5個 達成", screens[2]);
+            Assert.DoesNotContain("labelTicketNum", screens[3]);
         }
     }
 }

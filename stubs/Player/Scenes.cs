@@ -135,6 +135,7 @@ static class Scenes
         ["ButtonMenuHelp.helpPrefab"] = new[] { typeof(HelpMain) },
         ["ButtonSpread.spreadWindowPrefab"] = new[] { typeof(SpreadWindow) },
         ["HomeMain.informationWindow"] = new[] { typeof(HomeInformation) },
+        ["ButtonVoteList.votePrefab"] = new[] { typeof(voteController) },
     };
 
     // Fields of prefab roots that src sets itself ("Script.field"): their placeholder stays inactive.
