@@ -22,6 +22,7 @@ if ! { [ -f server.pid ] && kill -0 "$(cat server.pid)" 2>/dev/null; }; then
   rm -f server.log
   setsid nohup dotnet run --no-build --project stubs/Server >server.log 2>&1 &
   echo $! >server.pid
-  for _ in $(seq 100); do grep -q listening server.log 2>/dev/null && break; sleep 0.2; done
+  for _ in $(seq 100); do grep -q listening server.log 2>/dev/null && break; kill -0 "$(cat server.pid)" 2>/dev/null || break; sleep 0.2; done
+  grep -q listening server.log || { cat server.log; echo "error: the game server stand-in did not start" >&2; exit 1; }
 fi
 dotnet run --project stubs/Player -- "$@"

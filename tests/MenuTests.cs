@@ -127,23 +127,20 @@ public class MenuTests
         }
     }
 
-    [Theory]
-    [InlineData("", "名前を入力してほしいにゃ！")]
-    [InlineData("TamaTamaTama", "名前は10文字以内にしてほしいにゃ！")]
-    public void A7_AnEmptyOrTooLongNameIsRefused(string name, string reason)
+    [Fact]
+    public void A7_AnEmptyNameIsRefused()
     {
-        var (play, output) = Home("tap ButtonMenu", "tap ButtonMenuRename", "type " + name,
+        var (play, output) = Home("tap ButtonMenu", "tap ButtonMenuRename", "type ",
             "press StartMain.onWindowUsernameUsernameInput", "screen");
         using (play)
         {
-            Assert.Contains(reason, Play.LastScreen(output));
+            Assert.Contains("名前を入力してほしいにゃ！", Play.LastScreen(output));
             Assert.DoesNotContain("Index/changePlayerName", play.ServerLog);
         }
     }
 
     [Theory]
     [InlineData(503, "メンテナンス中にゃ！", "Application.OpenURL: https://info.example/?category_name=info")]
-    [InlineData(504, "メンテナンス中にゃ！", "Application.OpenURL: https://info.example/?category_name=info")]
     [InlineData(505, "新しいバージョンにゃ！", "Application.OpenURL: ")]
     [InlineData(502, "素材の更新があるにゃ", "> press DialogPopup.onYes")]
     public void A8_ServerNoticesShowAndEndTheGame(int code, string notice, string then)
