@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public struct jvalue
     {
-        public IntPtr l;
     }
 
     public class AndroidJavaObject : IDisposable

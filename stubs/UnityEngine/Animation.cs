@@ -32,8 +32,6 @@ namespace UnityEngine
 
         public bool isPlaying { get { return current != null && current.enabled && current.time < current.length; } }
 
-        public bool IsPlaying(string name) { return current != null && current.name == name && isPlaying; }
-
         // Plays the default clip (the first one named, or a blank one).
         public bool Play()
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; }
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Object: name, instance id, Unity's "destroyed equals null",
-// Destroy/Instantiate/Find. The work is done by Engine.
+// Stand-in for UnityEngine.Object: name, instance id (its hash code), Unity's "destroyed equals
+// null", Destroy/Instantiate/Find. The work is done by Engine.
 using System;
 using System.Collections.Generic;
 
@@ -13,8 +13,6 @@ namespace UnityEngine
         internal bool destroyed, dying;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-
-        public int GetInstanceID() { return id; }
 
         internal Object Copy()
         {
@@ -42,7 +40,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void DestroyObject(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object obj)

@@ -60,8 +60,6 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, -1); }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, -1); }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
@@ -78,8 +76,6 @@ namespace UnityEngine
             hit.collider = c;
             return true;
         }
-
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, -1); }
 
         // The collider Unity would hit over the object: its own, a parent's, else a child's.
         static Collider Hit(Transform t)

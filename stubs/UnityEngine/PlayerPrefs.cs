@@ -39,7 +39,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
@@ -49,13 +48,6 @@ namespace UnityEngine
             return Prefs.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return Prefs.TryGetValue(key, out v) && !(v is string) ? Convert.ToSingle(v) : defaultValue;
-        }
-
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
@@ -63,17 +55,9 @@ namespace UnityEngine
             return Prefs.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
 
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-
         public static void DeleteKey(string key)
         {
             Prefs.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
             Save();
         }
 

@@ -10,9 +10,4 @@ public static class UniPasteBoard
 		Debug.Log("UniPasteBoard: copied " + text);
 		clipboard = text;
 	}
-
-	public static string GetClipBoardString()
-	{
-		return clipboard;
-	}
 }

@@ -20,11 +20,5 @@ namespace Utage
 		{
 			volumes[type] = volume;
 		}
-
-		public float GetMasterVolume(StreamType type)
-		{
-			float volume;
-			return volumes.TryGetValue(type, out volume) ? volume : 1f;
-		}
 	}
 }
