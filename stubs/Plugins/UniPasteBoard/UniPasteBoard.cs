@@ -1,13 +1,10 @@
-// Stands in for the UniPasteBoard clipboard plug-in: the clipboard is a static string here.
+// Stands in for the UniPasteBoard clipboard plug-in: there is no clipboard here; a copy is logged.
 using UnityEngine;
 
 public static class UniPasteBoard
 {
-	static string clipboard = string.Empty;
-
 	public static void SetClipBoardString(string text)
 	{
 		Debug.Log("UniPasteBoard: copied " + text);
-		clipboard = text;
 	}
 }
