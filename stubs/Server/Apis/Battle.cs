@@ -143,7 +143,7 @@ public static class Battle
     }
 
     // raidHp -> the found boss keeps the HP left, the player's damage is logged and is its ranking
-    // points; the one who beats it gets its reward (cans).
+    // points; the one who beats it gets its reward.
     static void RaidEnd(Post post, JsonObject r)
     {
         if (Fight["raid_user_id"] == null) return;
@@ -157,9 +157,15 @@ public static class Battle
         r["ResultRaidRankingPoint"] = new JsonObject { ["ranking_point"] = damage.ToString() };
         JsonNode reward = raid["RaidRewardData"].AsArray().FirstOrDefault(w => (int)w["area_id"] == (int)boss["area_id"] && (int)w["raid_lv"] == (int)boss["raid_lv"]);
         if (hp > 0 || reward == null) return;
-        if ((int)reward["reward_type"] == 5) Game.User["can"] = (int)Game.User["can"] + (int)reward["reward_num"];
-        r["ResultRaidRewardData"] = new JsonObject { ["reward_type"] = reward["reward_type"].DeepClone(), ["reward_id"] = reward["reward_id"].DeepClone(),
-            ["reward_title"] = "討伐報酬", ["reward_text"] = reward["reward_name"] + "×" + reward["reward_num"] };
+        r["ResultRaidRewardData"] = Given(reward, "討伐報酬");
+    }
+
+    // A reward row given (as a gift is), as the reward windows read it: {reward_type, reward_id, reward_title, reward_text}.
+    static JsonObject Given(JsonNode w, string title)
+    {
+        Gift.Give((int)w["reward_type"], (int)w["reward_id"], (int)w["reward_num"]);
+        return new JsonObject { ["reward_type"] = w["reward_type"].DeepClone(), ["reward_id"] = w["reward_id"].DeepClone(),
+            ["reward_title"] = title, ["reward_text"] = w["reward_name"] + "×" + w["reward_num"] };
     }
 
     // starNum, catHpStr ... -> exp and bells for the win, the dropped cats join the box.
@@ -203,12 +209,10 @@ public static class Battle
         }
         // The stage's reward for this clear count (story.json), given.
         JsonNode clear = Game.Master["stageRewards"].AsArray().FirstOrDefault(w => (int)w["stage_id"] == stageId && (int)w["clear_times"] == clearNum);
-        if (clear != null) Gift.Give((int)clear["reward_type"], (int)clear["reward_id"], (int)clear["reward_num"]);
         JsonObject f = Friend();
         var r = new JsonObject
         {
-            ["ResultRewardData"] = clear == null ? null : new JsonObject { ["reward_type"] = clear["reward_type"].DeepClone(), ["reward_id"] = clear["reward_id"].DeepClone(),
-                ["reward_title"] = clearNum + "回目", ["reward_text"] = clear["reward_name"] + "×" + clear["reward_num"] },
+            ["ResultRewardData"] = clear == null ? null : Given(clear, clearNum + "回目"),
             ["ResultFriendData"] = f == null ? null : new JsonObject
             {
                 ["isFriend"] = (int)f["status"] == 2 ? 1 : 0, ["user_id"] = f["friend_id"].DeepClone(), ["player_name"] = f["friend_name"].DeepClone(),
