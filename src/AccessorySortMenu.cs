@@ -80,9 +80,9 @@ public class AccessorySortMenu : MonoBehaviour {
             }
         }
 
-        // NONE and NOW_SETTING match no case and keep the input order. List.Sort is unstable, so
+        // NOW_SETTING uses the stored choice; NONE matches no case and keeps the input order. List.Sort is unstable, so
         // items with equal keys, such as two of the same rarity, may come back in any order.
-        switch(m_SortType)
+        switch(sortType == AccessorySortButton.SORT_KEY.NOW_SETTING ? m_SortType : sortType)
         {
             case AccessorySortButton.SORT_KEY.CREATE_DESC:
                 // Sorts descending by user accessory id, so ids 5, 9, 2 come back as 9, 5, 2.
