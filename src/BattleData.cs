@@ -373,9 +373,12 @@ public class BattleData : LoadDataBase<BattleData>
                 });
                 if (dogRes.getValue<int>("enemy_size", 0) == 3)
                 {
-                    Util.getDogUnitSprite(dogRes.getValue<int>("enemy_id", 0), (Sprite obj) =>
+                    task.add(() =>
                     {
-                        task.delete();
+                        Util.getDogUnitSprite(dogRes.getValue<int>("enemy_id", 0), (Sprite obj) =>
+                        {
+                            task.delete();
+                        });
                     });
                 }
 
