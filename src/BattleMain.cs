@@ -1162,7 +1162,7 @@ public class BattleMain : SceneBase
 	public void setStartButtonVisible(bool visible) {
 		if (!visible || animator.GetBool("battleStart")) {
 			// 先頭が5up中は単体ナデボタンを表示しない（アニーにだけ使わせて敵に倒されると大変なことになる）
-			if (!topGoroFlg) {
+			if (!visible || !topGoroFlg) {
 				this.startButton.SetActive(visible);
 			}
 		}
@@ -1198,7 +1198,7 @@ public class BattleMain : SceneBase
 					destPos = catPosTable[1][0];
 				} else {
 					// 先頭死んでたら普通に死んだ位置でまってね
-					c.setMoveTarget(cat.transform.position, false);
+					c.setMoveTarget(c.transform.position, false);
 					destPos = catPosTable[1][0];
 				}
 				break;
