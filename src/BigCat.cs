@@ -450,7 +450,7 @@ public class BigCat : MonoBehaviour {
 	/// 星の位置を更新する.
 	/// </summary>
 	public void updateStarPos(){
-		int len = starPosTable.Length;
+		int len = starPosTable[starType - 1].Length;
 	
 		//チュートリアル中なら
 		if(!Tutorial.getState(TutorialState.BATTLE_GET_STAR)){
@@ -460,8 +460,8 @@ public class BigCat : MonoBehaviour {
 		}
 		
 		// The int overload of Random.Range excludes its upper bound, so rnd runs from 0 to len -
-		// 1. len counts the rows (6), not the entries in a row (15), so at most the first six
-		// entries of a row are ever used.
+		// 1. len counts the entries in the selected row (15), so any entry of the row can be
+		// used.
 		int rnd = Random.Range(0, len);
 		// starType is 1-based and selects the row; any value outside 1 to 6 throws
 		// IndexOutOfRangeException.
