@@ -1,5 +1,5 @@
 /*
- * Handles the SR ticket lottery button. It checks roster space first, then that a ticket is held,
+ * Handles the SR ticket lottery button. It checks roster space first, then that enough tickets are held,
  * and after confirmation posts doSRTicketGasya with only the user id and the lot id of the current
  * lottery. No fish count or multi-mode flag is sent, and the result goes to
  * CameraGachaController.toBirth.
@@ -25,7 +25,7 @@ public class ButtonCameraGachaSR : ButtonBase {
 				_execFlg = false;
 			},DialogPopup.Type.IIE_HAI);
 		}
-		else if(LoadDataBase<CameraGachaData>.Instance.haveSRTicketNum <= 0){
+		else if(LoadDataBase<CameraGachaData>.Instance.haveSRTicketNum < LoadDataBase<CameraGachaData>.Instance.oneNeedSRTicketNum){
 			// The OK dialog frees the button, because there is nothing to buy from here.
 			DialogPopup.popup( dialogPrefab, "SRチケットをもってないにゃ！","確認",()=>{
 				_execFlg = false;
