@@ -65,12 +65,13 @@ public class CameraBanner : ButtonBase
     private IEnumerator LoadSprite(string url, Action<Sprite> callback)
     {
         //指定したURLから取得するためのWWWを用意
-        WWW www = new WWW(url);
+        using (WWW www = new WWW(url))
+        {
+            //WWWをyield return
+            yield return www;
 
-        //WWWをyield return
-        yield return www;
-
-        callback(Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f)));
+            callback(Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f)));
+        }
 
     }
 }
