@@ -102,11 +102,11 @@ public class CameraBannerManager : MonoBehaviour
 
         cameraBanner.changeOnCallback = (GameObject obj) =>
         {
-            iTween.ScaleTo(gameObject, new Vector3(1.1f, 1.1f, 1.1f), 0.2f);
+            iTween.ScaleTo(cameraBanner.gameObject, new Vector3(1.1f, 1.1f, 1.1f), 0.2f);
         };
         cameraBanner.changeOffCallback = (GameObject obj) =>
         {
-            iTween.ScaleTo(gameObject, Vector3.one, 0.2f);
+            iTween.ScaleTo(cameraBanner.gameObject, Vector3.one, 0.2f);
         };
 
         cameraBannerList.Add(cameraBanner);
@@ -116,6 +116,10 @@ public class CameraBannerManager : MonoBehaviour
     {
         Destroy(cameraBannerList[cameraBannerIndex].gameObject);
         cameraBannerList.RemoveAt(cameraBannerIndex);
+        if (cameraBannerIndex == currentCameraBannerIndex && cameraBannerList.Count > 1)
+        {
+            currentCameraBannerIndex -= 1;
+        }
         NextPage();
         if (this.currentCameraBannerIndex >= cameraBannerList.Count)
         {
