@@ -19,7 +19,8 @@ public class CameraGachaOpenShop : MonoBehaviour {
 	public void openShop(VoidCallback cancelFunc, VoidCallback okFunk){
 		// Reuses an InstantShop already on this object, or adds one, so repeated opens do not
 		// stack components.
-		InstantShop script = gameObject.GetComponent< InstantShop >() ?? gameObject.AddComponent< InstantShop >();
+		InstantShop script = gameObject.GetComponent< InstantShop >();
+		if ( script == null ) script = gameObject.AddComponent< InstantShop >();
 		script.OpenShopWindow( itemWindowPrefab, cancelFunc, okFunk, 10 );
 	}
 }
