@@ -341,8 +341,11 @@ public class CatDetailMain : SceneBase {
 		// アクセサリー情報
 		LoadDataBase<AccessoryData>.Instance.setAccessorySlot(accessorySlot);
 
-		buttonCafe.userCatData = userCat;
-		buttonCafe.catData = dataCat;
+		if(buttonCafe != null)
+		{
+			buttonCafe.userCatData = userCat;
+			buttonCafe.catData = dataCat;
+		}
 
 		cafeButtonActive(true);
 	}
@@ -365,6 +368,9 @@ public class CatDetailMain : SceneBase {
 	}
 
 	private void cafeButtonActive(bool flg){
-		buttonCafe.enabled = flg;
+		if(buttonCafe != null)
+		{
+			buttonCafe.enabled = flg;
+		}
 	}
 }
