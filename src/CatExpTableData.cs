@@ -70,7 +70,7 @@ public class CatExpTableData : LoadDataBase<CatExpTableData>
             }
         }
 
-        return 0;
+        return listSize;
     }
     
     //ねこのレアリティと、ねこのレベルから、テーブルの経験値を取得
