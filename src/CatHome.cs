@@ -113,6 +113,7 @@ public class CatHome : MonoBehaviour {
 
 	void OnApplicationPause(bool isPause) {
 		if (!isPause) {
+			if (lastTime == System.DateTime.MinValue) return;
 			System.TimeSpan elapsedTime = System.DateTime.UtcNow - lastTime;
 			float elapsedTimeSec = (float)elapsedTime.TotalSeconds;
 			float elapsedHpTime = elapsedTimeSec + HP_INTERVAL - timer;
@@ -486,8 +487,8 @@ public class CatHome : MonoBehaviour {
 		int pushHp = (int)((_sts.maxHp - _sts.hp) * HP_INTERVAL);
 		float waitTime = _sts.rebirthLeftTime - (Time.time - startTime);
 		if (activeFlg && pushHp > 0 && waitTime <= 0) {
-			if (pushHp == 300) {
-				pushHp = 0;
+			if (pushHp >= 300) {
+				pushHp -= 300;
 			}
 			hpHealPushNotification(_sts.userCatID, _sts.name, (int)(pushHp + timer));
 		} else {
