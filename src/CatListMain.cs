@@ -85,6 +85,7 @@ public class CatListMain : SceneBase
 
     private void cafeButtonActive(bool flg)
     {
+        if (buttonCafe == null) return;
         buttonCafe.enabled = flg;
     }
 
@@ -167,6 +168,11 @@ public class CatListMain : SceneBase
         }
 
         // リザーブ猫ゾーンの生成
+        if (compoReserveZone != null)
+        {
+            if (compoReserveZone.gameObjectWindow != null) Destroy(compoReserveZone.gameObjectWindow);
+            Destroy(compoReserveZone.gameObject);
+        }
         GameObject reserveZoneObj = ReserveZone.Instantiate(reserveZonePrefab, ref dbUserCat);
         compoReserveZone = reserveZoneObj.transform.GetComponent<ReserveZone>();
         compoReserveZone.editMode = ReserveZone.EDIT_MODE.LIST;
@@ -177,6 +183,7 @@ public class CatListMain : SceneBase
 
 
         // ホームボタンの生成
+        if (compoHomeBtn != null) Destroy(compoHomeBtn.gameObject);
         GameObject buttonHomeObj = (GameObject)Instantiate(buttonHomePrefab);
         compoHomeBtn = buttonHomeObj.GetComponent<DeckEditButton>();
 
@@ -189,6 +196,7 @@ public class CatListMain : SceneBase
 
 
         // 猫ステータスゾーンの生成
+        if (compoCatSummaryZone != null) Destroy(compoCatSummaryZone.gameObject);
         GameObject objCatSummaryZone = (GameObject)Instantiate(CatSummaryZonePrefab);
         compoCatSummaryZone = objCatSummaryZone.GetComponent<CatSummaryZone>();
         compoCatSummaryZone.CB_OK_BUTTON = RemoveCatConfirme;
@@ -198,6 +206,7 @@ public class CatListMain : SceneBase
         objTitleCatList = objTitleCatList ?? GameObject.Find("titleCatList");
         objTitleCatList.SetActive(true);
         // ソートゾーンの生成
+        if (compoOpenSortMenuBtn != null) Destroy(compoOpenSortMenuBtn.gameObject);
         GameObject objOpenSortMenuBtn = (GameObject)Instantiate(buttonOpenSortMenuPrefab);
         compoOpenSortMenuBtn = objOpenSortMenuBtn.GetComponent<DeckEditOpenSortMenuButton>();
         compoOpenSortMenuBtn.ChangeSortText(ReserveZone.SORT_KEY.ID_DESC);
@@ -221,9 +230,9 @@ public class CatListMain : SceneBase
                     if (compoSortBtn.sort != ReserveZone.SORT_KEY.IGNORE)
                     {
                         compoReserveZone.DispReserveUpdate(ref dbUserCat, compoSortBtn.sort);
-                        compoReserveZone.SetWindowTouch(true);
                         compoOpenSortMenuBtn.ChangeSortText(compoSortBtn.sort);
                     }
+                    compoReserveZone.SetWindowTouch(true);
                     compoOpenSortMenuBtn.TOUCH_ENABLE = true;
                     Destroy(compoSortMenu.gameObject);
                 };
@@ -561,8 +570,11 @@ public class CatListMain : SceneBase
         //Accessory
         LoadDataBase<AccessoryData>.Instance.setAccessorySlot(accessorySlot);
 
-        buttonCafe.userCatData = userCat;
-        buttonCafe.catData = dataCat;
+        if (buttonCafe != null)
+        {
+            buttonCafe.userCatData = userCat;
+            buttonCafe.catData = dataCat;
+        }
         cafeButtonActive(true);
     }
 
