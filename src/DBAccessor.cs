@@ -173,7 +173,7 @@ public class DBAccessor : MonoBehaviour
         Hashtable post = (Hashtable)request["POST"];
         bool isSSL = (bool)request["SSL"];
         bool isDirect = (bool)request["DIRECT"];
-        bool defaultReconnect = (bool)request["RECONNECT"];
+        bool defaultReconnect = !request.ContainsKey("RECONNECT") || (bool)request["RECONNECT"];
         float timeoutSeconds = 10f;
         if (api.Equals("order_coin_confirmed"))
         {
@@ -198,6 +198,7 @@ public class DBAccessor : MonoBehaviour
         }
         if (string.IsNullOrEmpty(url))
         {
+            this.loadingFlag = false;
             yield break;
         }
         WWWForm form = new WWWForm();
@@ -283,6 +284,7 @@ public class DBAccessor : MonoBehaviour
         {
             isReconnect = true;
         }
+        www.Dispose();
         if (resultCode >= 500)
         {
             if (resultCode == 503 || resultCode == 504)
@@ -481,9 +483,13 @@ public class DBAccessor : MonoBehaviour
 
         //Write all data to the crypto stream.
         csEncrypt.Write(message, 0, message.Length);
+        csEncrypt.FlushFinalBlock();
 
         //暗号化されたバイト列を取得する
         var encriptMessage = msEncrypt.ToArray();
+        csEncrypt.Close();
+        encryptor.Dispose();
+        rmCrypt.Clear();
         return encriptMessage;
     }
 
