@@ -122,7 +122,7 @@ public class DBResult : System.Collections.IEnumerable
     /// </summary>
     public int count
     {
-        get{ return this.dbResult.Count;}
+        get{ return this.dbResult == null ? 0 : this.dbResult.Count;}
     }
 
     /// <summary>
@@ -130,7 +130,7 @@ public class DBResult : System.Collections.IEnumerable
     /// </summary>
     public ICollection<string> keys
     {
-        get{ return this.dbResult.Keys;}
+        get{ return this.dbResult == null ? new List<string>() : this.dbResult.Keys;}
     }
     
     /// <summary>
@@ -138,7 +138,7 @@ public class DBResult : System.Collections.IEnumerable
     /// </summary>
     public ICollection<object> values
     {
-        get{ return this.dbResult.Values;}
+        get{ return this.dbResult == null ? new List<object>() : this.dbResult.Values;}
     }
 
     /// <summary>
@@ -180,6 +180,10 @@ public class DBResult : System.Collections.IEnumerable
     /// <returns>The enumerator.</returns>
 	public System.Collections.IEnumerator GetEnumerator()
 	{
+		if (this.dbResult == null)
+		{
+			return new Dictionary<string, object>().GetEnumerator();
+		}
 		return this.dbResult.GetEnumerator();
 	}
     
@@ -231,6 +235,16 @@ public class DBResult : System.Collections.IEnumerable
                     result = (TYPE)System.Convert.ChangeType(value, typeof(TYPE));
                 }
                 catch (System.InvalidCastException exception)
+                {
+                    Debug.LogWarning("<key=" + key + ",type=" + (value == null ? "null" : value.GetType().ToString()) + ">\n" + exception.ToString());
+                    result = defaultValue;
+                }
+                catch (System.FormatException exception)
+                {
+                    Debug.LogWarning("<key=" + key + ",type=" + value.GetType().ToString() + ">\n" + exception.ToString());
+                    result = defaultValue;
+                }
+                catch (System.OverflowException exception)
                 {
                     Debug.LogWarning("<key=" + key + ",type=" + value.GetType().ToString() + ">\n" + exception.ToString());
                     result = defaultValue;
@@ -299,25 +313,28 @@ public class DBResult : System.Collections.IEnumerable
     /// <param name="message">Message.</param>
     public byte[] DecryptRJ128(byte[] message)
     {
-        var cipher = new RijndaelManaged();
+        using (var cipher = new RijndaelManaged())
+        {
+            cipher.Padding = PaddingMode.Zeros;
+            cipher.Mode = CipherMode.CBC;
+            cipher.KeySize = 128;
+            cipher.BlockSize = 128;
 
-        cipher.Padding = PaddingMode.Zeros;
-        cipher.Mode = CipherMode.CBC;
-        cipher.KeySize = 128;
-        cipher.BlockSize = 128;
+            byte[] key = Convert.FromBase64String(Environment.DESCRYPT_KEY);
+            byte[] iv = Convert.FromBase64String(Environment.DESCRYPT_IV);
 
-        byte[] key = Convert.FromBase64String(Environment.DESCRYPT_KEY);
-        byte[] iv = Convert.FromBase64String(Environment.DESCRYPT_IV);
+            using (var decryptor = cipher.CreateDecryptor(key, iv))
+            {
+                byte[] data = new byte[message.Length];
 
-        var decryptor = cipher.CreateDecryptor(key, iv);
+                using (var stream = new System.IO.MemoryStream(message))
+                using (var cs = new CryptoStream(stream, decryptor, CryptoStreamMode.Read))
+                {
+                    cs.Read(data, 0, data.Length);
+                }
 
-        byte[] data = new byte[message.Length];
-
-        var stream = new System.IO.MemoryStream(message);
-        var cs = new CryptoStream(stream, decryptor, CryptoStreamMode.Read);
-
-        cs.Read(data, 0, data.Length);
-
-        return data;
+                return data;
+            }
+        }
     }
 }
