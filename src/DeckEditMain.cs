@@ -147,6 +147,11 @@ public class DeckEditMain : SceneBase
 			}
 		}
 
+		if (compoReserveZone != null)
+		{
+			Destroy(compoReserveZone.gameObjectWindow);
+			Destroy(compoReserveZone.gameObject);
+		}
 		GameObject instReserveZone = ReserveZone.Instantiate(reserveZonePrefab, ref dbUserCat);
 		compoReserveZone = instReserveZone.transform.GetComponent<ReserveZone>();
 		compoReserveZone.editMode = ReserveZone.EDIT_MODE.DECK;
@@ -159,6 +164,10 @@ public class DeckEditMain : SceneBase
         };
         compoReserveZone.OnLockEnd = UpdateLockStatus;
 
+		if (compoDeckZone != null)
+		{
+			Destroy(compoDeckZone.gameObject);
+		}
 		GameObject instDeckZone = DeckZone.Instantiate(deckZonePrefab, ref dbUserCat, ref dbDataCatLeaderSkill);
 		compoDeckZone = instDeckZone.transform.GetComponent<DeckZone>();
 		compoDeckZone.CB_CHANGE_DECK = ChangeDeck;
@@ -182,6 +191,10 @@ public class DeckEditMain : SceneBase
 		objTitleDeck = objTitleDeck ?? GameObject.Find("titleDeck");
 		objTitleDeck.SetActive (true);
 
+        if (compoEditAutoButton != null)
+        {
+            Destroy(compoEditAutoButton.gameObject);
+        }
         GameObject instanceEditAutoBtn = Instantiate(editAutoButtonPrefab) as GameObject;
         compoEditAutoButton = instanceEditAutoBtn.GetComponent<DeckEditButtonAuto>();
         
@@ -192,6 +205,10 @@ public class DeckEditMain : SceneBase
                 AutoDeckEdit(list);
         };
 
+        if (compoOpenSortMenuBtn != null)
+        {
+            Destroy(compoOpenSortMenuBtn.gameObject);
+        }
         GameObject instOpenSortMenuBtn = Instantiate(buttonOpenSortMenuPrefab) as GameObject;
 		compoOpenSortMenuBtn = instOpenSortMenuBtn.GetComponent<DeckEditOpenSortMenuButton>();
         compoOpenSortMenuBtn.ChangeSortText(ReserveZone.SORT_KEY.ID_DESC);
@@ -210,9 +227,9 @@ public class DeckEditMain : SceneBase
                 if (compoSortBtn.sort != ReserveZone.SORT_KEY.IGNORE)
                 {
                     compoReserveZone.DispReserveUpdate(ref dbUserCat, compoSortBtn.sort);
-					compoReserveZone.SetWindowTouch (true);
                     compoOpenSortMenuBtn.ChangeSortText(compoSortBtn.sort);
                 }
+				compoReserveZone.SetWindowTouch (true);
                 compoOpenSortMenuBtn.TOUCH_ENABLE = true;
                 Destroy(compoSortMenu.gameObject);
             };
@@ -646,6 +663,11 @@ public class DeckEditMain : SceneBase
     // 自動編成
     void AutoDeckEdit(List<DeckEditDB.USER_CAT> catList)
     {
+        if (dbFlg)
+        {
+            return;
+        }
+
         if (catList.Count == 0)
         {
             SetLowerLayerTouchDisable();
@@ -659,7 +681,8 @@ public class DeckEditMain : SceneBase
         int nextOrderNo = 1;
         for (int i = 0; i < cLst.Count; i++)
         {
-            if (cLst[i].deck_no == 0 || cLst[i].deck_no == compoDeckZone.CURRENT_DECK)
+            if ((cLst[i].deck_no == 0 || cLst[i].deck_no == compoDeckZone.CURRENT_DECK)
+                && !catNoLst.Exists(n => cLst[n].cat_id == cLst[i].cat_id))
             {
                 catNoLst.Add(i);
                 nextOrderNo++;
