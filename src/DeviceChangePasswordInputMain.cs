@@ -69,7 +69,7 @@ public class DeviceChangePasswordInputMain : MonoBehaviour {
                 {
                     if (success)
                     {
-                        DialogPopup.popup(confirmPopupPrefab, "パスワードの設定が完了したにゃ！", string.Empty, null, Exit, DialogPopup.Type.OK);
+                        DialogPopup.popup(confirmPopupPrefab, "パスワードの設定が完了したにゃ！", string.Empty, Exit, null, DialogPopup.Type.OK);
                     }
                     else
                     {
