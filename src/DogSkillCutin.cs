@@ -93,7 +93,7 @@ public class DogSkillCutin : MonoBehaviour
         //  キャラ出現
         bm.setCharaActive(true, true);
 
-        Destroy(label.gameObject);
+        Destroy(label.transform.parent.gameObject);
         Destroy(this.gameObject);
     }
 }
