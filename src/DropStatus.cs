@@ -30,7 +30,7 @@ public class DropStatus {
 		_addLove = addLove;
 		_evoStep = 0;
 		_isCameraDrop = false;
-		_featureID_1 = 0;
+		_featureID_1 = featureID_1;
 	}
 
 	public DropStatus( int catID, int charaID, CatColorConst color, RarityConst rarity, string name, string words, int addHp, int addAtk, int love, int addLove, int evoStep, bool isCameraDrop = false, int featureID_1 = 0 ){
