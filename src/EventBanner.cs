@@ -90,10 +90,15 @@ public class EventBanner : ButtonBase {
 	}
 
 	IEnumerator LoadSprite(string url, System.Action<Sprite> callback){
-		WWW www = new WWW(url);
+		using (WWW www = new WWW(url)) {
 
-		yield return www;
-		
-		callback(Sprite.Create(www.texture, new Rect( 0, 0, www.texture.width, www.texture.height ), new Vector2(0.5f, 0.5f)));
+			yield return www;
+
+			if (!string.IsNullOrEmpty(www.error)) {
+				yield break;
+			}
+
+			callback(Sprite.Create(www.texture, new Rect( 0, 0, www.texture.width, www.texture.height ), new Vector2(0.5f, 0.5f)));
+		}
 	}
 }
