@@ -75,6 +75,7 @@ public class FriendHomeMain : SceneBase {
     protected override void Awake()
     {
         base.Awake();
+        _partyNo = 0;
 
         _playerSts = new PlayerStatus(
             LoadDataBase<FriendHomeData>.Instance.userData.getValue<string>("player_name"),
