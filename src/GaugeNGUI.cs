@@ -52,8 +52,8 @@ public class GaugeNGUI : MonoBehaviour {
 		if(renderer){
 			renderer.enabled = visible; 
 		}
-		gauge.renderer.enabled = visible;   
-		bg.renderer.enabled = visible;  
+		gaugeRenderer.enabled = visible;   
+		bgRenderer.enabled = visible;  
 	}
 
 	//  ゲージを描画できる最大値
