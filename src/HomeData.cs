@@ -54,8 +54,8 @@ public class HomeData : LoadDataBase<HomeData> {
 
 		string strBirthDayCatName = result.getValue<string>("birthDayCatName", null);
 		string strBirthDayCatID = result.getValue<string>("birthDayCatID", null);
-		this.birthDayCatName = strBirthDayCatName.Split(',').ToList<string>();
-		this.birthDayCatID = strBirthDayCatID.Split(',').ToList<string>();
+		this.birthDayCatName = strBirthDayCatName != null ? strBirthDayCatName.Split(',').ToList<string>() : new List<string>();
+		this.birthDayCatID = strBirthDayCatID != null ? strBirthDayCatID.Split(',').ToList<string>() : new List<string>();
 
 		SetupEventBanner(result["EventDataAll"] as List<object>);
 		SetupCameraBanner(result["CameraBannerData"] as List<object>);
