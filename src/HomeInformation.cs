@@ -41,8 +41,10 @@ public class HomeInformation : MonoBehaviour {
 		}
 		else
 		{
-			callback(Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f)));
+			Texture2D tex = www.texture;
+			callback(Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)));
 		}
+		www.Dispose();
 	}
 
 }
