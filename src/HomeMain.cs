@@ -394,7 +394,7 @@ public class HomeMain : SceneBase {
 		}
 		
 		//先頭にいるネコを鳴かせる
-		if( partyStsArray[partyNo][0] != null  ){
+		if( partyStsArray[partyNo].Count > 0 && partyStsArray[partyNo][0] != null  ){
 			UtilSound.playVolumeVoice( VoiceConst.VOICE_HOME , (partyStsArray[partyNo][0] as CatStatus).charaID, (partyStsArray[partyNo][0] as CatStatus).evolutionStep, false, 0 );
 		}
 
