@@ -37,6 +37,9 @@ public class HomePlayerExp : MonoBehaviour {
 	-------------------------------------------------------------------------------*/
 	void Update () {
 	
+		//ゲージのMax値の設定
+		gauge.setMaxValue(homeMain.playerSts.maxExp - homeMain.playerSts.minExp);
+
 		//ゲージの表示
 		gauge.setValue(homeMain.playerSts.exp - homeMain.playerSts.minExp, false);
 	}
