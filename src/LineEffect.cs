@@ -45,7 +45,7 @@ public class LineEffect : MonoBehaviour {
     {
 
         //限界数
-        if (next_position.x + dif.x* 1 - position.x > 0)
+        if ((next_position.x + dif.x* 1 - position.x) * dif.x > 0)
         {
             position = new Vector3(position.x + dif.x, position.y + dif.y, position.z);
             lineRenderer.SetPosition(1, position);
