@@ -195,6 +195,9 @@ public class LoadAssetBundle : MonoBehaviour {
 					}
 					if(www.assetBundle == null) {
 						UnityEngine.Caching.CleanCache();
+						UnityEngine.Debug.Log("bundleType:" + baseBundleString);
+						lockFlg = false;
+						throw new System.Exception("WWW assetBundle is null:" + url);
 					}
 
 					bundleList[baseBundleString] = www.assetBundle;
