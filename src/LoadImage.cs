@@ -67,6 +67,14 @@ public class LoadImage : MonoBehaviour {
 				scoreArray[i] = 0;
 			}
 			
+			if (webcamTexture == null) {
+				return;
+			}
+			if (texTwo != null) {
+				Destroy (texTwo);
+				Destroy (texColor);
+			}
+
 			//Textureの生成
 			texTwo = new  Texture2D( webcamTexture.width,  webcamTexture.height); //画像作成処理で利用する
 			texColor = new  Texture2D(webcamTexture.width,  webcamTexture.height); //画像作成処理で利用する
@@ -290,7 +298,9 @@ public class LoadImage : MonoBehaviour {
 						if (secondValueB [ty, tx] == secondValueA [y + ty, x + tx]) {
 							n++;
 						}
-						limitPoint++;
+						if (x == 0 && y == 0) {
+							limitPoint++;
+						}
 					}
 					if (n > max) {
 						//計算される正解数が今まで計算された最大の正解数よりも大きかったら置き換える
