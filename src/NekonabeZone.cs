@@ -232,7 +232,7 @@ public class NekonabeZone : MonoBehaviour
 			DispNekonabeUpdate();
 		}
 		
-		_compoExecuteButton.TOUCH_ENABLE = false;
+		_compoKakuseiButton.TOUCH_ENABLE = false;
 	}
 	
 	private int CountCatInNekonabe(){
