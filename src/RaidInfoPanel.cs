@@ -54,8 +54,9 @@ public class RaidInfoPanel : MonoBehaviour
 		}
 		else
 		{
-			healWaitTime = 0;
+			healWaitTime = MAX_NIKUKYU_HEAL_TIME;
 			SetHealTime(0);
+			SetNikukyuPoint(currentNikukyuPoint);
 		}
 	}
 
