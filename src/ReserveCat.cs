@@ -335,7 +335,7 @@ public class ReserveCat : scrollButton
 
 			GameObject objBack = gameObject.transform.FindChild ("sprBack").gameObject;
 			UI2DSprite sprBack = objBack.GetComponent ("UI2DSprite") as UI2DSprite;
-			sprBack.sprite2D = sprs [(int)_catRarity - 1, (int)_catElement - 1];
+			sprBack.sprite2D = sprs [Mathf.Min((int)_catRarity, sprs.GetLength(0)) - 1, (int)_catElement - 1];
 
 			Transform deckNo = gameObject.transform.FindChild ("DeckNo");
 			deckNo.transform.FindChild ("SprDeck1").gameObject.SetActive (DECK_NO == 1);
@@ -373,7 +373,7 @@ public class ReserveCat : scrollButton
 
 		GameObject objBack = gameObject.transform.FindChild ("sprBack").gameObject;
 		UI2DSprite sprBack = objBack.GetComponent ("UI2DSprite") as UI2DSprite;
-		sprBack.sprite2D = sprs [(int)_catRarity - 1, (int)_catElement - 1];
+		sprBack.sprite2D = sprs [Mathf.Min((int)_catRarity, sprs.GetLength(0)) - 1, (int)_catElement - 1];
 
 		Transform deckNo = gameObject.transform.FindChild ("DeckNo");
 		deckNo.transform.FindChild ("SprDeck1").gameObject.SetActive (false);
