@@ -38,11 +38,15 @@ public class SceneDetectResult : MonoBehaviour {
 			labelFishCost.text			= fishCost.ToString();
 			labelFishNow.text			= fishNow.ToString();
 			labelFishAfter.text			= (fishNow - fishCost).ToString();
+			labelFishCost.gameObject.SetActive (true);
+			labelFishNow.gameObject.SetActive (true);
+			labelFishAfter.gameObject.SetActive (true);
 			labelNumToday.gameObject.SetActive (false);
 		}else{//自分カメラガチャの時
 			labelFishCost.gameObject.SetActive (false);
 			labelFishNow.gameObject.SetActive (false);
 			labelFishAfter.gameObject.SetActive (false);
+			labelNumToday.gameObject.SetActive (true);
 			labelNumToday.text 			= LoadDataBase<HomeData>.Instance.SelfCameraGachaNum.ToString ();
 		}
 
