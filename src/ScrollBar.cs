@@ -18,7 +18,7 @@ public class ScrollBar : MonoBehaviour
 		{
 			float scrollMoveY = this._scrollWindow.gameObject.transform.localPosition.y;
 
-			float sliderMover = (this._slideMax * scrollMoveY / this._scrollMax);	// sliderの進行をスクロールの進行に合わせる
+			float sliderMover = (this._scrollMax != 0) ? (this._slideMax * scrollMoveY / this._scrollMax) : 0;	// sliderの進行をスクロールの進行に合わせる
 
 			if (sliderMover < 0)
 			{
