@@ -253,7 +253,7 @@ public class ScrollGameObjectWindow : MonoBehaviour
 			xpos = Mathf.Max (xpos, 0f);
 			xpos = Mathf.Min (xpos, max);
 
-			gameObject.transform.position = new Vector3 (xpos, gameObject.transform.position.y, gameObject.transform.position.z) / NGUI_SCALE_ADJUST;
+			gameObject.transform.position = new Vector3 (xpos / NGUI_SCALE_ADJUST, gameObject.transform.position.y, gameObject.transform.position.z);
 			panel.clipOffset = new Vector2 (-xpos, panel.clipOffset.y);
 			break;
 		case UIScrollView.Movement.Vertical:
