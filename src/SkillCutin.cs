@@ -101,7 +101,7 @@ public class SkillCutin : MonoBehaviour {
 		bm.setLabelVisible(true);
 
 		// ラベルを削除する
-		Destroy( label.gameObject );
+		Destroy( label.transform.parent.gameObject );
 
 		// カットインを削除
 		Destroy( gameObject );
