@@ -7,6 +7,8 @@ using System.IO;
 
 public class SpreadWindow : MonoBehaviour {
 	private UI2DSprite capture;
+	private Texture2D captureTex;
+	private Sprite captureSprite;
 
 	void Awake () {
 		UtilSound.playVolumeSE (SEConst.SE_OPEN_WINDOW);
@@ -28,9 +30,11 @@ public class SpreadWindow : MonoBehaviour {
 			persId = Application.persistentDataPath + "/nekosaba.png";
 			byte[] image = System.IO.File.ReadAllBytes(persId);
 			Texture2D img = new Texture2D(0, 0);
+			captureTex = img;
 			img.LoadImage(image);
 
-			capture.sprite2D = Sprite.Create (img, new Rect(0.0f,0.0f, img.width, img.height), new Vector2(0,0),100);
+			captureSprite = Sprite.Create (img, new Rect(0.0f,0.0f, img.width, img.height), new Vector2(0,0),100);
+			capture.sprite2D = captureSprite;
 			float width = 300f;
 			// Width is fixed at 300 and height follows the screen aspect with integer math. For
 			// example, 1080x1920 gives 300*1920/1080 = 533. The rect is centered and raised by 15.
@@ -43,5 +47,7 @@ public class SpreadWindow : MonoBehaviour {
 
 	void OnDestroy () {
 		Util.setHitEnable (true);
+		if (captureSprite != null) Destroy (captureSprite);
+		if (captureTex != null) Destroy (captureTex);
 	}
 }
