@@ -889,8 +889,8 @@ public class storyMain : SceneBase
             {
                 if (compoSupportFriendInfo.SHOW == true)
                 {
-                    startPos = new Vector3(-158, -380, 0);
-                    goalPos = new Vector3(2500, -380, 0);
+                    startPos = new Vector3(-158, -437.5f, 0);
+                    goalPos = new Vector3(2500, -437.5f, 0);
 
                     compoSupportFriendInfo.SetTweenAnim(startPos, goalPos, tweenTime, 0, delegate
                     {
