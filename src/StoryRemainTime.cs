@@ -45,17 +45,19 @@ public class StoryRemainTime : MonoBehaviour
 				if(ts.TotalDays >= 1)///まだ残り時間に余裕がある場合は日表示
 				{
 					setLabelActive(true, false, false);///日表示をする
-					labelXX.text = Convert.ToInt32(ts.TotalDays).ToString();
+					StopAllCoroutines();
+					labelXX.text = ((int)ts.TotalDays).ToString();
 				}
 				else if(ts.TotalHours >= 1)///残り時間が1日未満になったら
 				{
 					setLabelActive(false, true, false);///時間表示に切り替える
-					labelXX.text = Convert.ToInt32(ts.TotalHours).ToString();///時間表示
+					StopAllCoroutines();
+					labelXX.text = ((int)ts.TotalHours).ToString();///時間表示
 				}
 				else if(ts.TotalMinutes >= 1)///残り1時間未満かつ、残り時間が1分以上なら
 				{
 					setLabelActive(false, false, true);///分表示に切り替える
-					labelXX.text = Convert.ToInt32(ts.TotalMinutes).ToString();///分表示
+					labelXX.text = ((int)ts.TotalMinutes).ToString();///分表示
 					StopAllCoroutines();
 					StartCoroutine(CountDown(labelXX, jpEndTime));
 				}
