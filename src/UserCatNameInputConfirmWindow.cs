@@ -48,6 +48,9 @@ public class UserCatNameInputConfirmWindow : MonoBehaviour
 	public void ToWindowSendInputUserCatName() {
 		if(!isDialog){
 			SendInputUserCatName(userCatName.text, (success) => {
+				if(!success){
+					return;
+				}
 				GameObject gameObject = Instantiate(resultWindowPrefab) as GameObject;
 				UserCatNameInputResultWindow window = gameObject.GetComponent<UserCatNameInputResultWindow>();
 				window.CatId = this.catId;
