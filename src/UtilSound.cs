@@ -38,6 +38,9 @@ public class UtilSound
 	/// <summary> 今再生中のBGMのID </summary>
 	public static BGMConst bgmID = default(BGMConst);
 
+	/// <summary> BGMが停止中かどうか </summary>
+	private static bool bgmStopped = false;
+
 	/// <summary> キー：SE ID    値：音源名と音量の情報 </summary>
 	public static Dictionary<SEConst, SEData> SEDataTable = new Dictionary<SEConst, SEData>
 	{
@@ -132,9 +135,10 @@ public class UtilSound
 	/// </summary>
 	public static void playVolumeBGM(BGMConst id, bool fade = true)
 	{
-		if (bgmID != id)
+		if (bgmID != id || bgmStopped)
 		{
 			bgmID = id;
+			bgmStopped = false;
 			float vol = BGMDataTable[id].volume * (PlayerPrefs.GetInt("bgmVolume", 100) / 100f);
 			if (fade)
 			{
@@ -162,6 +166,7 @@ public class UtilSound
 	public static void stopBGM()
 	{
 		SoundManager.GetInstance().StopBGM(0);
+		bgmStopped = true;
 	}
 
 	/// <summary>
