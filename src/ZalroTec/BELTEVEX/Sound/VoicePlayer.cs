@@ -84,7 +84,7 @@ namespace ZalroTec.BELTEVEX.Sound {
 
         VoiceState _state;
         Dictionary<string, AudioClip> _audioClips;
-        public VoicePlayer(){}
+        public VoicePlayer(){ _audioClips = new Dictionary<string, AudioClip>(); }
         public VoicePlayer ( string filePath, Dictionary<string, AudioClip> audioClips ) 
         {
             _audioClips = audioClips;
