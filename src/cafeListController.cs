@@ -71,8 +71,8 @@ public class cafeListController : SingletonSceneLocalObject<cafeListController> 
 
 	public void closePopup(){
 		Destroy( gameObject );
-		if (cafeOrderController.endCallBackFunc != null) {
-			cafeOrderController.endCallBackFunc();
+		if (endCallBackFunc != null) {
+			endCallBackFunc();
 		}
 	}
 
