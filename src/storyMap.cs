@@ -249,6 +249,9 @@ public class storyMap : MonoBehaviour {
 		// section. With the furthest area_x at 8000, (8000+2600)/5200 = 2.03 truncates to 2, and
 		// adding one gives 3 sections.
 		MAX_MAP_COUNT = (int)(width/MAP_WIDTH)+1;
+		if(MAP_ID > MAX_MAP_COUNT) {
+			MAP_ID = MIN_MAP_COUNT;
+		}
 		// This re-applies the current MAP_ID, which loads its background and, through the
 		// zero-move branch, slides the new markers from section 1 to it.
 		initStoryMap(MAP_ID);
