@@ -84,6 +84,7 @@ public class DeckEditMain : SceneBase
 
 	//猫カフェボタンON・OFF
 	void cafeButtonActive(bool flg){
+		if (buttonCafe == null) return;
 		buttonCafe.enabled = flg;
 	}
 	void initScene()
@@ -457,8 +458,10 @@ public class DeckEditMain : SceneBase
 		compoDeckZone.gameObject.SetActive (false);
 		compoOpenSortMenuBtn.gameObject.SetActive (false);
 		LoadDataBase<AccessoryData>.Instance.setAccessorySlot (accessorySlot);
-		buttonCafe.userCatData = user_cat_info;
-		buttonCafe.catData = data_cat_info;
+		if (buttonCafe != null) {
+			buttonCafe.userCatData = user_cat_info;
+			buttonCafe.catData = data_cat_info;
+		}
 		cafeButtonActive (true);
 	}
 
