@@ -180,7 +180,8 @@ public class ScrollGameObjectWindow : MonoBehaviour
 			arrayGameObject [i].transform.parent = transform;
 			arrayGameObject [i].transform.localPosition = new Vector3 (pos0.x, pos0.y, pos0.z);
 
-			UIDragScrollView d = arrayGameObject [i].GetComponent<UIDragScrollView> () ?? arrayGameObject [i].AddComponent ("UIDragScrollView") as UIDragScrollView;
+			UIDragScrollView d = arrayGameObject [i].GetComponent<UIDragScrollView> ();
+			if (d == null) d = arrayGameObject [i].AddComponent ("UIDragScrollView") as UIDragScrollView;
 			d.scrollView = scr;
 
 			i++;
