@@ -70,8 +70,13 @@ public class CameraBanner : ButtonBase
             //WWWをyield return
             yield return www;
 
-            callback(Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f)));
-        }
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                yield break;
+            }
 
+            Texture2D tex = www.texture;
+            callback(Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f)));
+        }
     }
 }
