@@ -91,14 +91,14 @@ public class EventBanner : ButtonBase {
 
 	IEnumerator LoadSprite(string url, System.Action<Sprite> callback){
 		using (WWW www = new WWW(url)) {
-
 			yield return www;
 
 			if (!string.IsNullOrEmpty(www.error)) {
 				yield break;
 			}
 
-			callback(Sprite.Create(www.texture, new Rect( 0, 0, www.texture.width, www.texture.height ), new Vector2(0.5f, 0.5f)));
+			Texture2D tex = www.texture;
+			callback(Sprite.Create(tex, new Rect( 0, 0, tex.width, tex.height ), new Vector2(0.5f, 0.5f)));
 		}
 	}
 }
