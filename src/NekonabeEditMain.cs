@@ -139,11 +139,11 @@ public class NekonabeEditMain : SceneBase {
 					// 並べ変え
 					compoReserveZone.DispReserveUpdate(ref dbUserCat, compoSortBtn.sort);
 
-					// 預かりゾーンタッチを有効
-					compoReserveZone.SetWindowTouch(true);
 					// ソートメニュー開くボタンのソート表示を更新
 					compoOpenSortMenuBtn.ChangeSortText(compoSortBtn.sort);
 				}
+				// 預かりゾーンタッチを有効
+				compoReserveZone.SetWindowTouch(true);
 				
 				// ソートボタン(Component)を破棄
 				compoOpenSortMenuBtn.TOUCH_ENABLE = true;
