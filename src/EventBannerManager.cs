@@ -99,6 +99,9 @@ public class EventBannerManager : MonoBehaviour {
 	public void RemoveEventBanner(int eventBannerIndex){
 		Destroy (eventBannerList[eventBannerIndex].gameObject);
 		eventBannerList.RemoveAt (eventBannerIndex);
+		if (eventBannerIndex == currentEventBannerIndex && eventBannerList.Count > 1) {
+			currentEventBannerIndex -= 1;
+		}
 		NextPage ();
 	}
 }
