@@ -36,10 +36,40 @@ public class CatTests
         {
             Assert.Equal(4, Count(play.ServerLog, "DeckEdit/setPlayerCatDeckParam 200"));
             // Home/init's decks as the client reads them: deck 1 シロ, クロ, タマ; deck 2 クロ.
-            string home = output.Substring(output.LastIndexOf("op=init"));
-            home = home.Substring(0, home.IndexOf("Loading scene home"));
-            Assert.Equal("3,2,1,2", string.Join(",", Regex.Matches(home, @"^cat_id:(\d+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value)));
+            Assert.Equal("3,2,1,2", HomeDecks(output));
             Assert.Contains("scene: home", Play.LastScreen(output));
+        }
+    }
+
+    // The cat ids of Home/init's decks as the client reads them, deck by deck.
+    static string HomeDecks(string output)
+    {
+        string home = output.Substring(output.LastIndexOf("op=init"));
+        home = home.Substring(0, home.IndexOf("Loading scene home"));
+        return string.Join(",", Regex.Matches(home, @"^cat_id:(\d+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value));
+    }
+
+    // Deck 2 (シロ) auto-filled from the reserve, which holds a second シロ: it takes クロ and one シロ.
+    [Fact]
+    public void C1_AutoFillTakesACatOnlyOnce()
+    {
+        var (play, output) = Open("ButtonCatSelectDeck", "tap deckButton2", "tap editAutoButtonPrefab(Clone)", "wait 20",
+            "tap buttonHomePrefab(Clone)", "wait 200");
+        using (play)
+            Assert.Equal("1,2,2,3", HomeDecks(output));
+    }
+
+    // The room on screen at home (the second) loses its only cat, シロ, in the party; home opens on it.
+    [Fact]
+    public void C1_HomeOpensOnARoomWhosePartyWasEmptied()
+    {
+        var (play, output) = Play.Home(Tutorials, "wait 300", new[] { "tap ButtonMoveNext", "wait 90", "tap ButtonCat",
+            "tap ButtonCatSelectDeck", "wait 30", "tap deckButton2", "tap catPos1", "tap removeButton", "wait 20",
+            "tap buttonHomePrefab(Clone)", "wait 200", "screen" });
+        using (play)
+        {
+            Assert.Contains("scene: home", Play.LastScreen(output));
+            Assert.DoesNotContain("Exception", output);
         }
     }
 

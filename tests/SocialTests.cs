@@ -163,10 +163,13 @@ public class SocialTests
     {
         var (play, output) = Home("tap ButtonMenu", "wait 20", "tap ButtonMenuDeviceChange", "wait 20",
             "tap deviceChangePassword", "type nekoneko", "tap deviceChangeConfirmPassword", "type nekoneko",
-            "tap ButtonDeviceChangePasswordSubmit", "screen");
+            "tap ButtonDeviceChangePasswordSubmit", "screen", "press DialogPopup.onYes", "wait 20", "screen");
         using (play)
         {
             Assert.Contains("DeviceChange/sendDeviceChangePassward 200", play.ServerLog);
+            // The dialog's OK closes the password window.
+            Assert.Contains("パスワードの設定が完了したにゃ！", output);
+            Assert.DoesNotContain("deviceChangeId", Play.LastScreen(output));
             // A new device: no PlayerPrefs. A wrong password first, then the right one.
             System.IO.File.Delete(play.PrefsFile);
             string[] transfer = { "tap ButtonDeviceChangeCodeSubmit", "screen", "press DialogPopup.onYes" };
