@@ -73,7 +73,7 @@ public class AccessorySortMenu : MonoBehaviour {
         // Objects without an AccessoryWindowItem are left out of the result.
         foreach(GameObject obj in goList)
         {
-            AccessoryWindowItem item = ((GameObject)obj).GetComponent<AccessoryWindowItem>();
+            AccessoryWindowItem item = obj.GetComponent<AccessoryWindowItem>();
             if (item != null)
             {
                 dataList.Add(new AccessorySortData(item.m_UserAccessory.user_accessory_id, item.m_UserAccessory.accessory_id, item.m_DataAccessory.rarity, obj));

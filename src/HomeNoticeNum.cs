@@ -17,7 +17,7 @@ public class HomeNoticeNum : HomeString {
 		base.Awake ();
 		
 		//背景の取得
-		bg = (SpriteRenderer)transform.FindChild("noticeNumBg").GetComponent<SpriteRenderer>();
+		bg = transform.FindChild("noticeNumBg").GetComponent<SpriteRenderer>();
 	}
 
 	/// <summary>

@@ -20,7 +20,7 @@ public class HomePlayerExp : MonoBehaviour {
 		homeMain = GameObject.Find ("homeMain").GetComponent<HomeMain> ();
 		
 		//ゲージの取得
-		gauge = (Gauge)transform.FindChild ("expCover").GetComponent<Gauge> ();		
+		gauge = transform.FindChild ("expCover").GetComponent<Gauge> ();		
 	}
 
 	/*-------------------------------------------------------------------------------

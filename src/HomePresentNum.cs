@@ -17,7 +17,7 @@ public class HomePresentNum : HomeString {
 		base.Awake ();
 		
 		//背景の取得
-		bg = (SpriteRenderer)transform.FindChild("presentNumBg").GetComponent<SpriteRenderer>();
+		bg = transform.FindChild("presentNumBg").GetComponent<SpriteRenderer>();
 	}
 
 	/// <summary>
