@@ -487,8 +487,8 @@ public class CatHome : MonoBehaviour {
 		int pushHp = (int)((_sts.maxHp - _sts.hp) * HP_INTERVAL);
 		float waitTime = _sts.rebirthLeftTime - (Time.time - startTime);
 		if (activeFlg && pushHp > 0 && waitTime <= 0) {
-			if (pushHp >= 300) {
-				pushHp -= 300;
+			if (pushHp >= HP_INTERVAL) {
+				pushHp -= (int)HP_INTERVAL;
 			}
 			hpHealPushNotification(_sts.userCatID, _sts.name, (int)(pushHp + timer));
 		} else {
