@@ -234,19 +234,9 @@ public class DBResult : System.Collections.IEnumerable
                 {
                     result = (TYPE)System.Convert.ChangeType(value, typeof(TYPE));
                 }
-                catch (System.InvalidCastException exception)
+                catch (System.Exception exception) when (exception is System.InvalidCastException || exception is System.FormatException || exception is System.OverflowException)
                 {
                     Debug.LogWarning("<key=" + key + ",type=" + (value == null ? "null" : value.GetType().ToString()) + ">\n" + exception.ToString());
-                    result = defaultValue;
-                }
-                catch (System.FormatException exception)
-                {
-                    Debug.LogWarning("<key=" + key + ",type=" + value.GetType().ToString() + ">\n" + exception.ToString());
-                    result = defaultValue;
-                }
-                catch (System.OverflowException exception)
-                {
-                    Debug.LogWarning("<key=" + key + ",type=" + value.GetType().ToString() + ">\n" + exception.ToString());
                     result = defaultValue;
                 }
             }
