@@ -287,9 +287,12 @@ public class CatListMain : SceneBase
         foreach (int userCatId in listSelectUserCatID)
         {
             USER_CAT userCat = GetUserCat(userCatId);
-            CAT_BELL_EXCHANGE belExchangeRate = dictCatBellExchange[(RarityConst)userCat.cat_rarity];
-            bell += belExchangeRate.bell_base + (belExchangeRate.bell_lv_coef * (userCat.cat_lv - 1));
-            goldBell += belExchangeRate.bellgold_base + (belExchangeRate.bellgold_lv_coef * (userCat.cat_lv - 1));
+            CAT_BELL_EXCHANGE belExchangeRate;
+            if (dictCatBellExchange.TryGetValue((RarityConst)userCat.cat_rarity, out belExchangeRate))
+            {
+                bell += belExchangeRate.bell_base + (belExchangeRate.bell_lv_coef * (userCat.cat_lv - 1));
+                goldBell += belExchangeRate.bellgold_base + (belExchangeRate.bellgold_lv_coef * (userCat.cat_lv - 1));
+            }
             goldBell += (int)((userCat.cat_max_hp_camera_plus + userCat.cat_atk_camera_plus) / 10f);
         }
         compoCatSummaryZone.SetInfomation(reserveCnt, reserveMax, removeCnt, removeCntMax, bell, goldBell);

@@ -116,6 +116,15 @@ public class CatTests
         }
     }
 
+    // クロ (5) made ultra rare, a rarity the server gives no farewell rate for, is still chosen.
+    [Fact]
+    public void C3_AnUltraRareCatIsChosenForAFarewell()
+    {
+        var (play, output) = Play.Home(Tutorials, "wait 300", new[] { "tap ButtonCat", "tap ButtonCatSelectList", "wait 30", "tap BtnRemove", "tap cat5", "screen" },
+            Play.With("master.json", m => m["cats"]["2"]["cat_rarity"] = 4));
+        using (play) Assert.Contains("LabelSelectNum: 1 / 10", Play.LastScreen(output));
+    }
+
     [Fact]
     public void C3_ACatInADeckCannotBeSentOff()
     {
