@@ -151,7 +151,7 @@ public class RaidEnemyWindow : MonoBehaviour
 			};
 			raidCostWindow.OnClose = () =>
 			{
-				gameObject.SetActive(true);
+				raidInfoPanel.OpenRaidEnemyWindow();
 			};
 
 			raidCostWindow.Init(nikukyuPoint, userRaidAppearData);

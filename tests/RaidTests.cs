@@ -31,13 +31,14 @@ public class RaidTests
     }
 
     // The found raid, its reward table, its damage log; help asked, paw points healed with a can,
-    // then the support friends to pick.
+    // the cost window closed and the boss picked again, then the support friends to pick.
     [Fact]
     public void D8_FoundRaidRewardsHelpAndACanHealsPawPoints()
     {
         var (play, output) = Home(3, 0, 320, "screen", "press RaidEnemyWindow.OpenRaidRewardWindow", "wait 5", "screen", "press RaidRewardWindow.Close",
             "tap raidEnemyItemPrefab(Clone)", "wait 10", "screen", "press RaidCostWindow.SendHelpForFriend", "wait 10", "screen", "press DialogPopup.onYes",
             "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "screen", "press DialogPopup.onYes", "wait 10",
+            "press RaidCostWindow.Close", "wait 5", "tap raidEnemyItemPrefab(Clone)", "wait 10",
             "press RaidCostWindow.OpenRaidFriendWindowForMaxCost", "wait 30", "screen");
         using (play)
         {
