@@ -1140,7 +1140,7 @@ public class Util {
         string osName = SystemInfo.operatingSystem;
 
         // ｢/｣以下の不要部分を削る
-        osName = osName.Split(new char[] { '/' })[0];
+        osName = osName.Split(new char[] { '/' })[0].Trim();
 
         // ｢.｣単位で分割
         string[] versionStrSplit = osName.Split(new char[] { '.' });
