@@ -129,11 +129,11 @@ public class scrollButton : MonoBehaviour
 				_touch = true;
 				_scroll = false;
 				_releasePos = _touchPos = getPos();
-			}
 
-			if (cbTouchFunction != null)
-			{
-				cbTouchFunction(gameObject);
+				if (cbTouchFunction != null)
+				{
+					cbTouchFunction(gameObject);
+				}
 			}
 		}
 
